@@ -1,0 +1,9 @@
+using Microsoft.AspNetCore.Components;
+
+namespace Membership.Client.Shared.LoadingPanel
+{
+    public partial class Loading
+    {
+        [Parameter] public int ProgressValue { get; set; } = 100;
+    }
+}

@@ -1,0 +1,10 @@
+using Base.ViewModel.Entry;
+using Membership.ViewModel.Models;
+
+namespace Membership.Service.PlaceMastServices
+{
+    public interface IPlaceMastService
+    {
+        Task<EntryResponse> PostPlaceMast(TalukModel TalukModel, UserModel userModel);
+    }
+}

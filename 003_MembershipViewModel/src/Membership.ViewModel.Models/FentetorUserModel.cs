@@ -1,0 +1,9 @@
+using Base.ViewModel;
+
+namespace Membership.ViewModel.Models
+{
+    public class FentetorUserModel : BaseViewModel
+    {
+        public FentetorUser fentetorUser { get; set; }
+    }
+}
