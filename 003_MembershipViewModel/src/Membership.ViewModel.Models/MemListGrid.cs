@@ -49,6 +49,10 @@ namespace Membership.ViewModel.Models
         public string ValayaPfix { get; set; }
         public string TradeCode { get; set; }
         public short? PfixType { get; set; }
+        public string PlanDetails { get; set; }
+        public string AccountNo { get; set; }
+        public string AccNames { get; set; }
+        public string Background { get; set; }
 
 
     }

@@ -182,6 +182,36 @@ namespace Membership.ViewModel.Models
         public decimal? Amount { get; set; }
 
         public byte[] photo { get; set; }
+        public string MobileNo2 { get; set; }
+        public string ADDR1 { get; set; }
+        public string ADDR2 { get; set; }
+        public string ADDR3 { get; set; }
+        public string ADDR4 { get; set; }
+        public string ADDR5 { get; set; }
+        public short? AddressType { get; set; }
+        public int? PartyCode { get; set; }
+        public int? PhotoFix { get; set; }
+        public int? ChkExists { get; set; }
+        public int? InsertINT { get; set; }
+        public int? ParentCloseINT { get; set; }
+        public string Name1 { get; set; }
+        public int? BtoBType { get; set; }
+        public int? TransApply { get; set; }
+        public int? SMSApply { get; set; }
+        public int? WatsAppApply { get; set; }
+        public int? SelfHead { get; set; }
+        // Mid and Sex differ from mid and sex only by case, which JSON cannot tell apart.
+        [System.Text.Json.Serialization.JsonIgnore]
+        public string Mid { get; set; }
+        public string AdharNo { get; set; }
+        public DateTime? DobP { get; set; }
+        [System.Text.Json.Serialization.JsonIgnore]
+        public int? Sex { get; set; }
+        public int? Age { get; set; }
+        public string IDMark { get; set; }
+        public int? Nationality { get; set; }
+        public int? Sname { get; set; }
+        public int? BloodGr { get; set; }
     }
 
     public class AcMastValidator : AbstractValidator<AcMast>

@@ -13,5 +13,8 @@ namespace Membership.ViewModel.Models
         public string? Email { get; set; }
         public string? Mobileno { get; set; }
         public string? Plan { get; set; }
+        public string PartyMastId { get; set; }
+        public string PlanDetails { get; set; }
+        public string AccNames { get; set; }
     }
 }

@@ -1,0 +1,7 @@
+namespace Membership.ViewModel.Models
+{
+    public class NarrationX
+    {
+        public string Narration { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Membership.ViewModel.Models
+{
+    public class PartyMastNavModel
+    {
+    }
+}
