@@ -8,6 +8,7 @@ namespace Membership.Client.Pages.Registration
 {
     [AllowAnonymous]
     [Route("/EndUserReg/{Id}")]
+    [Route("/MemberReg/{Id}")]
     [Layout(typeof(PublicLayout))]
 
     public partial class EndUserReg : BaseComponent

@@ -2,7 +2,6 @@ using Base.ViewModel;
 using Base.ViewModel.GeneralModel;
 using Membership.Client.Services;
 using Membership.Shared.Components;
-using Membership.Shared.Core;
 using Membership.Shared.Form;
 using Membership.ViewModel;
 using Membership.ViewModel.Models;

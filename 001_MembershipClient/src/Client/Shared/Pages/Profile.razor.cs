@@ -10,7 +10,6 @@ using System;
 using System.Linq.Expressions;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Membership.Server.Models;
 
 namespace Membership.Client.Pages
 {
@@ -54,7 +53,7 @@ namespace Membership.Client.Pages
         [Inject]
         protected SecurityService Security { get; set; }
         protected override async Task OnInitializedAsync()
-        {    user = (Server.Models.ApplicationUser)await Security.GetUserById(Security.User.Id ?? "");
+        {    user = (Database.Core.Main.ApplicationUser)await Security.GetUserById(Security.User.Id ?? "");
         await Load();
       }
       public async Task Load()
@@ -65,7 +64,7 @@ namespace Membership.Client.Pages
         protected string oldPassword = "";
         protected string newPassword = "";
         protected string confirmPassword = "";
-        protected Server.Models.ApplicationUser user;
+        protected Database.Core.Main.ApplicationUser user;
         protected string error;
         protected bool errorVisible;
         protected bool successVisible;
@@ -118,9 +117,9 @@ namespace Membership.Client.Pages
                     formRowBuilder.AddComponentParameter(21, "SizeMD", 12);
                     formRowBuilder.AddAttribute(22, "ChildContent", (RenderFragment)(formColumnBuilder =>
                     {
-                        formColumnBuilder.OpenComponent<RadzenTemplateForm<Server.Models.ApplicationUser>>(23);
+                        formColumnBuilder.OpenComponent<RadzenTemplateForm<Database.Core.Main.ApplicationUser>>(23);
                         formColumnBuilder.AddComponentParameter(24, "Method", "post");
-                        formColumnBuilder.AddComponentParameter(25, "Submit", EventCallback.Factory.Create<Server.Models.ApplicationUser>(this, FormSubmit));
+                        formColumnBuilder.AddComponentParameter(25, "Submit", EventCallback.Factory.Create<Database.Core.Main.ApplicationUser>(this, FormSubmit));
                         formColumnBuilder.AddComponentParameter(26, "Data", user);
                         formColumnBuilder.AddComponentParameter(27, "Visible", user != null);
                         formColumnBuilder.AddAttribute(28, "ChildContent", (RenderFragment<EditContext>)(context => formBuilder =>

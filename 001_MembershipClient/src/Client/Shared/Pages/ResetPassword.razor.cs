@@ -10,7 +10,6 @@ using System;
 using System.Linq.Expressions;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Membership.Server.Models;
 
 namespace Membership.Client.Pages
 {
@@ -51,13 +50,13 @@ namespace Membership.Client.Pages
         /// </summary>
         [Inject]
         protected SecurityService Security { get; set; }
-        protected Server.Models.ApplicationUser user;
+        protected Database.Core.Main.ApplicationUser user;
         protected bool isBusy;
         protected bool errorVisible;
         protected string error;
         protected override async System.Threading.Tasks.Task OnInitializedAsync()
         {
-            user = new Server.Models.ApplicationUser();
+            user = new Database.Core.Main.ApplicationUser();
         }
         protected async System.Threading.Tasks.Task FormSubmit()
         {
@@ -92,10 +91,10 @@ namespace Membership.Client.Pages
                 rowBuilder.AddComponentParameter(7, "SizeMD", 12);
                 rowBuilder.AddAttribute(8, "ChildContent", (RenderFragment)(columnBuilder =>
                 {
-                    columnBuilder.OpenComponent<RadzenTemplateForm<Server.Models.ApplicationUser>>(9);
+                    columnBuilder.OpenComponent<RadzenTemplateForm<Database.Core.Main.ApplicationUser>>(9);
                     columnBuilder.AddComponentParameter(10, "Data", user);
                     columnBuilder.AddComponentParameter(11, "Visible", user != null);
-                    columnBuilder.AddComponentParameter(12, "Submit", EventCallback.Factory.Create<Server.Models.ApplicationUser>(this, FormSubmit));
+                    columnBuilder.AddComponentParameter(12, "Submit", EventCallback.Factory.Create<Database.Core.Main.ApplicationUser>(this, FormSubmit));
                     columnBuilder.AddAttribute(13, "ChildContent", (RenderFragment<EditContext>)(context => formBuilder =>
                     {
                         formBuilder.OpenComponent<RadzenAlert>(14);

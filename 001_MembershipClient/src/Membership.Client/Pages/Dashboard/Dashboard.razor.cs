@@ -1,4 +1,3 @@
-using Membership.ViewModel.Filters;
 using Membership.ViewModel;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Web;
@@ -8,12 +7,9 @@ using Microsoft.JSInterop;
 using Radzen.Blazor;
 using Radzen;
 using System.Net.NetworkInformation;
-using Base.ViewModel.General;
 using Microsoft.AspNetCore.Authorization;
 using System.Text.Json;
-using Membership.ViewModel.GroupContacts;
 using Radzen.Blazor.Rendering;
-using Membership.ViewModel.ModelAccounts;
 using Base.ViewModel.GeneralModel;
 using Membership.Shared.Form;
 using Membership.ViewModel.Models;
@@ -152,7 +148,7 @@ namespace Membership.Client.Pages.Dashboard
 
         protected void OnMemberReg()
         {
-            NavigationManager.NavigateTo("/AuthReg/" + "-" + 1, false);
+            NavigationManager.NavigateTo("/AuthReg/" + "-" + 1 + "/New", false);
 
 
         }

@@ -9,7 +9,6 @@ using Microsoft.AspNetCore.Components.Authorization;
 using Radzen;
 
 using Membership.ViewModel.Models;
-using Membership.ViewModel.Interface;
 using Membership.Client;
 using Membership.Client.Services;
 using Membership.Client.Shared.MainLayout;

@@ -15,6 +15,7 @@ using Radzen.Blazor;
 namespace Membership.Client.Pages.Login;
 
 [Route("/application-users")]
+[Route("/Staff-List")]
 [Authorize()]
 [Layout(typeof(Shared.MainLayout.MainLayout))]
 public class ApplicationUsers : ComponentBase
@@ -52,7 +53,7 @@ public class ApplicationUsers : ComponentBase
 
     protected async Task AddClick()
     {
-        NavigationManager.NavigateTo("staffreg/{-1}");
+        NavigationManager.NavigateTo("staffreg/-1");
         users = await Security.GetUsers();
     }
 
@@ -115,6 +116,14 @@ public class ApplicationUsers : ComponentBase
                     column.AddAttribute(25, "AlignItems", AlignItems.Center);
                     column.AddAttribute(26, "JustifyContent", JustifyContent.End);
                     column.AddAttribute(27, "Gap", "0.5rem");
+                    column.AddAttribute(28, "ChildContent", (RenderFragment)(buttons =>
+                    {
+                        buttons.OpenComponent<RadzenButton>(0);
+                        buttons.AddAttribute(1, "Icon", "add_circle_outline");
+                        buttons.AddAttribute(2, "Text", "Add");
+                        buttons.AddAttribute(3, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, AddClick));
+                        buttons.CloseComponent();
+                    }));
                     column.CloseComponent();
                 }));
                 headerRow.CloseComponent();
@@ -155,6 +164,21 @@ public class ApplicationUsers : ComponentBase
                         columns.OpenComponent<RadzenDataGridColumn<ApplicationUser>>(56);
                         columns.AddAttribute(57, "Property", "Email");
                         columns.AddAttribute(58, "Title", "Email");
+                        columns.CloseComponent();
+
+                        columns.OpenComponent<RadzenDataGridColumn<ApplicationUser>>(60);
+                        columns.AddAttribute(61, "Width", "70px");
+                        columns.AddAttribute(62, "Sortable", false);
+                        columns.AddAttribute(63, "Filterable", false);
+                        columns.AddAttribute(64, "Template", (RenderFragment<ApplicationUser>)(user => cell =>
+                        {
+                            cell.OpenComponent<RadzenButton>(0);
+                            cell.AddAttribute(1, "ButtonStyle", ButtonStyle.Danger);
+                            cell.AddAttribute(2, "Icon", "close");
+                            cell.AddAttribute(3, "Size", ButtonSize.Small);
+                            cell.AddAttribute(4, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, () => DeleteClick(user)));
+                            cell.CloseComponent();
+                        }));
                         columns.CloseComponent();
                     }));
                     column.AddComponentReferenceCapture(59, value => grid0 = (RadzenDataGrid<ApplicationUser>)value);

@@ -1,9 +1,6 @@
 namespace Membership.Client.Pages.Registration;
 
-using Base.ViewModel.Base;
-using Base.ViewModel.Interface;
 
-using Membership.Service.Services.Base;
 using Membership.Shared.Form;
 using Membership.Shared.LoadingPanel;
 using Membership.ViewModel;

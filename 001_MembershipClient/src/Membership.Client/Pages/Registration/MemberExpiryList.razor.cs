@@ -1,5 +1,4 @@
 using Base.ViewModel.Entry;
-using Membership.Client.Extension;
 using Membership.Client.Services;
 using Membership.ViewModel;
 using Membership.ViewModel.Models;

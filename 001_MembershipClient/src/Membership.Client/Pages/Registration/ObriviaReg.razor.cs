@@ -1,6 +1,5 @@
 using Membership.Shared.FluentValidation;
 using Membership.ViewModel.Models;
-using Membership.ViewModel.Models.Details;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Components;
 
-namespace Membership.Client.Shared.LoadingPanel
+namespace Membership.Shared.LoadingPanel
 {
     public partial class Loading
     {

@@ -1,7 +1,4 @@
 using AutoMapper;
-using Membership.Client.Pages.PartyMaster;
-using Membership.Client.Pages.Renewals;
-using Membership.Client.Pages.RenewalView;
 using Membership.Shared.Components;
 using Membership.Shared.FluentValidation;
 using Membership.ViewModel.Models;

@@ -10,18 +10,15 @@ using AutoMapper;
 using Radzen.Blazor;
 using Radzen;
 using Membership.Shared.Service;
-using Membership.Client.Auth;
 using Microsoft.AspNetCore.Components.Authorization;
 
 using Base.Shared;
 using Base.ViewModel;
 using Microsoft.AspNetCore.Components.Forms;
 using System;
-using Membership.Client.Pages.Registration.Components;
 
 namespace Membership.Client.Pages.Registration
 {
-    [Layout(typeof(MainLayout))]
     public partial class Registration : BaseComponent
     {
         protected bool isBusy = false;

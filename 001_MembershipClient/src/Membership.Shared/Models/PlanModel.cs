@@ -1,0 +1,6 @@
+namespace Membership.Shared.Models
+{
+    public class PlanModel
+    {
+    }
+}
