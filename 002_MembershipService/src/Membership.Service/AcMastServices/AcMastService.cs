@@ -1,4 +1,5 @@
 using AutoMapper;
+using Base.ViewModel;
 using Base.ViewModel.Entry;
 using Database.Core.Domain;
 using Database.Data;
@@ -29,6 +30,13 @@ using State = Membership.ViewModel.Models.State;
 using Taluk = Membership.ViewModel.Models.Taluk;
 using UserConfigSub = Membership.ViewModel.Models.UserConfigSub;
 using Village = Membership.ViewModel.Models.Village;
+using PartyMast = Database.Core.Domain.PartyMast;
+using PartyExtra = Database.Core.Domain.PartyExtra;
+using PhotoMast = Database.Core.Domain.PhotoMast;
+using BillMast = Database.Core.Domain.BillMast;
+using ItRef_F = Database.Core.Domain.ItRef_F;
+using BillPayMode = Database.Core.Domain.BillPayMode;
+using BillAdd = Database.Core.Domain.BillAdd;
 
 namespace Membership.Service.AcMastServices
 {
@@ -126,7 +134,7 @@ namespace Membership.Service.AcMastServices
 
         public async Task<List<AcMast>> DownloadId(string MobileNo, string AdharNo)
         {
-            var query = SPService.Executereader("select 0 As PayModeId, Pfix ,BillAdd.*,Name,PinCode,PlanId As DuePlAc,Accountk, AcOpenDt from BillAdd Left join AcMast BillAdd on AcMast.BillAddid = BillAdd.BillAddId where BillAdd.MobileNo1 ='" + MobileNo?.Replace("'", "''") + "' and BillAdd.AdharNo ='" + AdharNo?.Replace("'", "''") + "' Order by AcOpenDt DESC");
+            var query = SPService.Executereader("select 0 As PayModeId, \"AcMast\".\"Pfix\" ,\"BillAdd\".*,\"AcMast\".name As \"Name\",\"AcMast\".\"PinCode\",\"AcMast\".\"PlanId\" As DuePlAc,\"AcMast\".\"Accountk\", \"AcMast\".\"AcOpenDt\" from \"BillAdd\" Left join \"AcMast\" on \"AcMast\".\"BillAddid\" = \"BillAdd\".\"BillAddId\" where \"BillAdd\".\"MobileNo1\" ='" + MobileNo?.Replace("'", "''") + "' and \"BillAdd\".\"AdharNo\" ='" + AdharNo?.Replace("'", "''") + "' Order by \"AcMast\".\"AcOpenDt\" DESC");
 
             DataReader reader = null;
 
@@ -622,7 +630,7 @@ namespace Membership.Service.AcMastServices
                     AcMastId = MemberShipView.AcMastId,
                     AcParentId = MemberShipView.AcParentId,
                     PlanPriority = MemberShipView.PlanPriority,                   
-                    ValtetoPfix = MemberShipView.Pfix,
+                    ValayaPfix = MemberShipView.Pfix,
                     vcno  = MemberShipView.VcNo,
                     PfixType = MemberShipView.PfixType,
                     Pfix  = MemberShipView.MemHdPfix,

@@ -1,4 +1,3 @@
-using Base.ViewModel.BaseViewModels;
 using Database.Core.Main;
 using Database.Data;
 

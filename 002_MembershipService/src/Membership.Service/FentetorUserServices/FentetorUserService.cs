@@ -1,8 +1,6 @@
 using System.Linq.Expressions;
 using AutoMapper;
-using Base.UIService.Common;
 using Base.ViewModel;
-using Base.ViewModel.Common;
 using Base.ViewModel.Entry;
 using Database.Core.Main;
 using Database.Data;

@@ -27,6 +27,10 @@ using AcMast = Membership.ViewModel.Models.AcMast;
 using MemShipAcNoSetting = Membership.ViewModel.Models.MemShipAcNoSetting;
 using SMSMast = Membership.ViewModel.Models.SMSMast;
 using PartyAll = Membership.ViewModel.Models.PartyAll;
+using OrderMast = Database.Core.Domain.OrderMast;
+using BillMast = Database.Core.Domain.BillMast;
+using TradeItConfig = Database.Core.Domain.TradeItConfig;
+using PLCodeMast = Database.Core.Domain.PLCodeMast;
 
 namespace Membership.Service.PartyMastServices
 {
@@ -518,7 +522,7 @@ namespace Membership.Service.PartyMastServices
                 Name = partymast.Name,
                 Email = partymast.Email,
                 MobileNo = partymast.MobileNo,
-
+                CDt = partymast.CDt,
 
             }).OrderByDescending(partymast => partymast.CDt).Take(10));
         }
@@ -635,7 +639,8 @@ namespace Membership.Service.PartyMastServices
             {
                 Name = partymast.Name,
                 Email = partymast.Email,
-                MobileNo = partymast.MobileNo
+                MobileNo = partymast.MobileNo,
+                CDt = partymast.CDt
             }).OrderByDescending(partymast => partymast.CDt);
             return await Task.FromResult(entries.AsQueryable());
 
@@ -648,7 +653,7 @@ namespace Membership.Service.PartyMastServices
                 Name = AcMast.name,
                 Email = AcMast.Email,
                 MobileNo = AcMast.MobileNo,
-                Amount = AcMast.Amount
+                Amount = AcMast.Amount.ToString()
 
             }));
         }
@@ -719,6 +724,7 @@ namespace Membership.Service.PartyMastServices
                         
                         
                         <p class=\""mx-2\"">We have Received your Registration and your payment.Thank You!</p>
+                        <p><a href=""" + url + @""">Download Id Card</a></p>
                        
                         <p>If we got any Information wrong, please contact us Immediately by providing your Member registered Aadhar Number and Registered phone Number.</p>
                         <p>You can contact us through this email Id <a href=>" + Email + @"</a></p>
@@ -735,6 +741,7 @@ namespace Membership.Service.PartyMastServices
 
             string Body = @"
                         <p class=\""mx-2\"">We have Received your Registration.</p>
+                        <p>Reason: " + Reason + @"</p>
                        
                         <p  class=\""mb-2\"">As we mentioned in Terms and conditions,Same community members can apply for membership. However, membership fees are non-refundable. </p>
                        
@@ -1131,6 +1138,26 @@ namespace Membership.Service.PartyMastServices
             model.partyMast = Mapper.Map<PartyMast>(by);
             return model;
 
+        }
+        public async Task<EntryResponse> PostPartyMastByUser(PartyMastModel model, UserModel userModel)
+        {
+            var result = await PostPartyMast(model, userModel);
+            if (result == null)
+                return new EntryResponse { IsValid = false };
+            result.EntryResponse.Id = result.partyMast?.PartyMastId;
+            return result.EntryResponse;
+        }
+        public async Task<EntryResponse> AddLoginModel(LoginModel model)
+        {
+            List<UserConfigSub> configSub = GetUserConfigSub();
+            List<LocSec> locSecs = GetLocSec();
+            model.BankAc = configSub.Where(i => i.ConfigCode == "PGBA").SingleOrDefault()?.AnyValue;
+            model.BankAcNo = configSub.Where(i => i.ConfigCode == "ACN").SingleOrDefault()?.AnyValue;
+            model.ActivePhId = configSub.Where(i => i.ConfigCode == "CNL").SingleOrDefault()?.AnyValue;
+            model.ActiveSecId = configSub.Where(i => i.ConfigCode == "CNS").SingleOrDefault()?.AnyValue;
+            model.LocPfix = locSecs.Where(i => i.LocSecId == model.ActivePhId).SingleOrDefault()?.BrPfix;
+            model.SecPfix = locSecs.Where(i => i.LocSecId == model.ActiveSecId).SingleOrDefault()?.BrPfix;
+            return await Task.FromResult(new EntryResponse { IsValid = model.ActivePhId != null, Id = model.ActivePhId });
         }
 
     }

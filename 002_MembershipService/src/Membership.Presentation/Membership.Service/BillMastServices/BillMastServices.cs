@@ -8,7 +8,6 @@ using Membership.Service.BillMastServices;
 using Membership.Service.Services.SPService;
 using Membership.Service.UnitOfWork;
 using Membership.ViewModel.Models;
-using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage;
 using Razorpay.Api;
@@ -952,13 +951,13 @@ namespace Membership.Service.BillMastServices
         public async Task<IQueryable<MemListGrid>> GetApprovalPendingList()
         {
             var OrderMast = OrderMastRepository.GetAsQuery(i => i.R == 0 && i.T == 0 && i.VerifiedOn == null).OrderByDescending(j => j.ApprovedOn).Take(10)
-            .Join(PartyMastRepository.AsNoTracking(), order => order.PartyMastId, party => party.PartyMastId, (order, party) => new { order, party })
+            .Join(PartyMastRepository.AsNoTracking(), order => order.PartymastId, party => party.PartyMastId, (order, party) => new { order, party })
             .Select(h => new MemListGrid
             {
-                PartyMastId = h.order.PartyMastId,
+                PartyMastId = h.order.PartymastId,
                 PlanDetails = h.order.ItemName,
-                AccountNo = h.party.AcNo,
-                AccNames = h.party.PartyName,
+                AccountNo = h.party.PartyNo,
+                AccNames = h.party.Name,
                 Background = "row-yellow",
             });
 
@@ -972,7 +971,7 @@ namespace Membership.Service.BillMastServices
                 OrderByDescending(j => j.VerifyRejectedOn).Take(10).
                 Select(j => new RejectMemList()
                 {
-                    PartyMastId = j.PartyMastId,
+                    PartyMastId = j.PartymastId,
                     PlanDetails = j.ItemName,
                     AccNames = j.VerifyDescription,
 

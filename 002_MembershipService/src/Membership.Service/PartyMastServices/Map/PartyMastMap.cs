@@ -9,7 +9,6 @@ namespace Membership.Service.PartyMastServices.Map
         public PartyMastMap()
         {
             CreateMap<Membership.ViewModel.Models.PartyMast, Database.Core.Domain.PartyMast>().ReverseMap();
-            CreateMap<Database.Core.Domain.PartyMast, Membership.ViewModel.Models.PartyMast>().ReverseMap();
             CreateMap<Membership.ViewModel.Models.PartyExtra, Database.Core.Domain.PartyExtra>().ReverseMap();
             CreateMap<Membership.ViewModel.Models.PhotoMast, Database.Core.Domain.PhotoMast>().ReverseMap();
             CreateMap<Membership.ViewModel.Models.Address, Database.Core.Domain.address>().ReverseMap();

@@ -98,8 +98,8 @@ public class EmailService(ApplicationIdentityDbContext context, ITenantGetter Te
         SmtpClient smtpClient = new SmtpClient(smtp)
         {
             UseDefaultCredentials = false,
-            EnableSsl = true,
-            Port = 587,
+            EnableSsl = TenantGetter.ssl,
+            Port = TenantGetter.port,
             Credentials = new NetworkCredential(email, appPassword)
         };
 

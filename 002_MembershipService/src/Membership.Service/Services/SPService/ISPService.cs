@@ -25,5 +25,13 @@ namespace Membership.Service.Services.SPService
         string GetValue(string CONFIGMASTID, string LOCID, string ACMASTID, string APPUSERID, string ACACTID, string ACSUPERID, string SECID, string ROLEMASTID, string DT, string SDID);
 
         ElementAc getAcHead();
+
+        Database.ViewModel.Utils.DataReader Executereader(string sql);
+
+        Database.Core.Domain.PartyMast GetPartyMastDet(string Name, string FLNo, string RLNo, string Email, string Add1, string MobileNo1, string MobileNo2, string AdharNo, DateTime Dt, int Type);
+
+        MemberShipView GetMemshipView(string AcMastId);
+
+        string ConCatIntString(string First, string Second);
     }
 }

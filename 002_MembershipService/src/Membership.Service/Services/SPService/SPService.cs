@@ -9,13 +9,16 @@ using Membership.ViewModel.Models;
 using Database.Data;
 using Database.Data.DbTenant;
 using Membership.ViewModel;
-using Membership.Service.Services.AcService;
-using Membership.Service.Services.PartyMastService;
-using Microsoft.Data.SqlClient;
+using Npgsql;
 using Microsoft.EntityFrameworkCore;
-using Membership.Api.DataAccess;
-using Membership.ViewModel.ApiEntity;
+using Database.ViewModel.Utils;
 using System.Data.Common;
+using AcMast = Database.Core.Domain.AcMast;
+using AllMast = Membership.ViewModel.Models.AllMast;
+using LocSec = Database.Core.Domain.LocSec;
+using MemShipAcNoSetting = Database.Core.Domain.MemShipAcNoSetting;
+using TradeItConfig = Database.Core.Domain.TradeItConfig;
+using UserConfigSub = Database.Core.Domain.UserConfigSub;
 
 namespace Membership.Service.Services.SPService
 {
@@ -37,7 +40,7 @@ namespace Membership.Service.Services.SPService
         private readonly IRepository<UserConfigSub> UserConfigSubRepository;
         private readonly ITenantGetter TenantGetter;
         private readonly LoginModel loginModel;
-        private readonly IRepository<AllMast> AllMastRepository;
+        private readonly IRepository<Database.Core.Domain.AllMast> AllMastRepository;
 
         public SPService(AcsampleDbContext Context
             , IPartyMastUnitOfWork partyMastUnitOfWork
@@ -60,7 +63,7 @@ namespace Membership.Service.Services.SPService
             this.loginModel = _loginModel;
             this.UserConfigSubRepository = new Repository<UserConfigSub>(Context);
             this.TenantGetter = TenantGetter;
-            this.AllMastRepository = new Repository<AllMast>(Context);
+            this.AllMastRepository = new Repository<Database.Core.Domain.AllMast>(Context);
         }
 
         public string GetNewPrimaryIdSmall(string TableName)
@@ -69,8 +72,8 @@ namespace Membership.Service.Services.SPService
 
             try
             {
-                SqlConnection conn = new SqlConnection(Context.Database.GetConnectionString());
-                SqlCommand cmd = new SqlCommand("GetNewPrimaryIDSmall @tblName,@returnId out", conn);
+                using NpgsqlConnection conn = new NpgsqlConnection(Context.Database.GetConnectionString());
+                NpgsqlCommand cmd = new NpgsqlCommand("call GetNewPrimaryIDSmall(@tblName,null)", conn);
 
                 // Add Parameters to SPROC
                 IDbDataParameter paramID = cmd.CreateParameter();
@@ -146,67 +149,67 @@ namespace Membership.Service.Services.SPService
           string districtCode, string talukCode, string locPfix, string secPfix, string parentIdPfix, string AddSq)
         {
             Number objVoucherNo = new Number();
-            IDbDataParameter paramNomastId = new SqlParameter("@NoMastId", nomastID);
+            IDbDataParameter paramNomastId = new NpgsqlParameter("@NoMastId", nomastID);
             paramNomastId.Direction = ParameterDirection.Input;
-            IDbDataParameter paramDate = new SqlParameter("@date", dt);
+            IDbDataParameter paramDate = new NpgsqlParameter("@date", dt);
             paramDate.Direction = ParameterDirection.Input;
-            IDbDataParameter paramLocId = new SqlParameter("@NoLocId", locID);
+            IDbDataParameter paramLocId = new NpgsqlParameter("@NoLocId", locID);
             paramLocId.Direction = ParameterDirection.Input;
-            IDbDataParameter paramsecId = new SqlParameter("@NoSecId", secID);
+            IDbDataParameter paramsecId = new NpgsqlParameter("@NoSecId", secID);
             paramsecId.Direction = ParameterDirection.Input;
-            IDbDataParameter paramphid = new SqlParameter("@PhID", phId);
+            IDbDataParameter paramphid = new NpgsqlParameter("@PhID", phId);
             paramphid.Direction = ParameterDirection.Input;
-            IDbDataParameter paramDistId = new SqlParameter("@ShgDistrictID", districtId != null ? districtId : System.DBNull.Value);
+            IDbDataParameter paramDistId = new NpgsqlParameter("@ShgDistrictID", districtId != null ? districtId : System.DBNull.Value);
             paramDistId.Direction = ParameterDirection.Input;
-            IDbDataParameter paramtalukId = new SqlParameter("@ShgTalukID", talukId != null ? talukId : System.DBNull.Value);
+            IDbDataParameter paramtalukId = new NpgsqlParameter("@ShgTalukID", talukId != null ? talukId : System.DBNull.Value);
             paramtalukId.Direction = ParameterDirection.Input;
-            IDbDataParameter paramAddSq = new SqlParameter("@AddSq", AddSq != null ? AddSq : System.DBNull.Value);
+            IDbDataParameter paramAddSq = new NpgsqlParameter("@AddSq", AddSq != null ? AddSq : System.DBNull.Value);
             paramAddSq.Direction = ParameterDirection.Input;
            
             
-            IDbDataParameter paramOutSFix = new SqlParameter("@mOutSFix", 15);
+            IDbDataParameter paramOutSFix = new NpgsqlParameter("@mOutSFix", 15);
             paramOutSFix.Direction = ParameterDirection.Output;
             paramOutSFix.DbType = DbType.String;
             paramOutSFix.Size = 15;
 
-            IDbDataParameter paramOutPFix = new SqlParameter("@mOutPFix", 15);
+            IDbDataParameter paramOutPFix = new NpgsqlParameter("@mOutPFix", 15);
             paramOutPFix.Direction = ParameterDirection.Output;
             paramOutPFix.DbType = DbType.String;
             paramOutPFix.Size = 15;
 
-            IDbDataParameter paramOutVcNo = new SqlParameter("@mOutVcno", 4);
+            IDbDataParameter paramOutVcNo = new NpgsqlParameter("@mOutVcno", 4);
             paramOutVcNo.Direction = ParameterDirection.Output;
             paramOutVcNo.DbType = DbType.Int32;
             paramOutVcNo.Size = 4;
 
-            IDbDataParameter paramOutNo = new SqlParameter("@mOutNo", 50);
+            IDbDataParameter paramOutNo = new NpgsqlParameter("@mOutNo", 50);
             paramOutNo.Direction = ParameterDirection.Output;
             paramOutNo.DbType = DbType.String;
             paramOutNo.Size = 20;
             
-            IDbDataParameter paramNoGenCode = new SqlParameter("@mNoGenCode", 10);
+            IDbDataParameter paramNoGenCode = new NpgsqlParameter("@mNoGenCode", 10);
             paramNoGenCode.Direction = ParameterDirection.Output;
             paramNoGenCode.DbType = DbType.String;
             paramNoGenCode.Size = 10;
 
-            IDbDataParameter paramSQPosition = new SqlParameter("@mSQPosition", 4);
+            IDbDataParameter paramSQPosition = new NpgsqlParameter("@mSQPosition", 4);
             paramSQPosition.Direction = ParameterDirection.Output;
             paramSQPosition.DbType = DbType.Int32;
             paramSQPosition.Size = 4;
 
-            IDbDataParameter paramSQSaparator = new SqlParameter("@mSQSaparator", 10);
+            IDbDataParameter paramSQSaparator = new NpgsqlParameter("@mSQSaparator", 10);
             paramSQSaparator.Direction = ParameterDirection.Output;
             paramSQSaparator.DbType = DbType.String;
             paramSQSaparator.Size = 10;
 
-            IDbDataParameter paramEnableAddSq = new SqlParameter("@mEnableAddSq", 4);
+            IDbDataParameter paramEnableAddSq = new NpgsqlParameter("@mEnableAddSq", 4);
             paramEnableAddSq.Direction = ParameterDirection.Output;
             paramEnableAddSq.DbType = DbType.Int32;
             paramEnableAddSq.Size = 4;
 
             // Execute SP GetNewNoAddSequence
-            tranContext.Database.ExecuteSqlRaw("exec GetNewNoAddSequence @NoMastId,@date,@NoLocId,@NoSecId,@PhID,@ShgDistrictID,@ShgTalukID,@AddSq,@mOutSFix out,@mOutPFix out,@mOutVcno out,@mOutNo out"
-                                                     + ",@mNoGenCode out,@mSQPosition out,@mSQSaparator out,@mEnableAddSq out"
+            tranContext.Database.ExecuteSqlRaw("call GetNewNoAddSequence(@NoMastId,@date,@NoLocId,@NoSecId,@PhID,@ShgDistrictID,@ShgTalukID,@AddSq,null,null,null,null"
+                                                     + ",null,null,null,null)"
                                                      , paramNomastId, paramDate, paramLocId, paramsecId, paramphid, paramDistId, paramtalukId, paramAddSq, paramOutSFix, paramOutPFix, paramOutVcNo, paramOutNo,
                                                       paramNoGenCode, paramSQPosition, paramSQSaparator, paramEnableAddSq);
             // Get Values from SP
@@ -287,59 +290,59 @@ namespace Membership.Service.Services.SPService
             Number objVoucherNo = new Number();
             #region Params for SP
 
-            IDbDataParameter paramNomastId = new SqlParameter("@NoMastId", nomastID);
+            IDbDataParameter paramNomastId = new NpgsqlParameter("@NoMastId", nomastID);
             paramNomastId.Direction = ParameterDirection.Input;
-            IDbDataParameter paramDate = new SqlParameter("@date", dt);
+            IDbDataParameter paramDate = new NpgsqlParameter("@date", dt);
             paramDate.Direction = ParameterDirection.Input;
-            IDbDataParameter paramLocId = new SqlParameter("@NoLocId", locID);
+            IDbDataParameter paramLocId = new NpgsqlParameter("@NoLocId", locID);
             paramLocId.Direction = ParameterDirection.Input;
-            IDbDataParameter paramsecId = new SqlParameter("@NoSecId", secID);
+            IDbDataParameter paramsecId = new NpgsqlParameter("@NoSecId", secID);
             paramsecId.Direction = ParameterDirection.Input;
-            IDbDataParameter paramphid = new SqlParameter("@PhID", phId);
+            IDbDataParameter paramphid = new NpgsqlParameter("@PhID", phId);
             paramphid.Direction = ParameterDirection.Input;
-            IDbDataParameter paramDistId = new SqlParameter("@ShgDistrictID", districtId != null ? districtId : System.DBNull.Value);
+            IDbDataParameter paramDistId = new NpgsqlParameter("@ShgDistrictID", districtId != null ? districtId : System.DBNull.Value);
             paramDistId.Direction = ParameterDirection.Input;
-            IDbDataParameter paramtalukId = new SqlParameter("@ShgTalukID", talukId != null ? talukId : System.DBNull.Value);
+            IDbDataParameter paramtalukId = new NpgsqlParameter("@ShgTalukID", talukId != null ? talukId : System.DBNull.Value);
             paramtalukId.Direction = ParameterDirection.Input;
-            IDbDataParameter paramAddSq = new SqlParameter("@AddSq", AddSq != null ? AddSq : System.DBNull.Value);
+            IDbDataParameter paramAddSq = new NpgsqlParameter("@AddSq", AddSq != null ? AddSq : System.DBNull.Value);
             paramAddSq.Direction = ParameterDirection.Input; ;
 
-            IDbDataParameter paramOutSFix = new SqlParameter("@mOutSFix", 15);
+            IDbDataParameter paramOutSFix = new NpgsqlParameter("@mOutSFix", 15);
             paramOutSFix.Direction = ParameterDirection.Output;
             paramOutSFix.DbType = DbType.String;
             paramOutSFix.Size = 15;
 
-            IDbDataParameter paramOutPFix = new SqlParameter("@mOutPFix", 15);
+            IDbDataParameter paramOutPFix = new NpgsqlParameter("@mOutPFix", 15);
             paramOutPFix.Direction = ParameterDirection.Output;
             paramOutPFix.DbType = DbType.String;
             paramOutPFix.Size = 15;
 
-            IDbDataParameter paramOutVcNo = new SqlParameter("@mOutVcno", 4);
+            IDbDataParameter paramOutVcNo = new NpgsqlParameter("@mOutVcno", 4);
             paramOutVcNo.Direction = ParameterDirection.Output;
             paramOutVcNo.DbType = DbType.Int32;
             paramOutVcNo.Size = 4;
 
-            IDbDataParameter paramOutNo = new SqlParameter("@mOutNo", 50);
+            IDbDataParameter paramOutNo = new NpgsqlParameter("@mOutNo", 50);
             paramOutNo.Direction = ParameterDirection.Output;
             paramOutNo.DbType = DbType.String;
             paramOutNo.Size = 50;
 
-            IDbDataParameter paramNoGenCode = new SqlParameter("@mNoGenCode", 10);
+            IDbDataParameter paramNoGenCode = new NpgsqlParameter("@mNoGenCode", 10);
             paramNoGenCode.Direction = ParameterDirection.Output;
             paramNoGenCode.DbType = DbType.String;
             paramNoGenCode.Size = 10;
 
-            IDbDataParameter paramSQPosition = new SqlParameter("@mSQPosition", 4);
+            IDbDataParameter paramSQPosition = new NpgsqlParameter("@mSQPosition", 4);
             paramSQPosition.Direction = ParameterDirection.Output;
             paramSQPosition.DbType = DbType.Int32;
             paramSQPosition.Size = 4;
 
-            IDbDataParameter paramSQSaparator = new SqlParameter("@mSQSaparator", 10);
+            IDbDataParameter paramSQSaparator = new NpgsqlParameter("@mSQSaparator", 10);
             paramSQSaparator.Direction = ParameterDirection.Output;
             paramSQSaparator.DbType = DbType.String;
             paramSQSaparator.Size = 10;
 
-            IDbDataParameter paramEnableAddSq = new SqlParameter("@mEnableAddSq", 4);
+            IDbDataParameter paramEnableAddSq = new NpgsqlParameter("@mEnableAddSq", 4);
             paramEnableAddSq.Direction = ParameterDirection.Output;
             paramEnableAddSq.DbType = DbType.Int32;
             paramEnableAddSq.Size = 4;
@@ -347,8 +350,8 @@ namespace Membership.Service.Services.SPService
             #endregion
 
             // Execute SP GetNewNoAddSequence
-            tranContext.Database.ExecuteSqlRaw("exec GetNewNoAddSequence @NoMastId,@date,@NoLocId,@NoSecId,@PhID,@ShgDistrictID,@ShgTalukID,@AddSq,@mOutSFix out,@mOutPFix out,@mOutVcno out,@mOutNo out"
-                                                     + ",@mNoGenCode out,@mSQPosition out,@mSQSaparator out,@mEnableAddSq out"
+            tranContext.Database.ExecuteSqlRaw("call GetNewNoAddSequence(@NoMastId,@date,@NoLocId,@NoSecId,@PhID,@ShgDistrictID,@ShgTalukID,@AddSq,null,null,null,null"
+                                                     + ",null,null,null,null)"
                                                      , paramNomastId, paramDate, paramLocId, paramsecId, paramphid, paramDistId, paramtalukId, paramAddSq, paramOutSFix, paramOutPFix, paramOutVcNo, paramOutNo,
                                                       paramNoGenCode, paramSQPosition, paramSQSaparator, paramEnableAddSq);
             // Get Values from SP
@@ -527,7 +530,7 @@ namespace Membership.Service.Services.SPService
         public AllMast GetAllMastById(string kindId)
         {
             string entityId = kindId == "L" ? "#7" : kindId == "C" ? "#1" : null;
-            return AllMastRepository.GetAsQuery(i => i.EntityId == entityId && i.Type == 2)
+            return AllMastRepository.GetAsQuery(i => i.EntityId == entityId && i.type == 2)
                 .Select(AllMast => new AllMast
                 {
                     AllMastId = AllMast.AllMastId,
@@ -548,10 +551,10 @@ namespace Membership.Service.Services.SPService
         public string GetValue(string CONFIGMASTID, string LOCID, string ACMASTID, string APPUSERID, string ACACTID, string ACSUPERID, string SECID, string ROLEMASTID, string DT, string SDID)
         {
             string strReturn = "";
-            using (SqlConnection conn = new SqlConnection(Context.Database.GetConnectionString()))
+            using (NpgsqlConnection conn = new NpgsqlConnection(Context.Database.GetConnectionString()))
             {
                 conn.Open();
-                using (SqlCommand sqlcmd = new SqlCommand(@"EXEC [GetConfigValue] @ConfigMastid, @LocId, @AcMastId, @AppUserID, @AcActId, @AcSuperID, @SecID, @rolemastid, @dt, @SDID", conn))
+                using (NpgsqlCommand sqlcmd = new NpgsqlCommand(@"select * from GetConfigValue(@ConfigMastid, @LocId, @AcMastId, @AppUserID, @AcActId, @AcSuperID, @SecID, @rolemastid, @dt, @SDID)", conn))
                 {
                     sqlcmd.CommandType = CommandType.Text;
                     sqlcmd.Parameters.AddWithValue("@ConfigMastid", CONFIGMASTID);
@@ -565,7 +568,7 @@ namespace Membership.Service.Services.SPService
                     sqlcmd.Parameters.AddWithValue("@dt", DT);
                     sqlcmd.Parameters.AddWithValue("@SDID", SDID);
 
-                    using (SqlDataReader dr = sqlcmd.ExecuteReader())
+                    using (NpgsqlDataReader dr = sqlcmd.ExecuteReader())
                     {
                         while (dr.Read())
                         {
@@ -588,6 +591,48 @@ namespace Membership.Service.Services.SPService
                     ElementAcID = elementAc.ElementAcID,
                     VoAcmastID = elementAc.VoAcmastID
                 }).FirstOrDefault();
+        }
+
+        public DataReader Executereader(string sql)
+        {
+            DataTable table = new DataTable();
+            using (NpgsqlConnection conn = new NpgsqlConnection(Context.Database.GetConnectionString()))
+            {
+                conn.Open();
+                using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
+                using (NpgsqlDataReader dr = cmd.ExecuteReader())
+                {
+                    table.Load(dr);
+                }
+            }
+            return new DataReader(table);
+        }
+
+        public Database.Core.Domain.PartyMast GetPartyMastDet(string Name, string FLNo, string RLNo, string Email, string Add1, string MobileNo1, string MobileNo2, string AdharNo, DateTime Dt, int Type)
+        {
+            return Context.partyMast.AsNoTracking().Where(i => i.R == 0 && (i.MobileNo == MobileNo1 || i.PartyExtra.AadharIdNo == AdharNo)).FirstOrDefault() ?? new Database.Core.Domain.PartyMast();
+        }
+
+        public Membership.ViewModel.Models.MemberShipView GetMemshipView(string AcMastId)
+        {
+            return Context.Set<Database.Core.Domain.MemberShipView>().AsNoTracking().Where(i => i.AcMastId == AcMastId).Select(MemberShipView => new Membership.ViewModel.Models.MemberShipView
+            {
+                Name = MemberShipView.Name,
+                AcOpenDt = MemberShipView.AcOpenDt,
+                Accountk = MemberShipView.Accountk,
+                AmcStartDt = MemberShipView.AmcStartDt,
+                AmcEndDt = MemberShipView.AmcEndDt,
+                MemHdPfix = MemberShipView.MemHdPfix,
+                AcMastId = MemberShipView.AcMastId,
+                AcParentId = MemberShipView.AcParentId,
+                Account = MemberShipView.Account,
+                TradeCode = MemberShipView.TradeCode,
+            }).OrderByDescending(i => i.AmcEndDt).FirstOrDefault() ?? new Membership.ViewModel.Models.MemberShipView();
+        }
+
+        public string ConCatIntString(string First, string Second)
+        {
+            return (First ?? string.Empty).Trim() + (Second ?? string.Empty).Trim();
         }
 
 

@@ -1,5 +1,6 @@
 using Membership.Service.AadharService.AadharModel.Model;
 using Membership.ViewModel.Models;
+using Microsoft.Extensions.Configuration;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Security.Cryptography;
@@ -12,10 +13,12 @@ namespace Membership.Service.AadharService
     public class AadharService : IAadharService
     {
         private readonly Base.UIService.Http.ExternalHttpClient _externalHttpClient;
+        private readonly string _baseAddress;
        
-        public AadharService(Base.UIService.Http.ExternalHttpClient externalHttpClient)
+        public AadharService(Base.UIService.Http.ExternalHttpClient externalHttpClient, IConfiguration configuration)
         {
             _externalHttpClient = externalHttpClient;
+            _baseAddress = configuration["Aadhaar:BaseAddress"] ?? "https://api.gridlines.io";
         }
 
         public async Task<Membership.ViewModel.Models.AadhaarOTPResponse> GenerateOTP(string aadhaar)
@@ -25,7 +28,7 @@ namespace Membership.Service.AadharService
                 Aadhaar = aadhaar,
                 Consent = "Y"
             };
-            var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, $"https://api.gridlines.io/aadhaar-api/boson/generate-otp");
+            var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, $"{_baseAddress}/aadhaar-api/boson/generate-otp");
             httpRequestMessage.Headers.Add("Accept", "application/json");
             httpRequestMessage.Headers.Add("X-Auth-Type", "API-Key");
             httpRequestMessage.Headers.Add("X-API-Key", "YOUR_API_KEY");
@@ -46,7 +49,7 @@ namespace Membership.Service.AadharService
                 OTP = model.OTP,
                 ShareCode = "1234"
             };
-            var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, $"https://api.gridlines.io/aadhaar-api/boson/submit-otp");
+            var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, $"{_baseAddress}/aadhaar-api/boson/submit-otp");
             httpRequestMessage.Headers.Add("Accept", "application/json");
             httpRequestMessage.Headers.Add("X-Auth-Type", "API-Key");
             httpRequestMessage.Headers.Add("X-API-Key", "YOUR_API_KEY");
