@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# The test command: builds the solution and runs every test project.
+# The test command: installs and starts PostgreSQL when needed, then builds the solution and runs every test project.
 set -euo pipefail
 cd "$(dirname "$0")/.."
+bash scripts/postgres.sh
 dotnet test Membership.sln

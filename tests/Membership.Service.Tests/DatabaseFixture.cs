@@ -1,0 +1,47 @@
+using Database.Data;
+using Database.Data.DbTenant;
+using Membership.Service.AcMastServices;
+using Membership.Service.PartyMastServices.Map;
+using Membership.Service.Services.SPService;
+using Membership.Service.UnitOfWork;
+using Membership.ViewModel.Models;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Membership.Service.Tests
+{
+    // The services joined as the server joins them, on the database membership_test (env MEMBERSHIP_TEST_DB),
+    // which DatabaseSetup makes ready once for all tests.
+    public class DatabaseFixture
+    {
+        public ServiceProvider Services { get; }
+
+        public DatabaseFixture()
+        {
+            string connectionString = Environment.GetEnvironmentVariable("MEMBERSHIP_TEST_DB")
+                ?? "Host=127.0.0.1;Port=5432;Database=membership_test;Username=postgres;Password=postgres";
+            ServiceCollection services = new ServiceCollection();
+            services.AddSingleton<IConfiguration>(new ConfigurationBuilder()
+                .AddInMemoryCollection(new Dictionary<string, string> { ["Tenant:sdid"] = "1", ["Tenant:OrgName"] = "Test" }).Build());
+            services.AddDbContext<AcsampleDbContext>(o => o.UseNpgsql(connectionString));
+            services.AddDbContext<SelsatraTestDbContext>(o => o.UseNpgsql(connectionString));
+            services.AddDbContext<VelvevikDbContext>(o => o.UseNpgsql(connectionString));
+            services.AddDbContext<ApplicationIdentityDbContext>(o => o.UseNpgsql(connectionString));
+            services.AddScoped<ITenantGetter, TenantGetter>();
+            services.AddScoped<LoginModel>();
+            services.AddAutoMapper(cfg => { }, typeof(PartyMastMap).Assembly);
+            services.AddScoped<IAcMastUnitOfWork, AcMastUnitOfWork>();
+            services.AddScoped<IPartyMastUnitOfWork, PartyMastUnitOfWork>();
+            services.AddScoped<ISPService, Membership.Service.Services.SPService.SPService>();
+            services.AddScoped<IAcMastService, AcMastService>();
+            Services = services.BuildServiceProvider();
+
+            using IServiceScope scope = Services.CreateScope();
+            DatabaseSetup.Run(scope.ServiceProvider);
+        }
+    }
+
+    [CollectionDefinition("Database")]
+    public class DatabaseCollection : ICollectionFixture<DatabaseFixture> { }
+}
