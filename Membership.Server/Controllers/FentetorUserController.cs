@@ -1,0 +1,116 @@
+using Database.Core.Main;
+using Database.Data;
+using Membership.Service.FentetorUserServices;
+using Membership.ViewModel.Models;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Identity;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+using Radzen;
+
+namespace Membership.Server.Controllers
+{
+    // api/FentetorUser: UIServices/StaffUIService calls, and the Identity users and roles of SecurityService
+    // (Radzen template style: OData-shaped lists and "('id')" keys).
+    [Authorize]
+    [Route("api/FentetorUser")]
+    public class FentetorUserController : ControllerBase
+    {
+        private readonly IFentetorUserService fentetorUserService;
+        private readonly UserManager<ApplicationUser> userManager;
+
+        public FentetorUserController(IFentetorUserService fentetorUserService, UserManager<ApplicationUser> userManager)
+        {
+            this.fentetorUserService = fentetorUserService;
+            this.userManager = userManager;
+        }
+
+        [HttpGet("GetConfigSub")]
+        public List<ConfigSub> GetConfigSub() => fentetorUserService.GetConfigSub();
+
+        // The payment page checks the Razorpay signature in the browser with this secret.
+        [AllowAnonymous]
+        [HttpGet("GetPaymtSecret")]
+        public async Task<FentetorHost> GetPaymtSecret() => await fentetorUserService.GetPaymtSecret(Request.Host.Host);
+
+        [HttpGet("ApplicationRoles")]
+        public ODataServiceResult<ApplicationRole> GetRoles([FromServices] RoleManager<ApplicationRole> roleManager)
+        {
+            var roles = roleManager.Roles.ToList();
+            return new ODataServiceResult<ApplicationRole> { Count = roles.Count, Value = roles };
+        }
+
+        [HttpPost("ApplicationRoles")]
+        public async Task<IActionResult> CreateRole([FromBody] ApplicationRole role, [FromServices] RoleManager<ApplicationRole> roleManager)
+        {
+            var result = await roleManager.CreateAsync(role);
+            return result.Succeeded ? Ok(role) : BadRequest(result.Errors);
+        }
+
+        [HttpDelete("ApplicationRoles('{id}')")]
+        public async Task<IActionResult> DeleteRole(string id, [FromServices] RoleManager<ApplicationRole> roleManager)
+        {
+            var role = await roleManager.FindByIdAsync(id);
+            if (role == null)
+                return NotFound();
+            var result = await roleManager.DeleteAsync(role);
+            return result.Succeeded ? NoContent() : BadRequest(result.Errors);
+        }
+
+        [HttpGet("GetUserGrid")]
+        public ODataServiceResult<ApplicationUser> GetUsers()
+        {
+            var users = userManager.Users.OrderBy(u => u.UserName).ToList().Select(Plain).ToList();
+            return new ODataServiceResult<ApplicationUser> { Count = users.Count, Value = users };
+        }
+
+        [HttpPost("ApplicationUsers")]
+        public async Task<IActionResult> CreateUser([FromBody] ApplicationUser user)
+        {
+            user.UserName ??= user.Email;
+            var result = await userManager.CreateAsync(user, user.Password);
+            if (result.Succeeded)
+                result = await userManager.AddToRoleAsync(user, "Staff");
+            return result.Succeeded ? Ok(Plain(user)) : BadRequest(string.Join(", ", result.Errors.Select(e => e.Description)));
+        }
+
+        // Removes the Identity user and the staff (Digiusers) rows made for it by AddFentetorUser.
+        [HttpDelete("ApplicationUsers('{id}')")]
+        public async Task<IActionResult> DeleteUser(string id, [FromServices] SelsatraTestDbContext context)
+        {
+            var user = await userManager.FindByIdAsync(id);
+            if (user == null)
+                return NotFound();
+            var result = await userManager.DeleteAsync(user);
+            if (!result.Succeeded)
+                return BadRequest(string.Join(", ", result.Errors.Select(e => e.Description)));
+            var staffIds = context.Digiusers.Where(i => i.AspNetUsersID == id).Select(i => i.Id);
+            await context.Digiuserrole.Where(i => staffIds.Contains(i.FentetorUserid)).ExecuteDeleteAsync();
+            await context.Digiusers.Where(i => i.AspNetUsersID == id).ExecuteDeleteAsync();
+            return NoContent();
+        }
+
+        [HttpGet("GetFentetorUser/{id}")]
+        public async Task<IActionResult> GetUser(string id)
+        {
+            var user = await userManager.FindByIdAsync(id);
+            return user == null ? NotFound() : Ok(Plain(user));
+        }
+
+        [HttpPatch("ApplicationUsers('{id}')")]
+        public async Task<IActionResult> UpdateUser(string id, [FromBody] ApplicationUser data)
+        {
+            var user = await userManager.FindByIdAsync(id);
+            if (user == null)
+                return NotFound();
+            user.Name = data.Name;
+            user.Email = data.Email ?? user.Email;
+            user.PhoneNumber = data.PhoneNumber ?? user.PhoneNumber;
+            var result = await userManager.UpdateAsync(user);
+            return result.Succeeded ? Ok(Plain(user)) : BadRequest(string.Join(", ", result.Errors.Select(e => e.Description)));
+        }
+
+        // What the client sees of a user: no password hash or stamps.
+        private static ApplicationUser Plain(ApplicationUser u) => new ApplicationUser { Id = u.Id, UserName = u.UserName, Email = u.Email, Name = u.Name, PhoneNumber = u.PhoneNumber };
+    }
+}
