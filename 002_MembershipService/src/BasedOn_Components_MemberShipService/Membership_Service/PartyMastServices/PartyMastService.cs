@@ -211,18 +211,18 @@ namespace Membership.Service.PartyMastServices
                     model.loginModel.SecPfix = locSecs.Where(i => i.LocSecId == model.loginModel.ActiveSecId.ToString()).SingleOrDefault().BrPfix;
                 }
                 bool PartyMastExist = partyMastUnitOfWork.partyMast.AsNoTracking().Any(i => i.MobileNo == model.partyMast.MobileNo && i.R == 0);
-                bool AadharIdNoExists = PartyExtraRepository.AsNoTracking().Any(i => i.AadharIdNo == model.partyMast.AadharIdNo && i.R == 0);
+                bool AadharIdNoExists = PartyExtraRepository.AsNoTracking().Any(i => i.AadharIdNo == model.partyMast.PartyExtra.AadharIdNo && i.R == 0);
                 if (PartyMastExist)
                 {
                     result1.EntryResponse.IsValid = false;
-                    result1.EntryResponse.ErrorModel.Exceptions.Add(partyMast.MobileNo, "Mobile Number Already Exists");
-                    return null;
+                    result1.EntryResponse.ErrorModel.Exceptions.Add(model.partyMast.MobileNo, "Mobile Number Already Exists");
+                    return result1;
                 }
                 if (AadharIdNoExists)
                 {
                     result1.EntryResponse.IsValid = false;
-                    result1.EntryResponse.ErrorModel.Exceptions.Add(partyMast.PartyExtra.AadharIdNo, "AadharId Number Already Exists");
-                    return null;
+                    result1.EntryResponse.ErrorModel.Exceptions.Add(model.partyMast.PartyExtra.AadharIdNo, "AadharId Number Already Exists");
+                    return result1;
                 }
                 try
                 {

@@ -1,0 +1,121 @@
+using Base.ViewModel;
+using Database.Data;
+using Membership.Service.AcMastServices;
+using Membership.Service.BillMastServices;
+using Membership.Service.PartyMastServices;
+using Membership.ViewModel.Models;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Membership.Service.Tests
+{
+    // Registration through the services in the order the registration page calls them: the party, its cash bill,
+    // the member account, and the plan settings behind them.
+    [Collection("Database")]
+    public class RegistrationTests
+    {
+        private readonly DatabaseFixture fixture;
+        private static readonly UserModel User = new UserModel { SDID = "1" };
+
+        public RegistrationTests(DatabaseFixture fixture) => this.fixture = fixture;
+
+        private T Get<T>(IServiceScope scope) => scope.ServiceProvider.GetRequiredService<T>();
+
+        private static string Digits(int count) => DateTime.UtcNow.Ticks.ToString()[^count..];
+
+        // The page starts from GetPartyMastById("-1"), fills the form and posts it.
+        private static async Task<PartyMastModel> PostParty(IPartyMastService service, string mobile, string aadhaar)
+        {
+            PartyMastModel model = await service.GetPartyMastById("-1");
+            model.partyMast.Name = "Asha Rao";
+            model.partyMast.Pname = "Ramesh Rao";
+            model.partyMast.sex = "F";
+            model.partyMast.MobileNo = mobile;
+            model.partyMast.Email = "asha.rao@example.com";
+            model.partyMast.Add1 = "Tiger Circle";
+            model.partyMast.VillageId = "#PLACEV1";
+            model.partyMast.DesignationId = "#ITLIFE";
+            model.partyMast.PartyExtra.AadharIdNo = aadhaar;
+            return await service.PostPartyMast(model, User);
+        }
+
+        [Fact]
+        public async Task PostPartyMast_RefusesAnotherPartyWithTheSameMobileOrAadhaar()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            IPartyMastService service = Get<IPartyMastService>(scope);
+            string mobile = "8" + Digits(9), aadhaar = "5" + Digits(11);
+            Assert.True((await PostParty(service, mobile, aadhaar)).EntryResponse.IsValid);
+
+            PartyMastModel sameMobile = await PostParty(service, mobile, "6" + Digits(11));
+            Assert.False(sameMobile.EntryResponse.IsValid);
+            Assert.Equal("Mobile Number Already Exists", sameMobile.EntryResponse.ErrorModel.Exceptions[mobile]);
+
+            PartyMastModel sameAadhaar = await PostParty(service, "7" + Digits(9), aadhaar);
+            Assert.False(sameAadhaar.EntryResponse.IsValid);
+            Assert.Equal("AadharId Number Already Exists", sameAadhaar.EntryResponse.ErrorModel.Exceptions[aadhaar]);
+        }
+
+        [Fact]
+        public async Task CashBill_ThenAccount_GiveBalancedVouchersAndAMemberNumber()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            IBillMastServices bills = Get<IBillMastServices>(scope);
+            PartyMast party = (await PostParty(Get<IPartyMastService>(scope), "6" + Digits(9), "4" + Digits(11))).partyMast;
+
+            // PostBillmast on the page: the receipt, its vouchers, the member account, then the bill is linked to it.
+            BillMastModel model = new BillMastModel
+            {
+                BillMast = new BillMast
+                {
+                    Shift = 1,
+                    ItRef_F = new ItRef_F { ITMastId = "#ITLIFE", Amount = 1100, AmcStartDt = DateTime.UtcNow, AmcEndDt = DateTime.UtcNow.AddYears(99) },
+                    BillAdd = new BillAdd { DispPartyMastID = party.PartyMastId, StockAge = 1 },
+                    BillPayMode = new BillPayMode { PayCode = "C" },
+                    NarrationX = new NarrationX()
+                }
+            };
+            var response = await bills.PostBillMast(model, User);
+            Assert.True(response.IsValid);
+            model.BillMast.BillMastId = response.Id;
+            Assert.True((await bills.UpdateBillMast(model, User)).IsValid);
+
+            var account = await Get<IAcMastService>(scope).PostAcMast(new AcMastModel
+            {
+                EntryEnum = EntryEnum.Add,
+                acMast = new AcMast { PartyMastId = party.PartyMastId, Name = party.Name, MobileNo = party.MobileNo, DesignationId = "#ITLIFE", BillMastId = response.Id }
+            }, User);
+            Assert.True(account.IsValid);
+            model.BillMast.AcSubId = account.Id;
+            model.BillMast.NarrationX.Narration = "Membership Registration";
+            model.EntryEnum = EntryEnum.Update;
+            Assert.True((await bills.PostBillMast(model, User)).IsValid);
+
+            BillMast bill = await bills.GetBillMastByBillMastId(response.Id);
+            Assert.Equal((party.PartyMastId, "C", 1100m, 1100m, account.Id), (bill.BillAdd.DispPartyMastID, bill.BillPayMode.PayCode, bill.ItRef_F.Amount, bill.TotCr.Value, bill.AcSubId));
+            List<Database.Core.Domain.voucher> vouchers = Get<AcsampleDbContext>(scope).voucher.Where(i => i.BillMastId == response.Id).ToList();
+            Assert.Equal(3, vouchers.Count);
+            Assert.Equal(1100m, vouchers.Sum(i => i.Dr));
+            Assert.Equal(vouchers.Sum(i => i.Dr), vouchers.Sum(i => i.Cr));
+
+            Database.Core.Domain.AcMast member = Get<AcsampleDbContext>(scope).AcMast.Single(i => i.AcMastId == account.Id);
+            Assert.Equal("LM/" + member.Vcno.ToString().PadLeft(5, '0'), member.Account);
+            Assert.Equal("KRMSO/LM/" + member.Vcno, bill.ItRef_F.TradeCode);
+        }
+
+        [Fact]
+        public async Task PlanSettings_AreTheSeededPlansOfTheTenant()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            IPartyMastService service = Get<IPartyMastService>(scope);
+            MemShipAcNoSetting life = await service.GetMemShipAcNoSetting("#ITLIFE", "1", 1);
+            MemShipAcNoSetting annual = await service.GetMemShipAcNoSetting("#ITANNUAL", "1", 1);
+            Assert.Equal((1000m, 100m, (short)1, "#ACMEMLIFE"), (life.Amount, life.RegAmount, life.ProcessFlow, life.AcmastID));
+            Assert.Equal((500m, 50m, (short)2, "#ACMEMANNUAL"), (annual.Amount, annual.RegAmount, annual.ProcessFlow, annual.AcmastID));
+
+            List<MemShipAcNoSetting> plans = await service.GetMemShipAcNoSettingList("1", 1);
+            Assert.Equal(new[] { ("Annual Membership", 500m, 50m), ("Life Membership", 1000m, 100m) },
+                plans.Select(i => (i.ItmastName, i.Amount, i.RegAmount)).OrderBy(i => i.ItmastName));
+            Assert.Empty(await service.GetMemShipAcNoSettingList("2", 1));
+        }
+    }
+}
