@@ -3,4 +3,5 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 bash scripts/postgres.sh
-dotnet test Membership.sln
+dotnet build Membership.sln
+dotnet test Membership.sln --no-build
