@@ -197,7 +197,7 @@ namespace Membership.Client.Pages.Registration
                     OrderMastModel.PaymentId = paymentId;
                     OrderMastModel.PaySign = signature;
                     OrderMastModel.Extcode = orderId;
-                    OrderMastModel.PaymentStatus = 1;
+                    OrderMastModel.PaymentStatus = 2;
                     OrderMastModel.PayFee = PaymentDet.TotalAmt;
                     OrderMastModel.remark = "Successful";
                     OrderMastModel.EntryEnum = Base.ViewModel.EntryEnum.Update;
@@ -220,7 +220,7 @@ namespace Membership.Client.Pages.Registration
             OrderMastModel.PaymentId = payment_id;
             OrderMastModel.remark = "Reason :" + reason + ". Description :" + description;
             OrderMastModel.Extcode = order_id;
-            OrderMastModel.PaymentStatus = 2;
+            OrderMastModel.PaymentStatus = 1;
             OrderMastModel.EntryEnum = Base.ViewModel.EntryEnum.Update;
             await UIServices.PostOrderMast(OrderMastModel);
             DialogService.Close("Payment Failed, Try again!");
