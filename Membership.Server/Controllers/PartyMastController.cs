@@ -114,7 +114,9 @@ namespace Membership.Server.Controllers
             (await partyMastService.MemAreaListGrid(DistrictId, TalukId, AreaId)).ToDataResult(Request.Query);
 
         [HttpGet]
-        public async Task<DataResult<MemListGrid>> GetMemberFailedListGrid() => (await partyMastService.GetMemberFailedListGrid()).ToDataResult(Request.Query);
+        // The Payment Failed List shows registrations whose online payment failed (orders with PaymentStatus 1), as the dashboard's
+        // unsuccessful grid does; GetMemberFailedListGrid matches vouchers' AcHeadId (the plan account) to member accounts, so it lists every member.
+        public async Task<DataResult<MemListGrid>> GetMemberFailedListGrid() => (await partyMastService.GetMemFailedListGridTopList()).ToDataResult(Request.Query);
 
         [HttpGet]
         public async Task<DataResult<MemListGrid>> GetMemListGridTopList() => (await partyMastService.GetMemListGridTopList()).ToDataResult(Request.Query);

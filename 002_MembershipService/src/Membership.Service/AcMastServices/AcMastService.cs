@@ -850,16 +850,18 @@ namespace Membership.Service.AcMastServices
                     }
                     else
                     {
-                        MemberDiscount = acMastUnitOfWork.acMast.AsNoTracking().Where(i => i.AcMastId != model.acMast.AcMastId && i.PartyMastId == model.acMast.PartyMastId && i.IsClosed == 0).Single();
-
+                        MemberDiscount = acMastUnitOfWork.acMast.AsNoTracking().Where(i => i.AcMastId != model.acMast.AcMastId && i.PartyMastId == model.acMast.PartyMastId && i.IsClosed == 0).SingleOrDefault();
+                        if (MemberDiscount != null)
+                        {
                         MemberDiscount.IsClosed = model.acMast.IsClosed;
 
                         acMastUnitOfWork.acMast.Update(MemberDiscount);
                         acMastUnitOfWork.Complete();
+                        }
 
                       
 
-                        response.Id = MemberDiscount.AcMastId;
+                        response.Id = MemberDiscount?.AcMastId ?? model.acMast.AcMastId;
                         response.IsValid = true;
                     }
 

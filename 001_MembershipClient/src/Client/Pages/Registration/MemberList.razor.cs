@@ -210,7 +210,7 @@ namespace Membership.Client.Pages.Registration
             }
 
             RenderFragment<MemListGrid> registeredDateTemplate = data => cell =>
-                cell.AddContent(0, data.AmcStartDt.Value.ToString("dd/MM/yyyy"));
+                cell.AddContent(0, data.AmcStartDt?.ToString("dd/MM/yyyy"));
 
             grid.OpenComponent<RadzenDataGrid<MemListGrid>>(0);
             grid.AddComponentParameter(1, "ShowPagingSummary", true);

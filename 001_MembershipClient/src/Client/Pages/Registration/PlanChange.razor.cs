@@ -364,7 +364,7 @@ namespace Membership.Client.Pages.Registration
                     BillMastModel.BillMast.ItRef_F.AmcEndDt = x;
                 }
                 EntryResponse = await UIServices.PostBillMast(BillMastModel);
-                BillMastModel.BillMast.BillMastId = Id;
+                BillMastModel.BillMast.BillMastId = EntryResponse.Id;
                 if (EntryResponse.IsValid)
                 {
                     if (MemShipAcNoSetting.ProcessFlow == 1) //1- Automatic | 2 = Manual Approach

@@ -519,6 +519,8 @@ namespace Membership.Service.PartyMastServices
         {
             return await Task.FromResult(context.partyMast.Where(partymast => context.OrderMast.Where(ordermast => ordermast.PaymentStatus == 2).Select(ordermast => ordermast.PartymastId).Contains(partymast.PartyMastId) && partymast.R == 0 && partymast.mid == "BCUSTMAST#" && partymast.ParentId == "#C").Select(partymast => new MemListGrid
             {
+                Id = context.AcMast.Where(a => a.PartyMastId == partymast.PartyMastId && a.R == 0).Select(a => a.AcMastId).FirstOrDefault(),
+                AadharIdNo = partymast.PartyExtra.AadharIdNo,
                 Name = partymast.Name,
                 Email = partymast.Email,
                 MobileNo = partymast.MobileNo,
@@ -539,11 +541,24 @@ namespace Membership.Service.PartyMastServices
         }
         public async Task<IQueryable<MemListGrid>> MemAreaListGrid(string DistrictId, string TalukId, string AreaId)
         {
-            return await Task.FromResult(context.AreaMast.Where(a => a.DistrictId == DistrictId && a.TalukId == TalukId).Select(area => new MemListGrid
+            return await Task.FromResult(context.AcMast.Where(a => a.AcSuperId == "#ACMASSHARECAPITAL" && a.Type == 3 && a.R == 0)
+                .Join(context.partyMast, a => a.PartyMastId, p => p.PartyMastId, (a, p) => new { a, p })
+                .Join(context.Set<Database.Core.Domain.Village>(), h => h.p.VillageId, v => v.villageId, (h, v) => new { h.a, h.p, v })
+                .Where(h => h.v.DistrictId == DistrictId && h.v.talukid == TalukId && (string.IsNullOrEmpty(AreaId) || h.p.AreaId == AreaId))
+                .Select(h => new MemListGrid
             {
-                Name = area.Name,
-                Id = area.CodeNo,
-                R = area.R
+                Name = h.a.name,
+                Id = h.a.Account,
+                R = h.a.R,
+                Accountk = h.a.Accountk,
+                MobileNo = h.a.MobileNo,
+                Email = h.p.Email,
+                AadharIdNo = h.p.PartyExtra.AadharIdNo,
+                AreaId = h.p.AreaId,
+                Valaya = context.AllMast.Where(i => i.AllMastId == h.p.AreaId).Select(i => i.Name).FirstOrDefault(),
+                MemberPlan = context.ITMast.Where(i => i.ITMastId == h.a.DesignationId).Select(i => i.ItName).FirstOrDefault(),
+                TradeCode = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.AcMastId == h.a.AcMastId).Select(i => i.TradeCode).FirstOrDefault(),
+                CDt = h.a.CDT
             }));
         }
         public async Task<IQueryable<MemListGrid>> GetMemListGridByOcc(string OccupationId)
@@ -731,6 +746,7 @@ namespace Membership.Service.PartyMastServices
                     
             ";
             await EmailService.SendEmailAsync(PartyMastModel.partyMast.Email, "Membership Registration", Body);
+            response.IsValid = true;
             return response;
         }
         public async Task<EntryResponse> SendRejectMail(string Email, string Reason, UserModel userModel, string baseUrl)

@@ -950,15 +950,19 @@ namespace Membership.Service.BillMastServices
 
         public async Task<IQueryable<MemListGrid>> GetApprovalPendingList()
         {
-            var OrderMast = OrderMastRepository.GetAsQuery(i => i.R == 0 && i.T == 0 && i.VerifiedOn == null).OrderByDescending(j => j.ApprovedOn).Take(10)
-            .Join(PartyMastRepository.AsNoTracking(), order => order.PartymastId, party => party.PartyMastId, (order, party) => new { order, party })
+            var OrderMast = BillMastUnitOfWork.BillMast.AsNoTracking().Where(i => i.R == 0 && i.T == -1)
+            .Join(PartyMastRepository.AsNoTracking(), bill => bill.BillAdd.DispPartyMastID, party => party.PartyMastId, (bill, party) => new { bill, party })
             .Select(h => new MemListGrid
             {
-                PartyMastId = h.order.PartymastId,
-                PlanDetails = h.order.ItemName,
+                PartyMastId = h.party.PartyMastId,
+                PlanDetails = h.bill.ItRef_F.TradeCode,
                 AccountNo = h.party.PartyNo,
                 AccNames = h.party.Name,
                 Background = "row-yellow",
+                Name = h.party.Name, Add1 = h.party.Add1, Add2 = h.party.Add2, MobileNo = h.party.MobileNo, Email = h.party.Email,
+                Pname = h.party.Pname, Prelation = h.party.Prelation, Sex = h.party.sex, Post = h.party.post, PinCode = h.party.PinCode,
+                AadharIdNo = h.party.PartyExtra.AadharIdNo, AreaId = h.party.AreaId, BillMastId = h.bill.BillMastId, AcMastId = h.bill.AcSubId,
+                ItMastId = h.bill.ItRef_F.ITMastId, MemberPlan = context.ITMast.Where(i => i.ITMastId == h.bill.ItRef_F.ITMastId).Select(i => i.ItName).FirstOrDefault(),
             });
 
             return OrderMast;
@@ -966,15 +970,16 @@ namespace Membership.Service.BillMastServices
 
         public async Task<IQueryable<RejectMemList>> GetRejectMemList()
         {
-            var OrderMast = OrderMastRepository.GetAsQuery(i => i.R == 0 && i.T == 0 &&
-                (i.VerifiedOn != null || i.ApprovedOn != null) && (i.VerifyRejectedOn != null || i.ApproveRejectedOn != null)).
-                OrderByDescending(j => j.VerifyRejectedOn).Take(10).
+            var OrderMast = BillMastUnitOfWork.BillMast.AsNoTracking().Where(i => i.R == 0 && i.T == 1)
+                .Join(PartyMastRepository.AsNoTracking(), bill => bill.BillAdd.DispPartyMastID, party => party.PartyMastId, (bill, party) => new { bill, party }).
                 Select(j => new RejectMemList()
                 {
-                    PartyMastId = j.PartymastId,
-                    PlanDetails = j.ItemName,
-                    AccNames = j.VerifyDescription,
-
+                    PartyMastId = j.party.PartyMastId,
+                    PlanDetails = j.bill.ItRef_F.TradeCode,
+                    AccNames = j.bill.NarrationX.Narration,
+                    disppartymastid = j.party.PartyMastId, partyno = j.party.PartyNo, NAme = j.party.Name, dt = j.bill.Dt, billno = j.bill.BillNo, totcr = j.bill.TotCr,
+                    narration = j.bill.NarrationX.Narration, AadharIdno = j.party.PartyExtra.AadharIdNo, Email = j.party.Email, Mobileno = j.party.MobileNo,
+                    Plan = context.ITMast.Where(i => i.ITMastId == j.bill.ItRef_F.ITMastId).Select(i => i.ItName).FirstOrDefault(),
                 });
 
             return OrderMast;

@@ -95,7 +95,7 @@ public class EmailService(ApplicationIdentityDbContext context, ITenantGetter Te
         mm.IsBodyHtml = true;
         mm.To.Add(to);
 
-        SmtpClient smtpClient = new SmtpClient(smtp)
+        using SmtpClient smtpClient = new SmtpClient(smtp)
         {
             UseDefaultCredentials = false,
             EnableSsl = TenantGetter.ssl,

@@ -95,7 +95,6 @@ namespace Membership.Client.Pages.Registration
                 #region reg Section
                 EntryResponse = await UIServices.PostBillMast(BillMastModel);
                 BillMastModel.BillMast.BillMastId = EntryResponse.Id;
-                BillMastModel.BillMast.BillMastId = Id;
                 if (EntryResponse.IsValid)
                 {
                     if (MemShipAcNoSetting.ProcessFlow == 1)

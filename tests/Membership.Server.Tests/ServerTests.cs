@@ -1,0 +1,165 @@
+using System.Net;
+using System.Net.Http.Json;
+using ClosedXML.Excel;
+using Database.Core.Main;
+using Membership.ViewModel;
+using Membership.ViewModel.Models;
+using Radzen;
+
+namespace Membership.Server.Tests
+{
+    // The jobs from the API side, over the real server: each calls the URLs the client calls, as the client calls them.
+    [Collection("Server")]
+    public class ServerTests(ServerFixture server)
+    {
+        private const string Life = "#ITLIFE", Annual = "#ITANNUAL";
+
+        private static async Task<ApplicationAuthenticationState> CurrentUser(Browser browser) =>
+            await (await browser.Http.PostAsync("Account/CurrentUser", null)).Content.ReadFromJsonAsync<ApplicationAuthenticationState>();
+
+        // A grid's filter as Radzen writes it for "Name contains <text>".
+        private static string NameContains(string text) => $"x => ((x.Name ?? \"\").ToLower() ?? \"\").Contains(\"{text.ToLower()}\")";
+
+        private async Task<string> MailTo(string email)
+        {
+            for (int i = 0; i < 50 && server.MailsTo(email).Count == 0; i++)
+                await Task.Delay(100);
+            return server.MailsTo(email).LastOrDefault();
+        }
+
+        [Fact]
+        public async Task SignIn_SeededLoginIsAuthenticated_WrongPasswordRefused_StaffApiIs401WhenAnonymous()
+        {
+            Browser browser = server.Browser();
+            Assert.Equal(HttpStatusCode.Unauthorized, (await browser.Http.GetAsync("api/PartyMast/GetMemListGrid")).StatusCode);
+
+            HttpResponseMessage refused = await browser.Login(server.Setting("StaffLogin:UserName"), "wrong-password", "dashboard");
+            Assert.Equal(HttpStatusCode.Redirect, refused.StatusCode);
+            Assert.StartsWith("/login?error=", refused.Headers.Location.OriginalString);
+            Assert.False((await CurrentUser(browser)).IsAuthenticated);
+
+            HttpResponseMessage signedIn = await browser.Login(server.Setting("StaffLogin:UserName"), server.Setting("StaffLogin:Password"), "dashboard");
+            Assert.Equal(HttpStatusCode.Redirect, signedIn.StatusCode);
+            Assert.Equal("/dashboard", signedIn.Headers.Location.OriginalString);
+            ApplicationAuthenticationState state = await CurrentUser(browser);
+            Assert.True(state.IsAuthenticated);
+            Assert.Equal(server.Setting("StaffLogin:UserName"), state.Name);
+            Assert.Equal(HttpStatusCode.OK, (await browser.Http.GetAsync("api/PartyMast/GetMemListGrid")).StatusCode);
+        }
+
+        [Fact]
+        public async Task CashRegistration_GivesBillAccountMemberNumberAndCard_AndMailsTheCardLink()
+        {
+            Browser staff = await server.Staff();
+            Person person = await Pages.Register(staff.UI, Life, "Asha Rao");
+
+            BillMast bill = await staff.UI.GetBillMastById(person.AcMastId);
+            Assert.Equal((person.BillMastId, person.PartyMastId, "C", 1100m), (bill.BillMastId, bill.BillAdd.DispPartyMastID, bill.BillPayMode.PayCode, bill.ItRef_F.Amount));
+            AcMast account = Assert.Single(await staff.UI.GetMemPlanDet(person.PartyMastId));
+            Assert.Equal((person.AcMastId, Life), (account.AcMastId, account.DesignationId));
+            MemberShipView member = await staff.UI.GetMemIdData(person.Mobile, person.AcMastId);
+            Assert.Equal(("Asha Rao", "LM/" + member.vcno.ToString().PadLeft(5, '0'), "KRMSO/LM/" + member.vcno), (member.Name, member.Account, member.TradeCode));
+            PartyMast card = await staff.UI.GetIdCardDet(person.AcMastId);
+            Assert.Equal((person.AcMastId, "Asha Rao", person.Mobile, person.Aadhaar), (card.AcMastId, card.Name, card.MobileNo, card.PartyExtra.AadharIdNo));
+
+            string mail = await MailTo(person.Email);
+            Assert.Contains("Download Id Card", mail);
+            Assert.Contains($"IdCard?MobileNo={person.Mobile}", mail);
+        }
+
+        [Fact]
+        public async Task Edit_ChangesTheMember()
+        {
+            Browser staff = await server.Staff();
+            Person person = await Pages.Register(staff.UI, Life, "Bhavana Shetty");
+
+            await Pages.Edit(staff.UI, person.AcMastId, party => (party.Name, party.Add1) = ("Bhavana S Shetty", "Car Street"));
+
+            PartyMast party = (await staff.UI.GetPartyMastById(person.AcMastId)).partyMast;
+            Assert.Equal(("Bhavana S Shetty", "Car Street", person.Mobile), (party.Name, party.Add1, party.MobileNo));
+            Assert.Equal("Bhavana S Shetty", (await staff.UI.GetMemIdData(person.Mobile, person.AcMastId)).Name);
+        }
+
+        [Fact]
+        public async Task Approval_ApprovedGetsAnAccount_RejectedIsListedAndMailedTheReason()
+        {
+            Browser staff = await server.Staff();
+            Person approved = await Pages.Register(staff.UI, Annual, "Chetan Nayak");
+            Person rejected = await Pages.Register(staff.UI, Annual, "Deepa Kamath");
+            Assert.Empty(await staff.UI.GetMemPlanDet(approved.PartyMastId));
+
+            await Pages.Approve(staff.UI, await Pages.PendingRow(staff.UI, approved));
+            AcMast account = Assert.Single(await staff.UI.GetMemPlanDet(approved.PartyMastId));
+            Assert.Equal(Annual, account.DesignationId);
+            Assert.StartsWith("HO/AM/", (await staff.UI.GetMemIdData(approved.Mobile, account.AcMastId)).Account);
+            Assert.Null(await Pages.PendingRow(staff.UI, approved));
+
+            await Pages.Reject(staff.UI, await Pages.PendingRow(staff.UI, rejected), "Not a member of the community");
+            Assert.Null(await Pages.PendingRow(staff.UI, rejected));
+            Assert.Empty(await staff.UI.GetMemPlanDet(rejected.PartyMastId));
+            RejectMemList row = Assert.Single(await staff.UI.GetRejectMemList(new LoadDataArgs { Filter = $"x => x.Mobileno == \"{rejected.Mobile}\"" }));
+            Assert.Equal(("Deepa Kamath", rejected.Email, 550m), (row.NAme, row.Email, row.totcr));
+            Assert.Contains("Reason: Not a member of the community", await MailTo(rejected.Email));
+        }
+
+        [Fact]
+        public async Task Renewal_ExtendsThePlan_AndPlanChangeToALowerPriorityIsRefused()
+        {
+            Browser staff = await server.Staff();
+            Person person = await Pages.Register(staff.UI, Life, "Ganesh Bhat");
+            BillMast first = await staff.UI.GetBillMastById(person.AcMastId);
+
+            await Pages.Renew(staff.UI, person, Life);
+            BillMast renewal = await staff.UI.GetBillMastById(person.AcMastId);
+            Assert.NotEqual(first.BillMastId, renewal.BillMastId);
+            Assert.Equal(first.ItRef_F.AmcEndDt, renewal.ItRef_F.AmcStartDt);
+            Assert.Equal(first.ItRef_F.AmcEndDt.Value.AddYears(99), renewal.ItRef_F.AmcEndDt);
+
+            // The refusal is the page's own test of PlanPriority (1 life, 2 annual): a life member can't move to annual,
+            // an annual member can move to life.
+            Assert.True(await Pages.PlanChangeRefused(staff.UI, person, Annual));
+            Person annual = await Pages.Register(staff.UI, Annual, "Harini Pai");
+            await Pages.Approve(staff.UI, await Pages.PendingRow(staff.UI, annual));
+            annual.AcMastId = (await staff.UI.GetMemPlanDet(annual.PartyMastId)).Single().AcMastId;
+            Assert.False(await Pages.PlanChangeRefused(staff.UI, annual, Life));
+        }
+
+        [Fact]
+        public async Task Lists_FilterAndPage()
+        {
+            Browser staff = await server.Staff();
+            await Pages.Register(staff.UI, Life, "Listed Anand");
+            await Pages.Register(staff.UI, Life, "Listed Bindu");
+            LoadDataArgs args = new LoadDataArgs { Filter = NameContains("listed"), Top = 1, Skip = 1, OrderBy = "Name desc" };
+
+            foreach (DataResult<MemListGrid> list in new[] { await staff.UI.GetMemListGrid(args), await staff.UI.GetMemPendingListGrid(args),
+                await staff.UI.MemAreaListGrid(args, "#PLACED219", "#PLACET3162", "#AREA1") })
+            {
+                Assert.Equal(2, list.Count);
+                Assert.Equal("Listed Anand", Assert.Single(list.Value).Name);
+            }
+        }
+
+        [Fact]
+        public async Task AreaExport_CsvAndExcelHoldTheMember()
+        {
+            Browser staff = await server.Staff();
+            Person person = await Pages.Register(staff.UI, Life, "Exported Kavya");
+            Query query = new Query { Filter = NameContains("exported"), Expand = "", Select = "Name,MobileNo,Email,AadharIdNo,Accountk,MemberPlan" };
+
+            await staff.UI.ExportCompanydetsToCSV(query, "Member Area list", "#PLACED219", "#PLACET3162", "#AREA1");
+            HttpResponseMessage csv = await staff.Http.GetAsync(staff.Navigation.Uri);
+            Assert.Equal("text/csv", csv.Content.Headers.ContentType.MediaType);
+            string[] lines = (await csv.Content.ReadAsStringAsync()).Split("\r\n");
+            Assert.Equal(2, lines.Length);
+            Assert.StartsWith("\"Name\",\"MobileNo\",\"Email\",\"AadharIdNo\"", lines[0]);
+            Assert.StartsWith($"\"Exported Kavya\",\"{person.Mobile}\",\"{person.Email}\",\"{person.Aadhaar}\"", lines[1]);
+
+            await staff.UI.ExportCompanydetsToExcel(query, "Member Area list", "#PLACED219", "#PLACET3162", "#AREA1");
+            using XLWorkbook workbook = new XLWorkbook(await staff.Http.GetStreamAsync(staff.Navigation.Uri));
+            IXLWorksheet sheet = workbook.Worksheet(1); // the client's Excel URL carries no filter: every member of the area
+            Assert.Equal(("Name", "MobileNo"), (sheet.Cell(1, 1).GetString(), sheet.Cell(1, 2).GetString()));
+            Assert.Contains(sheet.RowsUsed(), row => row.Cell(1).GetString() == "Exported Kavya" && row.Cell(2).GetString() == person.Mobile);
+        }
+    }
+}
