@@ -252,7 +252,7 @@ namespace Membership.Client.Pages.Registration
         [JSInvokable]
         public async Task GetFailedStatus(string description, string reason, string order_id, string payment_id)
         {
-            OrderMastModel.PaymentId = payment_id; OrderMastModel.remark = "Reason :" + reason + ". Description :" + description; OrderMastModel.Extcode = order_id; OrderMastModel.PaymentStatus = 2; OrderMastModel.EntryEnum = EntryEnum.Modified;
+            OrderMastModel.PaymentId = payment_id; OrderMastModel.remark = "Reason :" + reason + ". Description :" + description; OrderMastModel.Extcode = order_id; OrderMastModel.PaymentStatus = 1; OrderMastModel.EntryEnum = EntryEnum.Modified;
             await UIServices.PostOrderMast(OrderMastModel);
             DialogService.Close("Payment Failed, Try again!");
         }
@@ -479,7 +479,7 @@ namespace Membership.Client.Pages.Registration
             {
                 OrderMastModel.OrderStatus = 1;
                 OrderMastModel.DeliStatus = 1;
-                OrderMastModel.PaymentStatus = 1;
+                OrderMastModel.PaymentStatus = 2;
                 OrderMastModel.EntryEnum = EntryEnum.Modified;
                 EntryResponse = await UIServices.PostOrderMast(OrderMastModel);
                 if (EntryResponse.IsValid)

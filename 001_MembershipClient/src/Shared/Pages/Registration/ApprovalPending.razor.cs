@@ -183,8 +183,8 @@ namespace Membership.Client.Pages.Registration
         {
             RegType = "Staff";
             // Ensure parameters are properly encoded to avoid errors with special characters
-            var MobileNo = Uri.EscapeDataString(AcMastModel.acMast.MobileNo);
-            var AcMastId = Uri.EscapeDataString(BillMastModel.BillMast.AcSubId);
+            var MobileNo = Uri.EscapeDataString(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(AcMastModel.acMast.MobileNo)));
+            var AcMastId = Uri.EscapeDataString(AcMastModel.acMast.AcMastId);
             var encodedRegType = Uri.EscapeDataString(RegType);
 
             navigationManager.NavigateTo($"GenAuthIdCard?MobileNo={MobileNo}&AcMastId={AcMastId}&RegType={encodedRegType}", false);

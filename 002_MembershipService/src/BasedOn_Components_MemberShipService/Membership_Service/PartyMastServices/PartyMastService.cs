@@ -665,6 +665,7 @@ namespace Membership.Service.PartyMastServices
             return await Task.FromResult(context.AcMast.AsNoTracking().Where(AcMast => AcMast.AcSuperId == "#ACMASSHARECAPITAL" && AcMast.Type == 3).Select(AcMast => new MemListGrid
             {
                 Id = AcMast.Account,
+                PartyMastId = AcMast.PartyMastId,
                 Name = AcMast.name,
                 Email = AcMast.Email,
                 MobileNo = AcMast.MobileNo,
