@@ -64,7 +64,7 @@ namespace Membership.Server.Tests
 
             string mail = await MailTo(person.Email);
             Assert.Contains("Download Id Card", mail);
-            Assert.Contains($"IdCard?MobileNo={person.Mobile}", mail);
+            Assert.Contains($"IdCard?MobileNo={Uri.EscapeDataString(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(person.Mobile)))}", mail); // as the card page reads it
         }
 
         [Fact]

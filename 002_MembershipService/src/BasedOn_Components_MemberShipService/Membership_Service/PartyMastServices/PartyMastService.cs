@@ -713,11 +713,13 @@ namespace Membership.Service.PartyMastServices
         {
             EntryResponse response = new EntryResponse();
             string url;
+            // The card page reads the mobile, Aadhaar and payment id base64-encoded.
+            Func<string, string> Encode = value => Uri.EscapeDataString(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(value ?? "")));
             if (PartyMastModel.partyMast.RegType == "EndUser")
             {
-                url = "https://" + baseUrl + $"/GenEndUserIdCard?MobileNo={PartyMastModel.partyMast.MobileNo}" +
-                                              $"&&AadharIdNo={PartyMastModel.partyMast.AadharIdNo}" +
-                                              $"&&PaymentId={PartyMastModel.partyMast.ExtCode}" +
+                url = "https://" + baseUrl + $"/GenEndUserIdCard?MobileNo={Encode(PartyMastModel.partyMast.MobileNo)}" +
+                                              $"&&AadharIdNo={Encode(PartyMastModel.partyMast.AadharIdNo)}" +
+                                              $"&&PaymentId={Encode(PartyMastModel.partyMast.ExtCode)}" +
                                               $"&&RegType={PartyMastModel.partyMast.RegType}" +
                                               $"&&AcMastId={PartyMastModel.partyMast.AcMastId}";
                 string hlink = String.Format("<a href=\"{0}\">{1}</a>", url, "Download Id Card");
@@ -727,8 +729,8 @@ namespace Membership.Service.PartyMastServices
             }
             else
             {
-                url = "https://" + baseUrl + $"/GenEndUserIdCard?MobileNo={PartyMastModel.partyMast.MobileNo}" +
-                                              $"&&AadharIdNo={PartyMastModel.partyMast.AadharIdNo}" +
+                url = "https://" + baseUrl + $"/GenEndUserIdCard?MobileNo={Encode(PartyMastModel.partyMast.MobileNo)}" +
+                                              $"&&AadharIdNo={Encode(PartyMastModel.partyMast.AadharIdNo)}" +
                                               $"&&RegType={PartyMastModel.partyMast.RegType}";
                 string hlink = String.Format("<a href=\"{0}\">{1}</a>", url, "Download Id Card");
 
