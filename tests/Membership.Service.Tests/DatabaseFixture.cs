@@ -18,7 +18,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Membership.Service.Tests
 {
     // The services joined as the server joins them, on the database membership_test (env MEMBERSHIP_TEST_DB),
-    // which DatabaseSetup makes ready once for all tests.
+    // made afresh and set up by DatabaseSetup once for all tests.
     public class DatabaseFixture
     {
         public ServiceProvider Services { get; }
@@ -27,6 +27,15 @@ namespace Membership.Service.Tests
         {
             string connectionString = Environment.GetEnvironmentVariable("MEMBERSHIP_TEST_DB")
                 ?? "Host=127.0.0.1;Port=5432;Database=membership_test;Username=postgres;Password=postgres";
+            ModelConventions.UseLegacyTimestamps(); // before Npgsql first reads its switches
+            // Each run begins on a fresh database, so it always has the tables of the current model.
+            Npgsql.NpgsqlConnectionStringBuilder database = new Npgsql.NpgsqlConnectionStringBuilder(connectionString);
+            using (Npgsql.NpgsqlConnection connection = new Npgsql.NpgsqlConnection(new Npgsql.NpgsqlConnectionStringBuilder(connectionString) { Database = "postgres" }.ConnectionString))
+            {
+                connection.Open();
+                foreach (string sql in new[] { $"DROP DATABASE IF EXISTS {database.Database} WITH (FORCE)", $"CREATE DATABASE {database.Database}" })
+                    new Npgsql.NpgsqlCommand(sql, connection).ExecuteNonQuery();
+            }
             ServiceCollection services = new ServiceCollection();
             services.AddSingleton<IConfiguration>(new ConfigurationBuilder()
                 .AddInMemoryCollection(new Dictionary<string, string> { ["Tenant:sdid"] = "1", ["Tenant:OrgName"] = "Test" }).Build());
