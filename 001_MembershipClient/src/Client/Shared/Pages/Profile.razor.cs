@@ -58,7 +58,6 @@ namespace Membership.Client.Pages
       }
       public async Task Load()
         {
-          user.Name = "RRRRR";
         }
 
         protected string oldPassword = "";
@@ -166,6 +165,57 @@ namespace Membership.Client.Pages
                                     nameColumnBuilder.CloseComponent();
                                 }));
                                 nameRowBuilder.CloseComponent();
+                            }));
+                            formBuilder.CloseComponent();
+                            formBuilder.AddMarkupContent(70, "\r\n                    ");
+                            formBuilder.OpenComponent<RadzenStack>(71);
+                            formBuilder.AddComponentParameter(72, "style", "margin: 1rem 0; max-width: 50%");
+                            formBuilder.AddAttribute(73, "ChildContent", (RenderFragment)(passwordsBuilder =>
+                            {
+                                passwordsBuilder.OpenComponent<RadzenFormField>(74);
+                                passwordsBuilder.AddComponentParameter(75, "Text", "Current password");
+                                passwordsBuilder.AddAttribute(76, "ChildContent", (RenderFragment)(oldPasswordBuilder =>
+                                {
+                                    oldPasswordBuilder.OpenComponent<RadzenPassword>(77);
+                                    oldPasswordBuilder.AddComponentParameter(78, "Name", "OldPassword");
+                                    oldPasswordBuilder.AddComponentParameter(79, "Value", oldPassword);
+                                    oldPasswordBuilder.AddComponentParameter(80, "ValueChanged", EventCallback.Factory.Create<string>(this, value => { oldPassword = value; }));
+                                    oldPasswordBuilder.AddComponentParameter(81, "ValueExpression", (Expression<Func<string>>)(() => oldPassword));
+                                    oldPasswordBuilder.CloseComponent();
+                                }));
+                                passwordsBuilder.CloseComponent();
+                                passwordsBuilder.OpenComponent<RadzenFormField>(82);
+                                passwordsBuilder.AddComponentParameter(83, "Text", "New password");
+                                passwordsBuilder.AddAttribute(84, "ChildContent", (RenderFragment)(newPasswordBuilder =>
+                                {
+                                    newPasswordBuilder.OpenComponent<RadzenPassword>(85);
+                                    newPasswordBuilder.AddComponentParameter(86, "Name", "NewPassword");
+                                    newPasswordBuilder.AddComponentParameter(87, "Value", newPassword);
+                                    newPasswordBuilder.AddComponentParameter(88, "ValueChanged", EventCallback.Factory.Create<string>(this, value => { newPassword = value; }));
+                                    newPasswordBuilder.AddComponentParameter(89, "ValueExpression", (Expression<Func<string>>)(() => newPassword));
+                                    newPasswordBuilder.CloseComponent();
+                                }));
+                                passwordsBuilder.CloseComponent();
+                                passwordsBuilder.OpenComponent<RadzenFormField>(90);
+                                passwordsBuilder.AddComponentParameter(91, "Text", "Confirm password");
+                                passwordsBuilder.AddAttribute(92, "ChildContent", (RenderFragment)(confirmPasswordBuilder =>
+                                {
+                                    confirmPasswordBuilder.OpenComponent<RadzenPassword>(93);
+                                    confirmPasswordBuilder.AddComponentParameter(94, "Name", "ConfirmPassword");
+                                    confirmPasswordBuilder.AddComponentParameter(95, "Value", confirmPassword);
+                                    confirmPasswordBuilder.AddComponentParameter(96, "ValueChanged", EventCallback.Factory.Create<string>(this, value => { confirmPassword = value; }));
+                                    confirmPasswordBuilder.AddComponentParameter(97, "ValueExpression", (Expression<Func<string>>)(() => confirmPassword));
+                                    confirmPasswordBuilder.CloseComponent();
+                                }));
+                                passwordsBuilder.AddAttribute(98, "Helper", (RenderFragment)(compareBuilder =>
+                                {
+                                    compareBuilder.OpenComponent<RadzenCompareValidator>(99);
+                                    compareBuilder.AddComponentParameter(100, "Value", newPassword);
+                                    compareBuilder.AddComponentParameter(101, "Component", "ConfirmPassword");
+                                    compareBuilder.AddComponentParameter(102, "Text", "Passwords should be the same");
+                                    compareBuilder.CloseComponent();
+                                }));
+                                passwordsBuilder.CloseComponent();
                             }));
                             formBuilder.CloseComponent();
                             formBuilder.AddMarkupContent(60, "\r\n                    ");

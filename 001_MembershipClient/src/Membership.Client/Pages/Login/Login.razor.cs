@@ -114,8 +114,9 @@ public class Login : ComponentBase
                     form.CloseComponent();
 
                     form.OpenComponent<RadzenLogin>(40);
-                    form.AddAttribute(41, "AllowResetPassword", false);
+                    form.AddAttribute(41, "AllowResetPassword", true);
                     form.AddAttribute(42, "AllowRegister", false);
+                    form.AddAttribute(43, "ResetPassword", EventCallback.Factory.Create<string>(this, async userName => await DialogService.OpenAsync<ResetPassword>("Reset password")));
                     form.CloseComponent();
                 }));
                 column.CloseComponent();
