@@ -75,7 +75,7 @@ namespace Membership.Client.Pages.Registration
         protected override async Task OnInitializedAsync()
         {
             partyMastModel = new PartyMastModel() { partyMast = new PartyMast() };
-            new BillMastModel().BillMast = new BillMast();
+            BillMastModel = new BillMastModel() { BillMast = new BillMast() { BillAdd = new BillAdd(), ItRef_F = new ItRef_F(), BillPayMode = new BillPayMode(), NarrationX = new NarrationX() } };
             OrderMastModel = new OrderMast();
             DataList = await UIServices.GetSdid();
             if (DataList != null && DataList.Count >= 2)
@@ -114,7 +114,7 @@ namespace Membership.Client.Pages.Registration
                 MemShipAcNoSetting = await UIServices.GetMemShipAcNoSetting(BillMastModel.BillMast.ItRef_F.ITMastId, Sdid, 1);
 
                 var itemRef = BillMastModel.BillMast.ItRef_F;
-                itemRef.AmcStartDt = itemRef.AmcEndDt;
+                itemRef.AmcStartDt = MemberShipView.AmcEndDt;
                 itemRef.AmcEndDt = itemRef.AmcStartDt.Value
                     .AddDays((double)MemShipAcNoSetting.DD.Value)
                     .AddMonths((int)MemShipAcNoSetting.MM.Value)
@@ -133,7 +133,7 @@ namespace Membership.Client.Pages.Registration
                     OrderMastModel.Extcode = res.OrderId;
                     if (OrderMastModel.Extcode != "")
                     {
-                        ((BaseViewModel)partyMastModel).EntryEnum = EntryEnum.Edit;
+                        ((BaseViewModel)OrderMastModel).EntryEnum = EntryEnum.Edit;
                         OrderMastModel.OrderMastId = EntryResponse.Id;
                         EntryResponse = await UIServices.PostOrderMast(OrderMastModel);
                         if (EntryResponse.IsValid)
