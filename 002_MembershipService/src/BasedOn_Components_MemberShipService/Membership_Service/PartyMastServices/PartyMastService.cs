@@ -525,6 +525,8 @@ namespace Membership.Service.PartyMastServices
                 Email = partymast.Email,
                 MobileNo = partymast.MobileNo,
                 CDt = partymast.CDt,
+                MemberPlan = context.AcMast.Where(a => a.PartyMastId == partymast.PartyMastId && a.R == 0).Select(a => context.ITMast.Where(i => i.ITMastId == a.DesignationId).Select(i => i.ItName).FirstOrDefault()).FirstOrDefault(),
+                TradeCode = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == partymast.PartyMastId).Select(i => i.TradeCode).FirstOrDefault(),
 
             }).OrderByDescending(partymast => partymast.CDt).Take(10));
         }
