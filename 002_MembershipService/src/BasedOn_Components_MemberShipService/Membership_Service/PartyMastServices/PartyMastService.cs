@@ -527,15 +527,23 @@ namespace Membership.Service.PartyMastServices
                 CDt = partymast.CDt,
                 MemberPlan = context.AcMast.Where(a => a.PartyMastId == partymast.PartyMastId && a.R == 0).Select(a => context.ITMast.Where(i => i.ITMastId == a.DesignationId).Select(i => i.ItName).FirstOrDefault()).FirstOrDefault(),
                 TradeCode = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == partymast.PartyMastId).Select(i => i.TradeCode).FirstOrDefault(),
+                AmcStartDt = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == partymast.PartyMastId).Select(i => i.AmcStartDt).FirstOrDefault(),
 
-            }).OrderByDescending(partymast => partymast.CDt).Take(10));
+            }).OrderByDescending(partymast => partymast.CDt));
         }
         public async Task<IQueryable<MemListGrid>> GetMemExpiryList(DateTime FromDt, DateTime ToDt, string Message)
         {
             var entries = context.partyExtra;
             return await Task.FromResult(entries.Where(PartyExtra => PartyExtra.R == 0 && ((PartyExtra.IdExpiryDt >= FromDt && PartyExtra.IdExpiryDt <= ToDt))).Select(acmast => new MemListGrid
             {
-                AadharIdNo = acmast.AadharIdNo
+                AadharIdNo = acmast.AadharIdNo,
+                Name = context.partyMast.Where(p => p.PartyMastId == acmast.PartyMastId).Select(p => p.Name).FirstOrDefault(),
+                MobileNo = context.partyMast.Where(p => p.PartyMastId == acmast.PartyMastId).Select(p => p.MobileNo).FirstOrDefault(),
+                Email = context.partyMast.Where(p => p.PartyMastId == acmast.PartyMastId).Select(p => p.Email).FirstOrDefault(),
+                MemberPlan = context.AcMast.Where(a => a.PartyMastId == acmast.PartyMastId && a.R == 0).Select(a => context.ITMast.Where(i => i.ITMastId == a.DesignationId).Select(i => i.ItName).FirstOrDefault()).FirstOrDefault(),
+                TradeCode = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == acmast.PartyMastId).Select(i => i.TradeCode).FirstOrDefault(),
+                AmcStartDt = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == acmast.PartyMastId).Select(i => i.AmcStartDt).FirstOrDefault(),
+                AmcEndDt = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == acmast.PartyMastId).Select(i => i.AmcEndDt).FirstOrDefault()
             }));
 
 
@@ -671,7 +679,8 @@ namespace Membership.Service.PartyMastServices
                 Name = AcMast.name,
                 Email = AcMast.Email,
                 MobileNo = AcMast.MobileNo,
-                Amount = AcMast.Amount.ToString()
+                Amount = AcMast.Amount.ToString(),
+                CDt = AcMast.CDT
 
             }));
         }
