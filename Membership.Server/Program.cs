@@ -58,7 +58,8 @@ builder.Services.AddScoped(sp =>
     {
         Id = user?.FindFirst("id")?.Value,
         username = user?.Identity?.Name,
-        SDID = sp.GetRequiredService<ITenantGetter>().sdid
+        SDID = sp.GetRequiredService<ITenantGetter>().sdid,
+        Remarks = sp.GetRequiredService<IConfiguration>()["Tenant:Terms"] // the registration form's terms and conditions
     };
 });
 builder.Services.AddScoped<LoginModel>();

@@ -28,7 +28,7 @@ namespace Membership.Server.Controllers
             {
                 var result = await signInManager.PasswordSignInAsync(username, password, false, false);
                 if (result.Succeeded)
-                    return Redirect("~/" + redirectUrl?.TrimStart('/'));
+                    return Redirect("~/" + (string.IsNullOrEmpty(redirectUrl) ? "dashboard" : redirectUrl.TrimStart('/')));
             }
             var error = Uri.EscapeDataString("Invalid user or password");
             return Redirect(string.IsNullOrEmpty(redirectUrl) ? $"~/login?error={error}" : $"~/login?error={error}&redirectUrl={Uri.EscapeDataString(redirectUrl)}");
@@ -69,7 +69,7 @@ namespace Membership.Server.Controllers
         [HttpPost]
         public async Task<IActionResult> ResetPassword(string userName)
         {
-            var user = await userManager.FindByNameAsync(userName ?? "");
+            var user = await userManager.FindByEmailAsync(userName ?? ""); // the reset dialog sends the user's e-mail
             if (user == null)
                 return BadRequest("Invalid user name.");
 

@@ -44,7 +44,7 @@ namespace Membership.Server.Controllers
         public async Task<IActionResult> CreateRole([FromBody] ApplicationRole role, [FromServices] RoleManager<ApplicationRole> roleManager)
         {
             var result = await roleManager.CreateAsync(role);
-            return result.Succeeded ? Ok(role) : BadRequest(result.Errors);
+            return result.Succeeded ? Ok(role) : Error(result);
         }
 
         [HttpDelete("ApplicationRoles('{id}')")]
@@ -71,7 +71,7 @@ namespace Membership.Server.Controllers
             var result = await userManager.CreateAsync(user, user.Password);
             if (result.Succeeded)
                 result = await userManager.AddToRoleAsync(user, "Staff");
-            return result.Succeeded ? Ok(Plain(user)) : BadRequest(string.Join(", ", result.Errors.Select(e => e.Description)));
+            return result.Succeeded ? Ok(Plain(user)) : Error(result);
         }
 
         // Removes the Identity user and the staff (Digiusers) rows made for it by AddFentetorUser.
@@ -107,8 +107,12 @@ namespace Membership.Server.Controllers
             user.Email = data.Email ?? user.Email;
             user.PhoneNumber = data.PhoneNumber ?? user.PhoneNumber;
             var result = await userManager.UpdateAsync(user);
-            return result.Succeeded ? Ok(Plain(user)) : BadRequest(string.Join(", ", result.Errors.Select(e => e.Description)));
+            return result.Succeeded ? Ok(Plain(user)) : Error(result);
         }
+
+        // Identity's refusal in the shape Radzen's ReadAsync reads: {"error":{"message":...}}.
+        private IActionResult Error(IdentityResult result) =>
+            BadRequest(new { error = new { message = string.Join(", ", result.Errors.Select(e => e.Description)) } });
 
         // What the client sees of a user: no password hash or stamps.
         private static ApplicationUser Plain(ApplicationUser u) => new ApplicationUser { Id = u.Id, UserName = u.UserName, Email = u.Email, Name = u.Name, PhoneNumber = u.PhoneNumber };

@@ -75,7 +75,7 @@ namespace Membership.Server.Controllers
         public async Task<BillMast> GetBillMastById(string Id) => await billMastServices.GetBillMastById(Id);
 
         [AllowAnonymous]
-        [HttpGet("{PartyMastId}")]
+        [HttpGet("{PartyMastId?}")]
         public async Task<BillAdd> GetIdStatus(string PartyMastId) => await billMastServices.GetIdStatus(PartyMastId);
 
         [AllowAnonymous]

@@ -121,12 +121,13 @@ namespace Membership.Server.Tests
             return person;
         }
 
-        // Registration.GenerateIdCard: the card's data, then the mail that links to it.
+        private static string Base64(string text) => Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
+
+        // Registration.GenerateIdCard: the card's data, then the mail that links to it (values encoded).
         private static async Task SendIdCard(UIServices ui, string acMastId, string RegType)
         {
-            PartyMastModel partyMastModel = new PartyMastModel { partyMast = await ui.GetIdCardDet(acMastId) };
-            partyMastModel.partyMast.RegType = RegType;
-            Valid(await ui.SendMailToGetIdCard(partyMastModel));
+            PartyMast party = await ui.GetIdCardDet(acMastId);
+            Valid(await ui.SendMailToGetIdCard(new PartyMastModel { partyMast = new PartyMast { Email = party.Email, MobileNo = Base64(party.MobileNo), AadharIdNo = Base64(party.PartyExtra.AadharIdNo), RegType = RegType, AcMastId = party.AcMastId } }));
         }
 
         // Registration (AuthReg/{AcMastId}/Edit): the member loaded, changed and "Update".
@@ -151,14 +152,23 @@ namespace Membership.Server.Tests
         public static async Task<MemListGrid> PendingRow(UIServices ui, Person person) =>
             (await ui.GetApprovalPendingList(new LoadDataArgs { Top = 10, Skip = 0 })).Value.SingleOrDefault(i => i.MobileNo == person.Mobile);
 
-        // ApprovalPending.OnApproveClick on a new member's row.
+        // ApprovalPending.OnApproveClick on a row: a renewal of the member's account, or a new member.
         public static async Task Approve(UIServices ui, MemListGrid res)
         {
             AcMastModel AcMastModel = new AcMastModel { acMast = new AcMast() };
             BillMastModel BillMastModel = NewBill(null);
             PartyMastModel PartyMastModel = new PartyMastModel { partyMast = new PartyMast() };
             MemShipAcNoSetting MemShipAc = await ui.GetMemShipAcNoSetting(res.ItMastId, await Sdid(ui), 1);
-            Assert.Null(await ui.GetAcmastRecord(MemShipAc.AcmastID, res.PartyMastId)); // "RegPlanChange": the account is opened
+            AcMast check = await ui.GetAcmastRecord(MemShipAc.AcmastID, res.PartyMastId);
+            if (check != null) // "RegRenewal"
+            {
+                (AcMastModel.acMast.BillMastId, BillMastModel.BillMast.AcSubId) = (res.BillMastId, check.AcMastId);
+                await ApproveBill(ui, BillMastModel, AcMastModel.acMast.BillMastId);
+                BillMastModel.BillMast.Shift = 1;
+                BillMastModel.EntryEnum = EntryEnum.Update;
+                await ui.PostBillMast(BillMastModel);
+                return;
+            }
             if (!string.IsNullOrEmpty(res.AreaId))
                 AcMastModel.acMast.RefAcmastId = (await ui.GetValayaList()).First(i => i.AllMastId == res.AreaId).RefNo;
             AcMast acMast = AcMastModel.acMast;
@@ -174,14 +184,19 @@ namespace Membership.Server.Tests
             AcMastModel.EntryEnum = EntryEnum.Update;
             Valid(await ui.PostAcMast(AcMastModel));
 
+            await ApproveBill(ui, BillMastModel, acMast.BillMastId);
+            await PostBillMast(ui, BillMastModel, PartyMastModel);
+        }
+
+        private static async Task ApproveBill(UIServices ui, BillMastModel BillMastModel, string BillMastId)
+        {
             BillMastModel.BillMast.AcHeadId = string.Empty;
-            BillMastModel.BillMast.BillMastId = acMast.BillMastId;
-            EntryResponse = Valid(await ui.UpdateBillMast(BillMastModel));
+            BillMastModel.BillMast.BillMastId = BillMastId;
+            EntryResponse EntryResponse = Valid(await ui.UpdateBillMast(BillMastModel));
             BillMastModel.BillMast.BillMastId = EntryResponse.Id;
             BillMastModel.BillMast.T = 0;
             BillMastModel.BillMast.NarrationX.Narration = "Approved";
             BillMastModel.BillMast.BillAdd.StockAge = 1;
-            await PostBillMast(ui, BillMastModel, PartyMastModel);
         }
 
         // ApprovalPending.OnCancelClick, a refund head chosen and the reason typed, then btnContinueClick.
@@ -245,12 +260,13 @@ namespace Membership.Server.Tests
             Assert.Contains(MembershipPlan, i => i.ITMastId == ItMastId);
             BillMastModel.BillMast.ItRef_F.ITMastId = MemShipAcNoSetting.ITMastId;
             MemShipAcNoSetting = await ui.GetMemShipAcNoSetting(BillMastModel.BillMast.ItRef_F.ITMastId, Sdid, BillMastModel.BillMast.Shift);
-            Assert.Equal((short)ProcessFlow.StandAloneProcess, MemShipAcNoSetting.ProcessFlow);
-            BillMastModel.BillMast.T = 0;
+            BillMastModel.BillMast.T = (short)(MemShipAcNoSetting.ProcessFlow == 2 ? -1 : 0);
             BillMast billMast = await ui.GetBillMastById(PlanList.First().AcMastId);
             Period(BillMastModel.BillMast.ItRef_F, billMast.ItRef_F.AmcEndDt.Value, MemShipAcNoSetting);
             EntryResponse = Valid(await ui.PostBillMast(BillMastModel));
             BillMastModel.BillMast.BillMastId = EntryResponse.Id;
+            if (MemShipAcNoSetting.ProcessFlow == 2)
+                return; // "Approval Pending"
             BillMastModel.BillMast.AcHeadId = string.Empty;
             EntryResponse = Valid(await ui.UpdateBillMast(BillMastModel));
             BillMastModel.BillMast.BillMastId = EntryResponse.Id;
@@ -258,9 +274,21 @@ namespace Membership.Server.Tests
             BillMastModel.EntryEnum = EntryEnum.Modified;
             Valid(await ui.PostBillMast(BillMastModel));
 
-            string Base64(string text) => Convert.ToBase64String(Encoding.UTF8.GetBytes(text)); // GenerateIdCard
             (partyMastModel.partyMast.MobileNo, partyMastModel.partyMast.AadharIdNo, partyMastModel.partyMast.RegType) = (Base64(person.Mobile), Base64(person.Aadhaar), Base64(RegType));
             Valid(await ui.SendMailToGetIdCard(partyMastModel));
+        }
+
+        // Registration (AuthReg/{PartyMastId}/PendingList), cash, "Continue": a member with an account has it updated.
+        public static async Task<EntryResponse> Continue(UIServices ui, Person person, string ItMastId)
+        {
+            PartyMastModel partyMastModel = await ui.GetPartyMastByPartymastId(person.PartyMastId);
+            AcMastModel acMastModel = new AcMastModel { acMast = new AcMast { DesignationId = ItMastId } };
+            await ui.GetMemShipAcNoSetting(ItMastId, await Sdid(ui), 1);
+            PartyModel PartyModel = await ui.GetPartyMastByNo(partyMastModel.partyMast.MobileNo, partyMastModel.partyMast.PartyExtra.AadharIdNo);
+            Assert.False(string.IsNullOrEmpty(PartyModel.AcMastId), "the page would open a second account");
+            partyMastModel.EntryEnum = EntryEnum.Edited;
+            acMastModel.acMast.PartyMastId = PartyModel.PartyMastId;
+            return Valid(await ui.UpdatePending(acMastModel));
         }
 
         // PlanChange.OnSubmit (RegPlanChange): whether the page refuses the plan chosen, from what the server gives it.

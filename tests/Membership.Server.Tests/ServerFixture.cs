@@ -1,4 +1,5 @@
 using Base.UIService.Http;
+using Membership.Client;
 using Membership.Client.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Hosting;
@@ -69,12 +70,14 @@ namespace Membership.Server.Tests
         public HttpClient Http { get; }
         public Navigation Navigation { get; }
         public UIServices UI { get; }
+        public SecurityService Security { get; }
 
         public Browser(HttpClient http)
         {
             Http = http;
             Navigation = new Navigation(http.BaseAddress);
             UI = new UIServices(new MyHttpClient(new ClientFactory(http)), http, Navigation);
+            Security = new SecurityService(Navigation, new ClientFactory(http));
         }
 
         // The login page's form post (RadzenLogin fields) to "account/login?redirectUrl=...".

@@ -3,6 +3,7 @@ using System.Net.Http.Json;
 using ClosedXML.Excel;
 using Database.Core.Main;
 using Membership.ViewModel;
+using Membership.Client.Services;
 using Membership.ViewModel.Models;
 using Radzen;
 
@@ -20,12 +21,16 @@ namespace Membership.Server.Tests
         // A grid's filter as Radzen writes it for "Name contains <text>".
         private static string NameContains(string text) => $"x => ((x.Name ?? \"\").ToLower() ?? \"\").Contains(\"{text.ToLower()}\")";
 
-        private async Task<string> MailTo(string email)
+        private async Task<string> MailTo(string email, int count = 1)
         {
-            for (int i = 0; i < 50 && server.MailsTo(email).Count == 0; i++)
+            for (int i = 0; i < 50 && server.MailsTo(email).Count < count; i++)
                 await Task.Delay(100);
             return server.MailsTo(email).LastOrDefault();
         }
+
+        // The mobile number a mailed card link carries, decoded as the card page decodes it.
+        private static string LinkMobile(string mail) =>
+            System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(Uri.UnescapeDataString(System.Text.RegularExpressions.Regex.Match(mail, "MobileNo=([^&\"]*)").Groups[1].Value)));
 
         [Fact]
         public async Task SignIn_SeededLoginIsAuthenticated_WrongPasswordRefused_StaffApiIs401WhenAnonymous()
@@ -38,13 +43,30 @@ namespace Membership.Server.Tests
             Assert.StartsWith("/login?error=", refused.Headers.Location.OriginalString);
             Assert.False((await CurrentUser(browser)).IsAuthenticated);
 
-            HttpResponseMessage signedIn = await browser.Login(server.Setting("StaffLogin:UserName"), server.Setting("StaffLogin:Password"), "dashboard");
+            HttpResponseMessage signedIn = await browser.Login(server.Setting("StaffLogin:UserName"), server.Setting("StaffLogin:Password"), ""); // the public menu's "Staff Login"
             Assert.Equal(HttpStatusCode.Redirect, signedIn.StatusCode);
             Assert.Equal("/dashboard", signedIn.Headers.Location.OriginalString);
+            Assert.Equal("/MemberList", (await browser.Login(server.Setting("StaffLogin:UserName"), server.Setting("StaffLogin:Password"), "MemberList")).Headers.Location.OriginalString);
             ApplicationAuthenticationState state = await CurrentUser(browser);
             Assert.True(state.IsAuthenticated);
             Assert.Equal(server.Setting("StaffLogin:UserName"), state.Name);
             Assert.Equal(HttpStatusCode.OK, (await browser.Http.GetAsync("api/PartyMast/GetMemListGrid")).StatusCode);
+        }
+
+        [Fact]
+        public async Task StaffUser_RefusedPasswordShowsIdentitysMessage_ResetFindsTheUserByEmail()
+        {
+            Browser staff = await server.Staff();
+            string name = "clerk" + new Person("").Mobile;
+            ApplicationUser user = new ApplicationUser { UserName = name, Name = "Clerk", Email = name + "@staff.test", Password = "abc", ConfirmPassword = "abc" };
+            Exception refused = await Assert.ThrowsAnyAsync<Exception>(() => staff.Security.CreateUser(user));
+            Assert.StartsWith("Passwords must be at least 6 characters.", refused.Message);
+
+            user.Password = user.ConfirmPassword = "Clerk@12345";
+            Assert.Equal(name, (await staff.Security.CreateUser(user)).UserName);
+            await server.Browser().Security.ResetPassword(user.Email);
+            string password = System.Text.RegularExpressions.Regex.Match(await MailTo(user.Email), "<b>(.*)</b>").Groups[1].Value;
+            Assert.Equal("/dashboard", (await server.Browser().Login(name, password, "")).Headers.Location.OriginalString);
         }
 
         [Fact]
@@ -64,7 +86,8 @@ namespace Membership.Server.Tests
 
             string mail = await MailTo(person.Email);
             Assert.Contains("Download Id Card", mail);
-            Assert.Contains($"IdCard?MobileNo={Uri.EscapeDataString(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(person.Mobile)))}", mail); // as the card page reads it
+            Assert.Equal(person.Mobile, LinkMobile(mail)); // as the card page reads it
+            Assert.Equal(server.Setting("Tenant:Terms"), (await staff.UI.GetSdid())[1]); // the form's terms and conditions
         }
 
         [Fact]
@@ -93,6 +116,9 @@ namespace Membership.Server.Tests
             Assert.Equal(Annual, account.DesignationId);
             Assert.StartsWith("HO/AM/", (await staff.UI.GetMemIdData(approved.Mobile, account.AcMastId)).Account);
             Assert.Null(await Pages.PendingRow(staff.UI, approved));
+            DateOnly today = DateOnly.FromDateTime(DateTime.UtcNow); // the Membership Due List: an annual membership ends in a year
+            DataResult<MemListGrid> due = await staff.UI.GetMemExpiryList(new LoadDataArgs(), today.AddYears(1).AddDays(-7), today.AddYears(1).AddDays(7), null);
+            Assert.Contains(due.Value, i => i.MobileNo == approved.Mobile);
 
             await Pages.Reject(staff.UI, await Pages.PendingRow(staff.UI, rejected), "Not a member of the community");
             Assert.Null(await Pages.PendingRow(staff.UI, rejected));
@@ -114,6 +140,7 @@ namespace Membership.Server.Tests
             Assert.NotEqual(first.BillMastId, renewal.BillMastId);
             Assert.Equal(first.ItRef_F.AmcEndDt, renewal.ItRef_F.AmcStartDt);
             Assert.Equal(first.ItRef_F.AmcEndDt.Value.AddYears(99), renewal.ItRef_F.AmcEndDt);
+            Assert.Equal(person.Mobile, LinkMobile(await MailTo(person.Email, 2))); // the renewal's card link
 
             // The refusal is the page's own test of PlanPriority (1 life, 2 annual): a life member can't move to annual,
             // an annual member can move to life.
@@ -122,6 +149,31 @@ namespace Membership.Server.Tests
             await Pages.Approve(staff.UI, await Pages.PendingRow(staff.UI, annual));
             annual.AcMastId = (await staff.UI.GetMemPlanDet(annual.PartyMastId)).Single().AcMastId;
             Assert.False(await Pages.PlanChangeRefused(staff.UI, annual, Life));
+
+            // An annual renewal waits for approval; approved, the bill stays on the member's account and the end date moves on.
+            BillMast annualBill = await staff.UI.GetBillMastById(annual.AcMastId);
+            await Pages.Renew(staff.UI, annual, Annual);
+            await Pages.Approve(staff.UI, await Pages.PendingRow(staff.UI, annual));
+            Assert.Single(await staff.UI.GetMemPlanDet(annual.PartyMastId));
+            Assert.Equal(annualBill.ItRef_F.AmcEndDt.Value.AddYears(1), (await staff.UI.GetMemIdData(annual.Mobile, annual.AcMastId)).AmcEndDt);
+        }
+
+        [Fact]
+        public async Task PendingListContinue_UpdatesTheMembersOwnAccount()
+        {
+            Browser staff = await server.Staff();
+            Person person = await Pages.Register(staff.UI, Life, "Ishaan Hegde");
+            Assert.Equal(person.AcMastId, (await Pages.Continue(staff.UI, person, Life)).Id);
+            Assert.Single(await staff.UI.GetMemPlanDet(person.PartyMastId));
+        }
+
+        [Fact]
+        public async Task CardLookup_UnknownMemberFindsNothing()
+        {
+            UIServices ui = server.Browser().UI; // Member Login (gencard) -> DownloadIdCard.Load, as the page calls them
+            Assert.Empty(await ui.GetIdInf("9000000001", ""));
+            PartyAll party = await ui.GetPartyInf("9000000001");
+            Assert.Null(await ui.GetIdStatus(party.PartyMastId));
         }
 
         [Fact]
@@ -133,7 +185,7 @@ namespace Membership.Server.Tests
             LoadDataArgs args = new LoadDataArgs { Filter = NameContains("listed"), Top = 1, Skip = 1, OrderBy = "Name desc" };
 
             foreach (DataResult<MemListGrid> list in new[] { await staff.UI.GetMemListGrid(args), await staff.UI.GetMemPendingListGrid(args),
-                await staff.UI.MemAreaListGrid(args, "#PLACED219", "#PLACET3162", "#AREA1") })
+                await staff.UI.MemAreaListGrid(args, "#PLACED219", "#PLACET3162", "#AREA1"), await staff.UI.MemAreaListGrid(args, "#PLACED219", null, null) })
             {
                 Assert.Equal(2, list.Count);
                 Assert.Equal("Listed Anand", Assert.Single(list.Value).Name);

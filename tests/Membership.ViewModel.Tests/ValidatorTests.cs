@@ -48,6 +48,17 @@ namespace Membership.ViewModel.Tests
         }
 
         [Fact]
+        public void PartyMast_requires_the_registration_forms_starred_fields_and_a_valid_email()
+        {
+            var validator = new PartyMastModelValidator();
+            var party = new PartyMast { Name = "Ravi", Pname = "Mohan", Prelation = "S", sex = "M", MobileNo = "9876543210", Add1 = "Car Street", VillageId = "#PLACEV1", Email = "ravi@example.com", PartyExtra = new PartyExtra { AadharIdNo = "123412341234" } };
+            Assert.Empty(Errors(validator, new PartyMastModel { partyMast = party }));
+
+            (party.Name, party.Email, party.PartyExtra.AadharIdNo) = ("", "ravi", "1234");
+            Assert.Equal(new[] { "partyMast.Name:Required", "partyMast.PartyExtra.AadharIdNo:Enter 12 digit Adhar Number", "partyMast.Email:Invalid Email" }, Errors(validator, new PartyMastModel { partyMast = party }));
+        }
+
+        [Fact]
         public void Alldbmast_requires_name_and_value()
         {
             var validator = new AlldbmastValidator();

@@ -949,7 +949,7 @@ namespace Membership.Service.AcMastServices
         {
             EntryResponse response = new EntryResponse();
 
-            var MemShipAcNoSetting = await GetMemShipAcNoSetting(model.acMast.salute, userModel.SDID, 1);
+            var MemShipAcNoSetting = await GetMemShipAcNoSetting(model.acMast.DesignationId, userModel.SDID, 1);
 
             DateTime serverDt = DateTime.UtcNow;
 
@@ -962,7 +962,7 @@ namespace Membership.Service.AcMastServices
             AcMast.AcSuperId = AcMastDet.AcSuperId;
             AcMast.AcActId = AcMastDet.AcActId;
             AcMast.AcOpenDt = serverDt;
-            AcMast.DesignationId = model.acMast.salute;
+            AcMast.DesignationId = model.acMast.DesignationId;
             acMastUnitOfWork.acMast.Update(AcMast);
             acMastUnitOfWork.Complete();
 

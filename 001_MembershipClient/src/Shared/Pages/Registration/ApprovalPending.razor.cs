@@ -87,6 +87,7 @@ namespace Membership.Client.Pages.Registration
             {
                 RegType = "RegRenewal";
                 AcMastModel.acMast.BillMastId = res.BillMastId;
+                BillMastModel.BillMast.AcSubId = check.AcMastId; // the renewal bill stays on the member's account
             }
             else { RegType = "RegPlanChange"; }
 

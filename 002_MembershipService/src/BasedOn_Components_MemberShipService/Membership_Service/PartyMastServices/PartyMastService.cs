@@ -534,7 +534,7 @@ namespace Membership.Service.PartyMastServices
         public async Task<IQueryable<MemListGrid>> GetMemExpiryList(DateTime FromDt, DateTime ToDt, string Message)
         {
             var entries = context.partyExtra;
-            return await Task.FromResult(entries.Where(PartyExtra => PartyExtra.R == 0 && ((PartyExtra.IdExpiryDt >= FromDt && PartyExtra.IdExpiryDt <= ToDt))).Select(acmast => new MemListGrid
+            return await Task.FromResult(entries.Where(PartyExtra => PartyExtra.R == 0 && context.Set<Database.Core.Domain.MemberShipView>().Any(i => i.PartyMastId == PartyExtra.PartyMastId && i.AmcEndDt >= FromDt && i.AmcEndDt <= ToDt)).Select(acmast => new MemListGrid
             {
                 AadharIdNo = acmast.AadharIdNo,
                 Name = context.partyMast.Where(p => p.PartyMastId == acmast.PartyMastId).Select(p => p.Name).FirstOrDefault(),
@@ -554,7 +554,7 @@ namespace Membership.Service.PartyMastServices
             return await Task.FromResult(context.AcMast.Where(a => a.AcSuperId == "#ACMASSHARECAPITAL" && a.Type == 3 && a.R == 0)
                 .Join(context.partyMast, a => a.PartyMastId, p => p.PartyMastId, (a, p) => new { a, p })
                 .Join(context.Set<Database.Core.Domain.Village>(), h => h.p.VillageId, v => v.villageId, (h, v) => new { h.a, h.p, v })
-                .Where(h => h.v.DistrictId == DistrictId && h.v.talukid == TalukId && (string.IsNullOrEmpty(AreaId) || h.p.AreaId == AreaId))
+                .Where(h => h.v.DistrictId == DistrictId && (string.IsNullOrEmpty(TalukId) || h.v.talukid == TalukId) && (string.IsNullOrEmpty(AreaId) || h.p.AreaId == AreaId))
                 .Select(h => new MemListGrid
             {
                 Name = h.a.name,
@@ -697,7 +697,8 @@ namespace Membership.Service.PartyMastServices
                            name = h.PartyMast.Name,
                            MobileNo = h.PartyMast.MobileNo,
                            AadharIdNo = h.PartyExtra.AadharIdNo,
-                           PartyMastId = h.PartyMast.PartyMastId
+                           PartyMastId = h.PartyMast.PartyMastId,
+                           AcMastId = context.AcMast.Where(a => a.PartyMastId == h.PartyMast.PartyMastId && a.R == 0).Select(a => a.AcMastId).FirstOrDefault()
                        });
 
             return await Task.FromResult(Entries.FirstOrDefault());
@@ -724,8 +725,8 @@ namespace Membership.Service.PartyMastServices
         {
             EntryResponse response = new EntryResponse();
             string url;
-            // The card page reads the mobile, Aadhaar and payment id base64-encoded.
-            Func<string, string> Encode = value => Uri.EscapeDataString(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(value ?? "")));
+            // The pages send the mobile, Aadhaar and payment id base64-encoded, as the card page reads them.
+            Func<string, string> Encode = value => Uri.EscapeDataString(value ?? "");
             if (PartyMastModel.partyMast.RegType == "EndUser")
             {
                 url = "https://" + baseUrl + $"/GenEndUserIdCard?MobileNo={Encode(PartyMastModel.partyMast.MobileNo)}" +
@@ -844,7 +845,7 @@ namespace Membership.Service.PartyMastServices
                  context.partyExtra.AsNoTracking()
                         .Where(i => i.AadharIdNo == MobileNo && i.R == 0)
                         .Select(i => i.partymast)
-                        .SingleOrDefault(); var PartyMastId = PartyMast.PartyMastId;
+                        .SingleOrDefault(); if (PartyMast == null) return spout; var PartyMastId = PartyMast.PartyMastId;
 
             var getMobileNo = context.partyMast
       .FirstOrDefault(p => p.MobileNo == MobileNo && p.R == 0);
@@ -893,7 +894,7 @@ namespace Membership.Service.PartyMastServices
                 AreaCode = PartyAll.AreaCode,
                 AreaId=PartyAll.AreaId,
             }).FirstOrDefault();
-            return Query;
+            return Query ?? new PartyAll { PartyMastId = string.Empty }; // nothing found: the card page reads PartyMastId before its own check
 
         }
         public Database.Core.Domain.PhotoMast PostPhotoMast(PartyMastModel partyMastModel, UserModel userModel)

@@ -33,7 +33,10 @@ namespace Membership.Client.Pages.Registration
             partyMastModel.partyMast = await UIServices.GetIdCardDet(BillMastModel.BillMast.AcSubId);
             partyMastModel.partyMast.RegType = RegType;
             partyMastModel.partyMast.ExtCode = PaymentId;
-            var mapres = await UIServices.SendMailToGetIdCard(partyMastModel);
+            MobileNo = Convert.ToBase64String(Encoding.UTF8.GetBytes(partyMastModel.partyMast.MobileNo));
+            AadharIdNo =  Convert.ToBase64String(Encoding.UTF8.GetBytes(partyMastModel.partyMast.PartyExtra.AadharIdNo));
+            // The mailed card link carries the values encoded, as PlanChange.GenerateIdCard sends them.
+            var mapres = await UIServices.SendMailToGetIdCard(new PartyMastModel { partyMast = new PartyMast { Email = partyMastModel.partyMast.Email, MobileNo = MobileNo, AadharIdNo = AadharIdNo, RegType = RegType, ExtCode = PaymentId, AcMastId = partyMastModel.partyMast.AcMastId } });
             if (mapres.IsValid)
             {
                 await DialogService.Alert("The Email has been sent to the User", "Success");
@@ -42,9 +45,6 @@ namespace Membership.Client.Pages.Registration
             {
                 await DialogService.Alert("The Email not sent", "Failed");
             }
-
-            MobileNo = Convert.ToBase64String(Encoding.UTF8.GetBytes(partyMastModel.partyMast.MobileNo));
-            AadharIdNo =  Convert.ToBase64String(Encoding.UTF8.GetBytes(partyMastModel.partyMast.PartyExtra.AadharIdNo));
 
             if ((RegType == "Staff" || RegType == "PendingList" || RegType == "New" || RegType == "Edit") && RegPath == "AuthReg")
             {
