@@ -534,7 +534,7 @@ namespace Membership.Service.PartyMastServices
         public async Task<IQueryable<MemListGrid>> GetMemExpiryList(DateTime FromDt, DateTime ToDt, string Message)
         {
             var entries = context.partyExtra;
-            return await Task.FromResult(entries.Where(PartyExtra => PartyExtra.R == 0 && context.Set<Database.Core.Domain.MemberShipView>().Any(i => i.PartyMastId == PartyExtra.PartyMastId && i.AmcEndDt >= FromDt && i.AmcEndDt <= ToDt)).Select(acmast => new MemListGrid
+            return await Task.FromResult(entries.Where(PartyExtra => PartyExtra.R == 0 && context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == PartyExtra.PartyMastId).Max(i => i.AmcEndDt) >= FromDt && context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == PartyExtra.PartyMastId).Max(i => i.AmcEndDt) <= ToDt).Select(acmast => new MemListGrid
             {
                 AadharIdNo = acmast.AadharIdNo,
                 Name = context.partyMast.Where(p => p.PartyMastId == acmast.PartyMastId).Select(p => p.Name).FirstOrDefault(),
@@ -543,7 +543,7 @@ namespace Membership.Service.PartyMastServices
                 MemberPlan = context.AcMast.Where(a => a.PartyMastId == acmast.PartyMastId && a.R == 0).Select(a => context.ITMast.Where(i => i.ITMastId == a.DesignationId).Select(i => i.ItName).FirstOrDefault()).FirstOrDefault(),
                 TradeCode = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == acmast.PartyMastId).Select(i => i.TradeCode).FirstOrDefault(),
                 AmcStartDt = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == acmast.PartyMastId).Select(i => i.AmcStartDt).FirstOrDefault(),
-                AmcEndDt = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == acmast.PartyMastId).Select(i => i.AmcEndDt).FirstOrDefault()
+                AmcEndDt = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == acmast.PartyMastId).Max(i => i.AmcEndDt)
             }));
 
 
