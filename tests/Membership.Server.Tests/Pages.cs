@@ -160,43 +160,35 @@ namespace Membership.Server.Tests
             PartyMastModel PartyMastModel = new PartyMastModel { partyMast = new PartyMast() };
             MemShipAcNoSetting MemShipAc = await ui.GetMemShipAcNoSetting(res.ItMastId, await Sdid(ui), 1);
             AcMast check = await ui.GetAcmastRecord(MemShipAc.AcmastID, res.PartyMastId);
-            if (check != null) // "RegRenewal"
-            {
-                (AcMastModel.acMast.BillMastId, BillMastModel.BillMast.AcSubId) = (res.BillMastId, check.AcMastId);
-                await ApproveBill(ui, BillMastModel, AcMastModel.acMast.BillMastId);
-                BillMastModel.BillMast.Shift = 1;
-                BillMastModel.EntryEnum = EntryEnum.Update;
-                await ui.PostBillMast(BillMastModel);
-                return;
-            }
-            if (!string.IsNullOrEmpty(res.AreaId))
-                AcMastModel.acMast.RefAcmastId = (await ui.GetValayaList()).First(i => i.AllMastId == res.AreaId).RefNo;
             AcMast acMast = AcMastModel.acMast;
-            (acMast.Name, acMast.Add1, acMast.Add2, acMast.AcMastId, acMast.BillMastId, acMast.DesignationId, acMast.Email, acMast.MobileNo) =
-                (res.Name, res.Add1, res.Add2, res.AcMastId, res.BillMastId, res.ItMastId, res.Email, res.MobileNo);
-            (acMast.PartyMastId, acMast.Pname, acMast.Prelation, acMast.sex, acMast.Post, acMast.PinCode) = (res.PartyMastId, res.Pname, res.Prelation, res.Sex, res.Post, res.PinCode);
-            EntryResponse EntryResponse = await ui.PostAcMast(AcMastModel);
-            BillMastModel.BillMast.AcSubId = EntryResponse.Id;
-            AcMast AcHead = await ui.GetAcmastDet(EntryResponse.Id);
-            (PartyMastModel.partyMast.MemId, PartyMastModel.partyMast.MemHdId, PartyMastModel.partyMast.MobileNo) = (AcHead.AcMastId, AcHead.AcParentId, AcHead.MobileNo);
-            Valid(EntryResponse);
-            (acMast.PartyMastId, acMast.AcMastId, acMast.IsClosed) = (AcHead.PartyMastId, EntryResponse.Id, 1);
-            AcMastModel.EntryEnum = EntryEnum.Update;
-            Valid(await ui.PostAcMast(AcMastModel));
+            EntryResponse EntryResponse;
+            if (check != null) // "RegRenewal": the bill stays on the member's account
+                (acMast.BillMastId, BillMastModel.BillMast.AcSubId) = (res.BillMastId, check.AcMastId);
+            else // "RegPlanChange": the account is opened
+            {
+                if (!string.IsNullOrEmpty(res.AreaId))
+                    acMast.RefAcmastId = (await ui.GetValayaList()).First(i => i.AllMastId == res.AreaId).RefNo;
+                (acMast.Name, acMast.Add1, acMast.Add2, acMast.AcMastId, acMast.BillMastId, acMast.DesignationId, acMast.Email, acMast.MobileNo) =
+                    (res.Name, res.Add1, res.Add2, res.AcMastId, res.BillMastId, res.ItMastId, res.Email, res.MobileNo);
+                (acMast.PartyMastId, acMast.Pname, acMast.Prelation, acMast.sex, acMast.Post, acMast.PinCode) = (res.PartyMastId, res.Pname, res.Prelation, res.Sex, res.Post, res.PinCode);
+                EntryResponse = await ui.PostAcMast(AcMastModel);
+                BillMastModel.BillMast.AcSubId = EntryResponse.Id;
+                AcMast AcHead = await ui.GetAcmastDet(EntryResponse.Id);
+                (PartyMastModel.partyMast.MemId, PartyMastModel.partyMast.MemHdId, PartyMastModel.partyMast.MobileNo) = (AcHead.AcMastId, AcHead.AcParentId, AcHead.MobileNo);
+                Valid(EntryResponse);
+                (acMast.PartyMastId, acMast.AcMastId, acMast.IsClosed) = (AcHead.PartyMastId, EntryResponse.Id, 1);
+                AcMastModel.EntryEnum = EntryEnum.Update;
+                Valid(await ui.PostAcMast(AcMastModel));
+            }
 
-            await ApproveBill(ui, BillMastModel, acMast.BillMastId);
-            await PostBillMast(ui, BillMastModel, PartyMastModel);
-        }
-
-        private static async Task ApproveBill(UIServices ui, BillMastModel BillMastModel, string BillMastId)
-        {
             BillMastModel.BillMast.AcHeadId = string.Empty;
-            BillMastModel.BillMast.BillMastId = BillMastId;
-            EntryResponse EntryResponse = Valid(await ui.UpdateBillMast(BillMastModel));
+            BillMastModel.BillMast.BillMastId = acMast.BillMastId;
+            EntryResponse = Valid(await ui.UpdateBillMast(BillMastModel));
             BillMastModel.BillMast.BillMastId = EntryResponse.Id;
             BillMastModel.BillMast.T = 0;
             BillMastModel.BillMast.NarrationX.Narration = "Approved";
             BillMastModel.BillMast.BillAdd.StockAge = 1;
+            await PostBillMast(ui, BillMastModel, check == null ? PartyMastModel : null);
         }
 
         // ApprovalPending.OnCancelClick, a refund head chosen and the reason typed, then btnContinueClick.
@@ -215,12 +207,14 @@ namespace Membership.Server.Tests
             Valid(await ui.SendRejectMail(res.Email, BillMastModel.BillMast.NarrationX.Narration));
         }
 
-        // ApprovalPending.PostBillMast: the bill, then the party (with its new account for an approval).
+        // ApprovalPending.PostBillMast: the bill, then the party (with its new account for an approval; none for a renewal).
         private static async Task PostBillMast(UIServices ui, BillMastModel BillMastModel, PartyMastModel PartyMastModel)
         {
             BillMastModel.BillMast.Shift = 1;
             BillMastModel.EntryEnum = EntryEnum.Update;
             await ui.PostBillMast(BillMastModel);
+            if (PartyMastModel == null)
+                return; // a renewal: the page goes back to the member list
             PartyMastModel.EntryEnum = EntryEnum.Update;
             await ui.PostPartyMast(PartyMastModel);
         }
