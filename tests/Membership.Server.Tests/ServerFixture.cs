@@ -11,12 +11,12 @@ using Npgsql;
 
 namespace Membership.Server.Tests
 {
-    // The real server (Program) on the PostgreSQL database membership_server_test, dropped and made afresh at each run,
+    // The real server (Program) on the PostgreSQL database membership_server_test (env MEMBERSHIP_SERVER_TEST_DB), dropped and made afresh at each run,
     // sending its mail to a netDumbster SMTP server (Tenant:port).
     public class ServerFixture : WebApplicationFactory<Program>
     {
         private const string Postgres = "Host=127.0.0.1;Port=5432;Username=postgres;Password=postgres";
-        private const string TestDatabase = "membership_server_test";
+        private static readonly string TestDatabase = Environment.GetEnvironmentVariable("MEMBERSHIP_SERVER_TEST_DB") ?? "membership_server_test";
 
         public SimpleSmtpServer Smtp { get; } = SimpleSmtpServer.Start();
 
