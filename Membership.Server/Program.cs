@@ -109,7 +109,9 @@ using (var scope = app.Services.CreateScope())
     if (await userManager.FindByNameAsync(staffName) == null)
     {
         var staff = new ApplicationUser { UserName = staffName, Email = staffName, Name = "Staff", EmailConfirmed = true };
-        await userManager.CreateAsync(staff, app.Configuration["StaffLogin:Password"]);
+        var created = await userManager.CreateAsync(staff, app.Configuration["StaffLogin:Password"]);
+        if (!created.Succeeded)
+            throw new InvalidOperationException("StaffLogin: " + string.Join(", ", created.Errors.Select(e => e.Description)));
         await userManager.AddToRoleAsync(staff, "Staff");
     }
 }

@@ -28,7 +28,7 @@ namespace Membership.Server.Controllers
             {
                 var result = await signInManager.PasswordSignInAsync(username, password, false, false);
                 if (result.Succeeded)
-                    return Redirect("~/" + (string.IsNullOrEmpty(redirectUrl) ? "dashboard" : redirectUrl.TrimStart('/')));
+                    return Redirect("~/" + (string.IsNullOrEmpty(redirectUrl) ? "dashboard" : redirectUrl.TrimStart('/', '\\')));
             }
             var error = Uri.EscapeDataString("Invalid user or password");
             return Redirect(string.IsNullOrEmpty(redirectUrl) ? $"~/login?error={error}" : $"~/login?error={error}&redirectUrl={Uri.EscapeDataString(redirectUrl)}");
@@ -65,7 +65,7 @@ namespace Membership.Server.Controllers
             return BadRequest(string.Join(", ", result.Errors.Select(e => e.Description)));
         }
 
-        // Mails the user a new password (IEmailService.SendResetPasswordEmail), then sets it.
+        // Sets a new password, then mails it to the user (IEmailService.SendResetPasswordEmail).
         [HttpPost]
         public async Task<IActionResult> ResetPassword(string userName)
         {
@@ -75,10 +75,10 @@ namespace Membership.Server.Controllers
 
             var newPassword = "Mb#1" + Guid.NewGuid().ToString("N")[..9];
             var token = await userManager.GeneratePasswordResetTokenAsync(user);
-            await emailService.SendResetPasswordEmail(user.Email, newPassword);
             var result = await userManager.ResetPasswordAsync(user, token, newPassword);
             if (!result.Succeeded)
                 return BadRequest(string.Join(", ", result.Errors.Select(e => e.Description)));
+            await emailService.SendResetPasswordEmail(user.Email, newPassword);
             return Ok();
         }
     }

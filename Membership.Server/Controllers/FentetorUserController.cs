@@ -70,7 +70,11 @@ namespace Membership.Server.Controllers
             user.UserName ??= user.Email;
             var result = await userManager.CreateAsync(user, user.Password);
             if (result.Succeeded)
+            {
                 result = await userManager.AddToRoleAsync(user, "Staff");
+                if (!result.Succeeded)
+                    await userManager.DeleteAsync(user); // no staff login without its role
+            }
             return result.Succeeded ? Ok(Plain(user)) : Error(result);
         }
 

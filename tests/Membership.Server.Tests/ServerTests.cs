@@ -47,6 +47,7 @@ namespace Membership.Server.Tests
             Assert.Equal(HttpStatusCode.Redirect, signedIn.StatusCode);
             Assert.Equal("/dashboard", signedIn.Headers.Location.OriginalString);
             Assert.Equal("/MemberList", (await browser.Login(server.Setting("StaffLogin:UserName"), server.Setting("StaffLogin:Password"), "MemberList")).Headers.Location.OriginalString);
+            Assert.Equal("/MemberList", (await browser.Login(server.Setting("StaffLogin:UserName"), server.Setting("StaffLogin:Password"), "%5CMemberList")).Headers.Location.OriginalString);
             ApplicationAuthenticationState state = await CurrentUser(browser);
             Assert.True(state.IsAuthenticated);
             Assert.Equal(server.Setting("StaffLogin:UserName"), state.Name);

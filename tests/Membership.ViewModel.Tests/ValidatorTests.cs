@@ -25,7 +25,7 @@ namespace Membership.ViewModel.Tests
             user.ConfirmPassword = "Other@123";
             Assert.Equal(new[] { "fentetorUser.ConfirmPassword:Password and Confirm Password must be same" }, Errors(validator, new FentetorUserModel { fentetorUser = user }));
             user.ConfirmPassword = null;
-            Assert.Empty(Errors(validator, new FentetorUserModel { fentetorUser = user }));
+            Assert.Equal(new[] { "fentetorUser.ConfirmPassword:Password and Confirm Password must be same" }, Errors(validator, new FentetorUserModel { fentetorUser = user }));
         }
 
         [Fact]
@@ -56,6 +56,9 @@ namespace Membership.ViewModel.Tests
 
             (party.Name, party.Email, party.PartyExtra.AadharIdNo) = ("", "ravi", "1234");
             Assert.Equal(new[] { "partyMast.Name:Required", "partyMast.PartyExtra.AadharIdNo:Enter 12 digit Adhar Number", "partyMast.Email:Invalid Email" }, Errors(validator, new PartyMastModel { partyMast = party }));
+
+            party.PartyExtra = null; // no extra details: the Aadhaar number is required, not a crash
+            Assert.Contains("partyMast.PartyExtra.AadharIdNo:Required", Errors(validator, new PartyMastModel { partyMast = party }));
         }
 
         [Fact]

@@ -11,7 +11,7 @@ namespace Membership.ViewModel.Models
             RuleFor(r => r.MobileNo).Length(10, 12);
             RuleFor(r => r.Password).NotEmpty().WithMessage("Include UpperCase,Numbers and Special character");
             RuleFor(r => r.ConfirmPassword).Equal(i => i.Password).WithMessage("Password and Confirm Password must be same")
-               .When(i => (!string.IsNullOrEmpty(i.Password) && (!string.IsNullOrEmpty(i.ConfirmPassword))));
+               .When(i => !string.IsNullOrEmpty(i.Password));
         }
     }
 }

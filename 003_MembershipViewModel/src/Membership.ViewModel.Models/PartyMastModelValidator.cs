@@ -22,8 +22,8 @@ namespace Membership.ViewModel.Models
             RuleFor(r => r.MobileNo).NotEmpty().WithMessage("Required");
             RuleFor(r => r.MobileNo).MinimumLength(10).WithMessage("Enter valid Mobile number");
             RuleFor(r => r.MobileNo).MaximumLength(12).WithMessage("Enter valid Mobile number");
-            RuleFor(r => r.PartyExtra.AadharIdNo).NotEmpty().WithMessage("Required");
-            RuleFor(r => r.PartyExtra.AadharIdNo).Length(12).WithMessage("Enter 12 digit Adhar Number");
+            RuleFor(r => r.PartyExtra == null ? null : r.PartyExtra.AadharIdNo).NotEmpty().WithMessage("Required").OverridePropertyName("PartyExtra.AadharIdNo");
+            RuleFor(r => r.PartyExtra == null ? null : r.PartyExtra.AadharIdNo).Length(12).WithMessage("Enter 12 digit Adhar Number").OverridePropertyName("PartyExtra.AadharIdNo");
             RuleFor(r => r.Add1).NotEmpty().WithMessage("Required");
             RuleFor(r => r.VillageId).NotEmpty().WithMessage("Required");
             RuleFor(r => r.Email).NotEmpty().WithMessage("Required");
