@@ -48,11 +48,11 @@ namespace Membership.Server.Controllers
 
         // A header row and one row per member, with the columns of "select" ("Name,MobileNo,...", escaped twice).
         // For the CSV the client's Radzen Query.ToUrl appends "?$orderBy=..&$filter=..", so the first of these
-        // options arrives inside "select"; both are read back and applied like a grid's.
+        // options arrives inside "select"; both are read back (that tail from the raw query, so it is decoded once) and applied like a grid's.
         private async Task<List<object[]>> Rows(string districtId, string talukId, string areaId)
         {
             var select = Request.Query["select"].ToString().Split('?', 2);
-            var options = new Dictionary<string, StringValues>(QueryHelpers.ParseQuery(select.ElementAtOrDefault(1)), StringComparer.OrdinalIgnoreCase);
+            var options = new Dictionary<string, StringValues>(QueryHelpers.ParseQuery(Request.QueryString.Value?.Split('?', 3).ElementAtOrDefault(2)), StringComparer.OrdinalIgnoreCase);
             foreach (var option in Request.Query)
                 options[option.Key] = option.Value;
             var names = Uri.UnescapeDataString(select[0]).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);

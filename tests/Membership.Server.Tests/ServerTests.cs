@@ -197,6 +197,7 @@ namespace Membership.Server.Tests
         {
             Browser staff = await server.Staff();
             Person person = await Pages.Register(staff.UI, Life, "Exported Kavya");
+            await Pages.Register(staff.UI, Life, "Kept Out Mohan"); // same area, not matched by the filter
             Query query = new Query { Filter = NameContains("exported"), Expand = "", Select = "Name,MobileNo,Email,AadharIdNo,Accountk,MemberPlan" };
 
             await staff.UI.ExportCompanydetsToCSV(query, "Member Area list", "#PLACED219", "#PLACET3162", "#AREA1");
@@ -207,10 +208,18 @@ namespace Membership.Server.Tests
             Assert.StartsWith("\"Name\",\"MobileNo\",\"Email\",\"AadharIdNo\"", lines[0]);
             Assert.StartsWith($"\"Exported Kavya\",\"{person.Mobile}\",\"{person.Email}\",\"{person.Aadhaar}\"", lines[1]);
 
+            // A filter value holding "&", as typed into the grid's filter, reaches the server whole.
+            Query ampersand = new Query { Filter = "x => x.Name == \"Exported Kavya\" || x.Name == \"R&D\"", Expand = "", Select = query.Select };
+            await staff.UI.ExportCompanydetsToCSV(ampersand, "Member Area list", "#PLACED219", "#PLACET3162", "#AREA1");
+            HttpResponseMessage csvAmpersand = await staff.Http.GetAsync(staff.Navigation.Uri);
+            Assert.Equal(HttpStatusCode.OK, csvAmpersand.StatusCode);
+            Assert.Equal(2, (await csvAmpersand.Content.ReadAsStringAsync()).Split("\r\n").Length);
+
             await staff.UI.ExportCompanydetsToExcel(query, "Member Area list", "#PLACED219", "#PLACET3162", "#AREA1");
             using XLWorkbook workbook = new XLWorkbook(await staff.Http.GetStreamAsync(staff.Navigation.Uri));
-            IXLWorksheet sheet = workbook.Worksheet(1); // the client's Excel URL carries no filter: every member of the area
+            IXLWorksheet sheet = workbook.Worksheet(1); // filtered like the grid: the header and the one member
             Assert.Equal(("Name", "MobileNo"), (sheet.Cell(1, 1).GetString(), sheet.Cell(1, 2).GetString()));
+            Assert.Equal(2, sheet.RowsUsed().Count());
             Assert.Contains(sheet.RowsUsed(), row => row.Cell(1).GetString() == "Exported Kavya" && row.Cell(2).GetString() == person.Mobile);
         }
     }

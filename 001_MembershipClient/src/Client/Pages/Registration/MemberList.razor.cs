@@ -76,7 +76,7 @@ namespace Membership.Client.Pages.Registration
 
                 DataResult<MemListGrid> dataResult = await UIServices.GetMemListGrid(args);
 
-                if (dataResult.Count > 0)
+                if (dataResult.IsValid)
                 {
                     MemberListGrid = dataResult.Value;
                     MemberCount = dataResult.Count;

@@ -67,7 +67,7 @@ public class MemAreaList : ComponentBase
     public async Task Load()
     {
         DataList = await UIServices.GetSdid();
-        if (DataList.Count > 0)
+        if (DataList.Count >= 2)
         {
             Sdid = DataList[0];
             Remarks = DataList[1];
@@ -120,6 +120,7 @@ public class MemAreaList : ComponentBase
         if (string.IsNullOrEmpty(getDistrictId))
         {
             DistrictId = null;
+            this.getDistrictId = null;
             await MemListGridLoadData(new LoadDataArgs());
             return;
         }
@@ -128,6 +129,8 @@ public class MemAreaList : ComponentBase
             GetTalukList = await UIServices.GetTalukList(getDistrictId);
             this.getDistrictId = getDistrictId;
             DistrictId = getDistrictId;
+            this.getTalukId = null;
+            TalukId = null;
             await MemListGridLoadData(new LoadDataArgs());
         }
     }
@@ -145,6 +148,7 @@ public class MemAreaList : ComponentBase
     async System.Threading.Tasks.Task OnTalukValueChanged(string getTalukId)
     {
         this.getTalukId = getTalukId;
+        TalukId = getTalukId;
         await MemListGridLoadData(new LoadDataArgs());
     }
     #endregion

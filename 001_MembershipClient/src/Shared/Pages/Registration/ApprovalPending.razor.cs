@@ -115,6 +115,10 @@ namespace Membership.Client.Pages.Registration
                 AcMastModel.acMast.PinCode = res.PinCode;
             
                 EntryResponse = await UIServices.PostAcMast(AcMastModel);
+                if (EntryResponse.IsValid == false)
+                {
+                    return;
+                }
                 BillMastModel.BillMast.AcSubId = EntryResponse.Id;
                 var AcHead = await UIServices.GetAcmastDet(EntryResponse.Id);
                 PartyMastModel.partyMast.MemId = AcHead.AcMastId;
