@@ -71,8 +71,10 @@ namespace Membership.Client.Pages
         {
             try {
                 await Security.ChangePassword(oldPassword, newPassword);
+                errorVisible = false;
                 successVisible = true;
             } catch (System.Exception exception) {
+                successVisible = false;
                 errorVisible = true;
                 error = exception.Message;
             }

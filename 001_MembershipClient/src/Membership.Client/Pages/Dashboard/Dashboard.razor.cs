@@ -126,7 +126,7 @@ namespace Membership.Client.Pages.Dashboard
                 else
                 {
 
-                    await this.DialogService.OpenAsync<ErrorPopup>("Sorry... There Is Error while Loading Data", new Dictionary<string, object> { { "Errors", res.ErrorModel } });
+                    await this.DialogService.OpenAsync<ErrorPopup>("Sorry... There Is Error while Loading Data", new Dictionary<string, object> { { "Errors", MemList.ErrorModel } });
                 }
 
             }

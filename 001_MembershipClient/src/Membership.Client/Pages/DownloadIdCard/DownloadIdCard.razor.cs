@@ -123,6 +123,7 @@ namespace Membership.Client.Pages.DownloadIdCard
                 }
                 catch (Exception E)
                 {
+                    await DialogService.Alert(E.Message, "", new AlertOptions() { OkButtonText = "OK" });
                     await ShowDisplay(E.Message);
                 }
             }
@@ -239,6 +240,7 @@ namespace Membership.Client.Pages.DownloadIdCard
                 {
                     MemList = await UIServices.GetMemIdData(MobileNo, AcMastId);
                     MemIdModelView = await UIServices.GetIdInf(MobileNo, MemList.AcMastId);
+                    MemIdModel = MemIdModelView.FirstOrDefault();
 
                     if (MemList.PfixType == 1)
                     {

@@ -56,7 +56,7 @@ namespace Membership.Client.Pages.DownloadIdCard
             var Uri = new Uri(navigationManager.ToAbsoluteUri(navigationManager.Uri).ToString());
             var query = System.Web.HttpUtility.ParseQueryString(Uri.Query);
             Id = query.Get("Id");
-            await DialogService.OpenAsync<DownloadIdCard>("download-id?Id=" + EntryResponse.Id, null, null);
+            await DialogService.OpenAsync<DownloadIdCard>("download-id?Id=" + Id, new Dictionary<string, object> { { "Id", Id } }, null);
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder __builder)

@@ -37,6 +37,7 @@ public class PublicLayout : LayoutComponentBase
     private async Task Load()
     {
         IsLoading=true;
+        GetVersion = typeof(Program).Assembly.GetName().Version.ToString();
         DataList = await UIServices.GetSdid();     
         if(DataList!=null &&DataList.Count>0)
         {
