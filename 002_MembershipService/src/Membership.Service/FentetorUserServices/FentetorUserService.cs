@@ -109,6 +109,13 @@ namespace Membership.Service.FentetorUserServices
                         else
                         {
                             var user = await userManager.FindByNameAsync(model.fentetorUser.Email);
+                            if (!await userManager.CheckPasswordAsync(user, model.fentetorUser.Password))
+                            {
+                                response.IsValid = false;
+                                response.ErrorModel = new ErrorModel { Exceptions = new Dictionary<string, string> { { "Error", "The User Already Exist" } } };
+                                response.Id = "UserError";
+                                return await Task.FromResult(response);
+                            }
                             user.PhoneNumber = model.fentetorUser.MobileNo;
                             var digiuseraspnetUpdate = await userManager.UpdateAsync(user);
 
@@ -132,7 +139,7 @@ namespace Membership.Service.FentetorUserServices
                         {
                             dfdm = dfdm + "\n" + erroritem.Code;
                         }
-                        response.ErrorModel = new ErrorModel { Exceptions = new Dictionary<string, string> { { "Error", "" } } };
+                        response.ErrorModel = new ErrorModel { Exceptions = new Dictionary<string, string> { { "Error", dfdm } } };
                         response.Id = "PasswordError";
                         return await Task.FromResult(response);
                     }
@@ -191,6 +198,7 @@ namespace Membership.Service.FentetorUserServices
                 catch (Exception e)
                 {
                     string error = e.Message;
+                    response.ErrorModel.Exceptions["Error"] = error;
                 }
             }
             else
@@ -249,7 +257,7 @@ namespace Membership.Service.FentetorUserServices
                 model.EntryEnum = EntryEnum.Edit;
                 var fentetorUser = context.Digiusers.FirstOrDefault(i => i.Id == Id);
                 var fentetorUserRoles = context.Digiuserrole.FirstOrDefault(i => i.FentetorUserid == Id);
-                var FentetorRole = context.Digirole.FirstOrDefault(i => i.Id == fentetorUserRoles.FentetorRoleId);
+                var FentetorRole = fentetorUserRoles == null ? null : context.Digirole.FirstOrDefault(i => i.Id == fentetorUserRoles.FentetorRoleId);
                 if (FentetorRole != null)
                 {
                     digirole = new FentetorRole
