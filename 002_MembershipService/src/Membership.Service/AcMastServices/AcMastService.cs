@@ -157,7 +157,7 @@ namespace Membership.Service.AcMastServices
                     PartyMast partyMast = new PartyMast();
                     partyMast = SPService.GetPartyMastDet(reader.GetValue<string>("Name"), reader.GetValue<string>("FLNo"), reader.GetValue<string>("RLNo"), reader.GetValue<string>("Email"), reader.GetValue<string>("Add1"), reader.GetValue<string>("MobileNo1"), reader.GetValue<string>("MobileNo2"), reader.GetValue<string>("AdharNo"), janStDt, 1);
 
-                    var address2 = string.IsNullOrEmpty(reader.GetValue<string>("ADD2")) ? " " : "";
+                    var address2 = string.IsNullOrEmpty(reader.GetValue<string>("ADD2")) ? " " : reader.GetValue<string>("ADD2");
 
                     Membership.ViewModel.Models.MemberShipView MemberShipView = new Membership.ViewModel.Models.MemberShipView();
                     if (!string.IsNullOrEmpty(reader.GetValue<string>("AcMastId")))
@@ -397,7 +397,7 @@ namespace Membership.Service.AcMastServices
             }
             catch (Exception e)
             {
-
+                throw;
             }
 
             return null;
@@ -871,6 +871,7 @@ namespace Membership.Service.AcMastServices
 
             catch (Exception e)
             {
+                response.ErrorModel.Exceptions["ErrorMessage"] = e.Message;
             }
             return response;
         }
@@ -883,7 +884,7 @@ namespace Membership.Service.AcMastServices
             }
             catch(Exception e)
             {
-
+                throw;
             }
             return null;
         }
@@ -955,7 +956,7 @@ namespace Membership.Service.AcMastServices
 
             var AcMastDet = GetAcmastDet(MemShipAcNoSetting.AcmastID);
 
-            Database.Core.Domain.AcMast AcMast = acMastUnitOfWork.acMast.AsNoTracking().Where(i => i.PartyMastId == model.acMast.PartyMastId).Single();
+            Database.Core.Domain.AcMast AcMast = acMastUnitOfWork.acMast.AsNoTracking().Where(i => i.PartyMastId == model.acMast.PartyMastId).OrderByDescending(i => i.CDT).First();
             AcMast.EDT = System.DateTime.Now;
             AcMast.NomastId = MemShipAcNoSetting.NomastID;
             AcMast.AcParentId = MemShipAcNoSetting.AcmastID;
