@@ -1,9 +1,16 @@
+using AutoMapper;
 using Base.ViewModel;
 using Database.Data;
+using Database.Data.DbTenant;
 using Membership.Service.AcMastServices;
 using Membership.Service.BillMastServices;
+using Membership.Service.OrderMastServices;
 using Membership.Service.PartyMastServices;
+using Membership.Service.PlaceMastServices;
+using Membership.Service.Services.SPService;
+using Membership.Service.UnitOfWork;
 using Membership.ViewModel.Models;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Membership.Service.Tests
@@ -100,6 +107,94 @@ namespace Membership.Service.Tests
             Database.Core.Domain.AcMast member = Get<AcsampleDbContext>(scope).AcMast.Single(i => i.AcMastId == account.Id);
             Assert.Equal("LM/" + member.Vcno.ToString().PadLeft(5, '0'), member.Account);
             Assert.Equal("KRMSO/LM/" + member.Vcno, bill.ItRef_F.TradeCode);
+        }
+
+        // A cash bill as the page posts it (PostBillmast), still pending approval.
+        private static BillMastModel PendingBill(string partyMastId) => new BillMastModel
+        {
+            BillMast = new BillMast
+            {
+                Shift = 1, T = -1,
+                ItRef_F = new ItRef_F { ITMastId = "#ITANNUAL", Amount = 550, AmcStartDt = DateTime.UtcNow, AmcEndDt = DateTime.UtcNow.AddYears(1) },
+                BillAdd = new BillAdd { DispPartyMastID = partyMastId },
+                BillPayMode = new BillPayMode { PayCode = "C" },
+                NarrationX = new NarrationX()
+            }
+        };
+
+        [Fact]
+        public async Task PostBillMast_InsertThatFails_SaysWhy()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            BillMastModel model = PendingBill("P" + Digits(6));
+            model.BillMast.BillAdd = null;
+            var response = await Get<IBillMastServices>(scope).PostBillMast(model, User);
+            Assert.False(response.IsValid);
+            Assert.NotEmpty(response.ErrorModel.Exceptions);
+        }
+
+        // ApprovalPending's reject: the bill is updated with no member account (AcSubId) to make its trade code from.
+        [Fact]
+        public async Task PostBillMast_UpdateThatFails_SaysWhy()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            IBillMastServices bills = Get<IBillMastServices>(scope);
+            BillMastModel model = PendingBill("P" + Digits(6));
+            model.BillMast.BillMastId = (await bills.PostBillMast(model, User)).Id;
+            (model.BillMast.T, model.BillMast.BillAdd.StockAge, model.EntryEnum) = (1, 2, EntryEnum.Update);
+            var response = await bills.PostBillMast(model, User);
+            Assert.False(response.IsValid);
+            Assert.NotEmpty(response.ErrorModel.Exceptions);
+        }
+
+        // The approval clicked twice: the bill's vouchers are already posted.
+        [Fact]
+        public async Task UpdateBillMast_ThatFails_SaysWhy()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            IBillMastServices bills = Get<IBillMastServices>(scope);
+            BillMastModel model = PendingBill("P" + Digits(6));
+            model.BillMast.BillMastId = (await bills.PostBillMast(model, User)).Id;
+            Assert.True((await bills.UpdateBillMast(model, User)).IsValid);
+            var response = await bills.UpdateBillMast(model, User);
+            Assert.False(response.IsValid);
+            Assert.NotEmpty(response.ErrorModel.Exceptions);
+        }
+
+        // A tenant whose settings (#CMS1154) are the codes given, and no others.
+        private static ITenantGetter Tenant(AcsampleDbContext context, params (string Code, string Value)[] settings)
+        {
+            string sdid = "T" + Digits(8);
+            foreach (var (code, value) in settings)
+                context.Add(new Database.Core.Domain.UserConfigSub { ConfigSubID = sdid + code, ConfigMastId = "#CMS1154", ConfigCode = code, AnyValue = value, SDID = sdid, R = 0, T = 0 });
+            context.SaveChanges();
+            return new TenantGetter(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string> { ["Tenant:sdid"] = sdid }).Build());
+        }
+
+        [Fact]
+        public async Task PostOrderMast_TenantWithoutALocationSetting_MakesTheOrder()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            AcsampleDbContext context = Get<AcsampleDbContext>(scope);
+            ITenantGetter tenant = Tenant(context, ("PGBA", "#BANKPG"), ("ACN", "50200012345678"), ("CNS", "01"));
+            OrderMastService service = new OrderMastService(Get<IOrderMastUnitOfWork>(scope), Get<ISPService>(scope), context, Get<IMapper>(scope), tenant);
+            var response = await service.PostOrderMast(new OrderMast { PartyBillNo = "#ITLIFE", PartymastId = "P" + Digits(6) }, new UserModel { SDID = tenant.sdid });
+            Assert.True(response.IsValid);
+        }
+
+        // Registration for tenant 2 adds the taluk's "UNKNOWN" village.
+        [Fact]
+        public async Task PostPlaceMast_TenantWithoutItsLocation_AddsTheVillage()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            VelvevikDbContext context = Get<VelvevikDbContext>(scope);
+            foreach (ITenantGetter tenant in new[] { Tenant(Get<AcsampleDbContext>(scope), ("PGBA", "#BANKPG"), ("ACN", "50200012345678"), ("CNS", "01")),
+                Tenant(Get<AcsampleDbContext>(scope), ("PGBA", "#BANKPG"), ("ACN", "50200012345678"), ("CNL", "#NOLOC"), ("CNS", "01")) })
+            {
+                PlaceMastService service = new PlaceMastService(Get<ISPService>(scope), new PlaceMastUnitOfWork(context), context, tenant);
+                var response = await service.PostPlaceMast(new TalukModel { EntryEnum = EntryEnum.CREATE, Taluk = new Taluk { TalukId = "#PLACET3162", VillageName = "Test Village" } }, new UserModel { SDID = tenant.sdid });
+                Assert.True(response.IsValid);
+            }
         }
 
         [Fact]

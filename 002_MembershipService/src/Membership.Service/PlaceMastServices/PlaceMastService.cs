@@ -46,9 +46,9 @@ namespace Membership.Service.PlaceMastServices
                 UserConfigSub ActivePhIdSubobj = GetuserConfigSubs.Where(i => i.ConfigCode == "CNL").SingleOrDefault();
                 UserConfigSub ActiveSecIdSubobj= GetuserConfigSubs.Where(i => i.ConfigCode == "CNS").SingleOrDefault();
 
-                ActivePhId = ActivePhIdSubobj.AnyValue; ActiveSecId = ActiveSecIdSubobj.AnyValue;
+                ActivePhId = ActivePhIdSubobj?.AnyValue ?? ""; ActiveSecId = ActiveSecIdSubobj?.AnyValue ?? "";
                 LocSec LocSecobj = LocSecs.Where(i=>i.LocSecId == ActivePhId.ToString()).SingleOrDefault();
-                AssignArea = LocSecobj.SDID;
+                AssignArea = LocSecobj?.SDID ?? "";
             }
             DateTime nowEntryDate = DateTime.UtcNow;
 			string placemastId = SPService.GetNewPrimaryIdSmall("PlaceMast")??"";
@@ -92,6 +92,7 @@ namespace Membership.Service.PlaceMastServices
                 catch (Exception ex)
                 {
 					entryResponse.IsValid = false;
+					entryResponse.ErrorModel.Exceptions["ErrorMessage"] = ex.Message;
 				}
 			}
 			return Task.FromResult(entryResponse);
@@ -126,7 +127,7 @@ namespace Membership.Service.PlaceMastServices
             }
             catch (Exception)
             {
-                return null;
+                throw;
             }
 
         }

@@ -323,7 +323,7 @@ namespace Membership.Service.BillMastServices
                 }
                 catch (Exception ex)
                 {
-
+                    response.ErrorModel.Exceptions["ErrorMessage"] = ex.Message;
 
 
                 }
@@ -385,8 +385,9 @@ namespace Membership.Service.BillMastServices
                     response.Id = BillMast.BillMastId;
                     response.IsValid = true;
                 }
-                catch
+                catch (Exception ex)
                 {
+                    response.ErrorModel.Exceptions["ErrorMessage"] = ex.Message;
                 }
 
             }
@@ -825,6 +826,7 @@ namespace Membership.Service.BillMastServices
             }
             catch (Exception ex)
             {
+                response.ErrorModel.Exceptions["ErrorMessage"] = ex.Message;
             }
 
             return response;
@@ -878,7 +880,7 @@ namespace Membership.Service.BillMastServices
             }
             catch (Exception ex)
             {
-                return null;
+                throw;
             }
         }
 

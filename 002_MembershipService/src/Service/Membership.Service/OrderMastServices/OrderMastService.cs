@@ -83,13 +83,13 @@ namespace Membership.Service.OrderMastServices
                 if (UserConfigSub.Count > 0)
                 {
                     // Set Default Values 
-                    string PGBACode = UserConfigSub.Where(i => i.ConfigCode == "PGBA").SingleOrDefault().AnyValue;
-                    string BillNoModeCode = UserConfigSub.Where(i => i.ConfigCode == "ACN").SingleOrDefault().AnyValue;
-                    ActivePhId = UserConfigSub.Where(i => i.ConfigCode == "CNL").SingleOrDefault().AnyValue;
-                    ActiveSecId = UserConfigSub.Where(i => i.ConfigCode == "CNS").SingleOrDefault().AnyValue;
-                    string phPrefix = LocSec.Where(i=>i.LocSecId == ActivePhId.ToString()).SingleOrDefault().BrPfix;
-                    string secPrefix = LocSec.Where(i=>i.LocSecId == ActiveSecId.ToString()).SingleOrDefault().BrPfix;
-                    string SecId = LocSec.Where(i=>i.LocSecId == ActivePhId.ToString()).SingleOrDefault().SDID;
+                    string PGBACode = UserConfigSub.Where(i => i.ConfigCode == "PGBA").SingleOrDefault()?.AnyValue;
+                    string BillNoModeCode = UserConfigSub.Where(i => i.ConfigCode == "ACN").SingleOrDefault()?.AnyValue;
+                    ActivePhId = UserConfigSub.Where(i => i.ConfigCode == "CNL").SingleOrDefault()?.AnyValue ?? "";
+                    ActiveSecId = UserConfigSub.Where(i => i.ConfigCode == "CNS").SingleOrDefault()?.AnyValue ?? "";
+                    string phPrefix = LocSec.Where(i=>i.LocSecId == ActivePhId.ToString()).SingleOrDefault()?.BrPfix;
+                    string secPrefix = LocSec.Where(i=>i.LocSecId == ActiveSecId.ToString()).SingleOrDefault()?.BrPfix;
+                    string SecId = LocSec.Where(i=>i.LocSecId == ActivePhId.ToString()).SingleOrDefault()?.SDID;
                 }
 
                 DateTime serverDt = DateTime.UtcNow;
@@ -171,8 +171,8 @@ namespace Membership.Service.OrderMastServices
             {
                 try
                 {
-                    OrderMast.EDt = DateTime.Now;
                     OrderMast = OrderMastUnitOfWork.OrderMast.AsNoTracking().Where(i => i.OrderMastId == orderMast.OrderMastId).Single();
+                    OrderMast.EDt = DateTime.Now;
                     if (!string.IsNullOrEmpty(orderMast.Extcode))
                     {
                         OrderMast.Extcode = orderMast.Extcode;
@@ -189,8 +189,9 @@ namespace Membership.Service.OrderMastServices
                     response.Id = orderMast.Extcode;
                     response.IsValid = true;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    response.ErrorModel.Exceptions["ErrorMessage"] = ex.Message;
                 }
             }
             return response;
@@ -232,7 +233,7 @@ namespace Membership.Service.OrderMastServices
                 }
                 catch (Exception)
                 {
-                    return null;
+                    throw;
                 }
          }
        public List<Membership.ViewModel.Models.LocSec> GetLocSec()
