@@ -50,6 +50,20 @@ namespace Membership.Service.Tests
         }
 
         [Fact]
+        public void CreateNewTransactionNumber_PutsTheLocationAndSectionPrefixOnALocationWiseSeries()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            AcsampleDbContext context = Get<AcsampleDbContext>(scope);
+            LoginModel login = Get<LoginModel>(scope);
+            (login.ActivePhId, login.ActiveSecId, login.LocPfix, login.SecPfix) = (Login.ActivePhId, Login.ActiveSecId, Login.LocPfix, Login.SecPfix);
+            using var transaction = context.Database.BeginTransaction(); // the voucher type it reads its series from stays in this test
+            context.AllMast.Add(new Database.Core.Domain.AllMast { AllMastId = "#VTTEST", type = 2, NoMastId = "#BILLC", R = 0, T = 0 });
+            context.SaveChanges();
+            Number number = Get<ISPService>(scope).CreateNewTransactionNumber(context);
+            Assert.Equal("HOGEN/" + number.vcNo.ToString().PadLeft(5, '0'), number.no);
+        }
+
+        [Fact]
         public void CreateNewAccountNumber_LaysTheNumberOutByTheDefaultMask()
         {
             using IServiceScope scope = fixture.Services.CreateScope();

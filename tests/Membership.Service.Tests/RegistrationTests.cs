@@ -3,7 +3,9 @@ using Database.Data;
 using Membership.Service.AcMastServices;
 using Membership.Service.BillMastServices;
 using Membership.Service.PartyMastServices;
+using Membership.Service.Services.SPService;
 using Membership.ViewModel.Models;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Membership.Service.Tests
@@ -53,6 +55,62 @@ namespace Membership.Service.Tests
             PartyMastModel sameAadhaar = await PostParty(service, "7" + Digits(9), aadhaar);
             Assert.False(sameAadhaar.EntryResponse.IsValid);
             Assert.Equal("AadharId Number Already Exists", sameAadhaar.EntryResponse.ErrorModel.Exceptions[aadhaar]);
+        }
+
+        [Fact]
+        public async Task DuplicateCheck_WithoutAadhaar_FindsNoUnrelatedParty()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            IPartyMastService service = Get<IPartyMastService>(scope);
+            Assert.True((await PostParty(service, "8" + Digits(9), null)).EntryResponse.IsValid);
+            Assert.True((await PostParty(service, "7" + Digits(9), null)).EntryResponse.IsValid);
+            Assert.Null(Get<ISPService>(scope).GetPartyMastDet("Asha Rao", "", "", "", "", "9" + Digits(9), "", null, DateTime.Today, 1).PartyMastId);
+        }
+
+        [Fact]
+        public async Task MemListGridByOcc_NA_ListsThePartiesWithoutAnOccupation()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            IPartyMastService service = Get<IPartyMastService>(scope);
+            PartyMast party = (await PostParty(service, "6" + Digits(9), "3" + Digits(11))).partyMast;
+            Assert.Contains(party.PartyMastId, (await service.GetMemListGridByOcc("NA")).Select(i => i.Id).ToList());
+        }
+
+        // A party saved without address and photo rows, as PostAddress and PostPhotoMast expect.
+        private string BareParty(IServiceScope scope)
+        {
+            AcsampleDbContext context = Get<AcsampleDbContext>(scope);
+            string id = "B" + Digits(9);
+            context.partyMast.Add(new Database.Core.Domain.PartyMast { PartyMastId = id, Name = "Asha Rao", R = 0 });
+            context.SaveChanges();
+            return id;
+        }
+
+        [Fact]
+        public void PostAddress_SavesTheAddressOfTheParty()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            string id = BareParty(scope);
+            var response = ((PartyMastService)Get<IPartyMastService>(scope)).PostAddress(new PartyMast { PartyMastId = id, Name = "Asha Rao", Add1 = "Tiger Circle" });
+            Assert.True(response.IsValid, string.Join("; ", response.ErrorModel.Exceptions));
+            Assert.Equal("Tiger Circle", Get<AcsampleDbContext>(scope).Set<Database.Core.Domain.address>().AsNoTracking().Single(i => i.PartyMastId == id).Add1);
+        }
+
+        [Fact]
+        public void PostPhotoMast_SavesAndReturnsThePhoto()
+        {
+            using IServiceScope scope = fixture.Services.CreateScope();
+            string id = BareParty(scope);
+            byte[] image = { 0xFF, 0xD8, 0xFF, 0xD9 };
+            PartyMastModel model = new PartyMastModel
+            {
+                EntryEnum = EntryEnum.New,
+                loginModel = new LoginModel { ActivePhId = "#H", ActiveSecId = "01" },
+                partyMast = new PartyMast { PartyMastId = id, Name = "Asha Rao", ImageData = image }
+            };
+            Database.Core.Domain.PhotoMast photo = ((PartyMastService)Get<IPartyMastService>(scope)).PostPhotoMast(model, User);
+            Assert.Equal((id, image), (photo.PartyMastId, photo.ImageData));
+            Assert.Equal(image, Get<AcsampleDbContext>(scope).Set<Database.Core.Domain.PhotoMast>().AsNoTracking().Single(i => i.PartyMastId == id).ImageData);
         }
 
         [Fact]

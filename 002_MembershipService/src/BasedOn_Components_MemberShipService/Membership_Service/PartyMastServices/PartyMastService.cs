@@ -146,7 +146,7 @@ namespace Membership.Service.PartyMastServices
             DateTime sererTime = DateTime.UtcNow;
             try
             {
-                Database.Core.Domain.PartyMast ad = new Database.Core.Domain.PartyMast();
+                Database.Core.Domain.PartyMast ad = new Database.Core.Domain.PartyMast { address = new address() };
                 ad.address.AddressId = PartyMastmodel.PartyMastId + "_1";
                 ad.address.SlNo = 0;
                 ad.address.AddcategoryId = string.Empty;
@@ -177,13 +177,14 @@ namespace Membership.Service.PartyMastServices
                 ad.address.ComAddMastID = string.Empty;
                 ad.address.Lat = 0.000000M;
                 ad.address.Lon = 0.000000M;
-
+                addressRepository.Add(ad.address);
                 partyMastUnitOfWork.Complete();
                 result.IsValid = true;
             }
 
             catch (Exception ex)
             {
+                result.ErrorModel.Exceptions["ExceptionMessage"] = ex.Message;
             }
             return result;
         }
@@ -210,8 +211,8 @@ namespace Membership.Service.PartyMastServices
                     model.loginModel.LocPfix = locSecs.Where(i => i.LocSecId == model.loginModel.ActivePhId.ToString()).SingleOrDefault().BrPfix;
                     model.loginModel.SecPfix = locSecs.Where(i => i.LocSecId == model.loginModel.ActiveSecId.ToString()).SingleOrDefault().BrPfix;
                 }
-                bool PartyMastExist = partyMastUnitOfWork.partyMast.AsNoTracking().Any(i => i.MobileNo == model.partyMast.MobileNo && i.R == 0);
-                bool AadharIdNoExists = PartyExtraRepository.AsNoTracking().Any(i => i.AadharIdNo == model.partyMast.PartyExtra.AadharIdNo && i.R == 0);
+                bool PartyMastExist = model.partyMast.MobileNo != null && partyMastUnitOfWork.partyMast.AsNoTracking().Any(i => i.MobileNo == model.partyMast.MobileNo && i.R == 0);
+                bool AadharIdNoExists = model.partyMast.PartyExtra.AadharIdNo != null && PartyExtraRepository.AsNoTracking().Any(i => i.AadharIdNo == model.partyMast.PartyExtra.AadharIdNo && i.R == 0);
                 if (PartyMastExist)
                 {
                     result1.EntryResponse.IsValid = false;
@@ -439,7 +440,7 @@ namespace Membership.Service.PartyMastServices
                                     var photoMast = SPService.GetNewPrimaryIdSmall("PhotoMast") ?? "";
                                     partyMast.PhotoMast.PhotoMastID = photoMast;
                                     partyMast.PhotoMast.ImageData = model.partyMast.PhotoMast.ImageData;
-                                    partyMast.PhotoMast.PartyMastId = model.partyMast.PartyMastId;
+                                    partyMast.PhotoMast.PartyMastId = partyMast.PartyMastId;
                                     partyMast.PhotoMast.LocID = model.loginModel.ActivePhId;
                                     partyMast.PhotoMast.EDt = DateTime.Now;
                                     partyMast.PhotoMast.CDt = serverDt;
@@ -499,6 +500,7 @@ namespace Membership.Service.PartyMastServices
                 }
                 catch (Exception ex)
                 {
+                    result1.EntryResponse.ErrorModel.Exceptions["ExceptionMessage"] = ex.Message;
                     return result1;
                 }
             }
@@ -576,11 +578,11 @@ namespace Membership.Service.PartyMastServices
 
             OccupationId = OccupationId == "NA" ? null : OccupationId;
 
-            return await Task.FromResult(context.partyMast.AsNoTracking().Join(context.AllMast.AsNoTracking(),
+            return await Task.FromResult(context.partyMast.AsNoTracking().GroupJoin(context.AllMast.AsNoTracking(),
                           partyMast => partyMast.OccupationId,
                           occupation => occupation.AllMastId,
                           (partyMast, occupation) => new { partyMast, occupation }
-                          ).Where(i => i.partyMast.R == 0 && i.partyMast.mid == "BCUSTMAST#" && i.partyMast.ParentId == "#C" && i.partyMast.OccupationId == OccupationId)
+                          ).SelectMany(h => h.occupation.DefaultIfEmpty(), (h, occupation) => new { h.partyMast, occupation }).Where(i => i.partyMast.R == 0 && i.partyMast.mid == "BCUSTMAST#" && i.partyMast.ParentId == "#C" && i.partyMast.OccupationId == OccupationId)
                         .Select(h => new MemListGrid
                         {
                             Id = h.partyMast.PartyMastId,
@@ -692,7 +694,7 @@ namespace Membership.Service.PartyMastServices
                       PartyMast => PartyMast.PartyMastId,
                       PartyExtra => PartyExtra.PartyMastId,
                        (PartyMast, PartyExtra) => new { PartyMast, PartyExtra }
-                       ).Where(h => (h.PartyMast.MobileNo == MobileNo || h.PartyExtra.AadharIdNo == AdharNo) && h.PartyMast.R == 0).Select(h => new PartyModel
+                       ).Where(h => (MobileNo != null && h.PartyMast.MobileNo == MobileNo || AdharNo != null && h.PartyExtra.AadharIdNo == AdharNo) && h.PartyMast.R == 0).Select(h => new PartyModel
                        {
                            name = h.PartyMast.Name,
                            MobileNo = h.PartyMast.MobileNo,
@@ -710,7 +712,7 @@ namespace Membership.Service.PartyMastServices
                       PartyMast => PartyMast.PartyMastId,
                       PartyExtra => PartyExtra.PartyMastId,
                        (PartyMast, PartyExtra) => new { PartyMast, PartyExtra }
-                       ).Where(h => (h.PartyMast.MobileNo == MobileNo || h.PartyExtra.AadharIdNo == AdharNo) && h.PartyMast.R == 0).Select(h => new PartyModel
+                       ).Where(h => (MobileNo != null && h.PartyMast.MobileNo == MobileNo || AdharNo != null && h.PartyExtra.AadharIdNo == AdharNo) && h.PartyMast.R == 0).Select(h => new PartyModel
                        {
                            name = h.PartyMast.Name,
                            MobileNo = h.PartyMast.MobileNo,
@@ -813,7 +815,7 @@ namespace Membership.Service.PartyMastServices
             EntryResponse response = new EntryResponse();
 
             var Body = Message;
-            EmailService.SendEmailAsync(EmailId, "Membership Registration", Body);
+            EmailService.SendEmailAsync(EmailId, "Membership Registration", Body).GetAwaiter().GetResult();
             return new EntryResponse
             {
                 IsValid = true
@@ -865,7 +867,7 @@ namespace Membership.Service.PartyMastServices
             var Photomat =  PhotoMastRepository.AsNoTracking().Where(i => i.PartyMastId == PartyMastId && i.R == 0).ToList().Any() ? PhotoMastRepository.AsNoTracking().Where(i => i.PartyMastId == PartyMastId && i.R == 0).FirstOrDefault() : new Database.Core.Domain.PhotoMast();
             var ac =  AcMastRepository.AsNoTracking().Where(i => i.PartyMastId == PartyMastId && i.R == 0).ToList().Any() ? AcMastRepository.GetAsQuery(i => i.PartyMastId == PartyMastId && i.R == 0).FirstOrDefault() : new Database.Core.Domain.AcMast();
             string image = Photomat.ImageData != null ?
-    $"https://members.portal.example/app/ViewBusinessAssociatePhotos?name={PartyMast.Name}&AssociateCode={ac.AcMastId}&acc={ac.Account}&asscode={ac.AcMastId}" : "";
+    $"https://members.portal.example/app/ViewBusinessAssociatePhotos?name={Uri.EscapeDataString(PartyMast.Name)}&AssociateCode={ac.AcMastId}&acc={ac.Account}&asscode={ac.AcMastId}" : "";
             spout.Add(new MemIdModel
             {
                 Name = PartyMast.Name,
@@ -938,7 +940,7 @@ namespace Membership.Service.PartyMastServices
             List<LocSec> locSecs = GetLocSec();
             string ActivePhId = "";
             string ActiveSecId = "";
-            Database.Core.Domain.PartyMast partyMast = new Database.Core.Domain.PartyMast();
+            Database.Core.Domain.PartyMast partyMast = new Database.Core.Domain.PartyMast { PhotoMast = photoMast1 };
             if (configSub.Count > 0)
             {
                 var BankAc = configSub.Where(i => i.ConfigCode == "PGBA").SingleOrDefault().AnyValue;
@@ -981,6 +983,7 @@ namespace Membership.Service.PartyMastServices
                     partyMast.PhotoMast.AP = userModel.username == null ? nameof(KnownUser.SELF) : userModel.username;
                     partyMast.PhotoMast.AID = userModel.Id == null ? nameof(KnownUser.SELF) : userModel.Id;
                     partyMast.PhotoMast.SecID = partyMastModel.loginModel.ActiveSecId;
+                    PhotoMastRepository.Add(photoMast1);
                     partyMastUnitOfWork.Complete();
                 }
             }
@@ -1029,7 +1032,7 @@ namespace Membership.Service.PartyMastServices
             }
             catch (Exception)
             {
-                return null;
+                throw;
             }
 
         }
@@ -1050,7 +1053,7 @@ namespace Membership.Service.PartyMastServices
             }
             catch (Exception)
             {
-                return null;
+                throw;
             }
         }
         private static DateTime AddWeekdays(DateTime date, int days)
@@ -1105,7 +1108,8 @@ namespace Membership.Service.PartyMastServices
                     DateTime FromDt = AddWeekdays(bdy.Value, result);
                     DateTime ToDt = AddWeekdays(serverDt, result);
 
-                    await GetMemExpiryList(FromDt, ToDt, msg);
+                    foreach (var member in (await GetMemExpiryList(FromDt, ToDt, msg)).ToList())
+                        SendMailToRenew(msg, member.Email);
                     UpdateLastExDate(SMSAlert.SMSMastID);
                 }
             }
@@ -1120,6 +1124,7 @@ namespace Membership.Service.PartyMastServices
                 {
                     rec.LastExDt = DateTime.UtcNow;
                     SMSMastRepository.Update(rec);
+                    partyMastUnitOfWork.Complete();
                 }
             }
             catch (Exception)

@@ -122,14 +122,14 @@ namespace Membership.Service.Services.SPService
             Number objNewVoucherNo;
 
             objNewVoucherNo = newNo(tranContext, nomastId, locId, phId, secId, date, null, null, string.Empty, string.Empty, locpfix, secpfix,string.Empty, AddSq);
-                      
+            objNewVoucherNo = setAccountNoAsPerNoMask(objNewVoucherNo, nomastId);
 
             if (getByID(nomastId).BrPrefixType == (int)PrefixDefinition.LocSecWise)
             {
                 objNewVoucherNo.no = filllocsecprefix(objNewVoucherNo.no, locpfix, secpfix);
             }
 
-            return setAccountNoAsPerNoMask(objNewVoucherNo, nomastId);
+            return objNewVoucherNo;
         }
 
         private string filllocsecprefix(string strNo, string locpfix, string secpfix)
@@ -243,7 +243,7 @@ namespace Membership.Service.Services.SPService
         {
             string yearPart = dtEntryDate.Year.ToString().Remove(0, 2);
             string dayPart = dtEntryDate.DayOfYear.ToString().PadLeft(3, '0');
-            string timePart = dtEntryDate.ToLongTimeString().Replace(":", "");
+            string timePart = dtEntryDate.ToString("HHmmss");
             return "A" + yearPart + dayPart + timePart;
         }
 
@@ -610,7 +610,7 @@ namespace Membership.Service.Services.SPService
 
         public Database.Core.Domain.PartyMast GetPartyMastDet(string Name, string FLNo, string RLNo, string Email, string Add1, string MobileNo1, string MobileNo2, string AdharNo, DateTime Dt, int Type)
         {
-            return Context.partyMast.AsNoTracking().Where(i => i.R == 0 && (i.MobileNo == MobileNo1 || i.PartyExtra.AadharIdNo == AdharNo)).FirstOrDefault() ?? new Database.Core.Domain.PartyMast();
+            return Context.partyMast.AsNoTracking().Where(i => i.R == 0 && (MobileNo1 != null && i.MobileNo == MobileNo1 || AdharNo != null && i.PartyExtra.AadharIdNo == AdharNo)).FirstOrDefault() ?? new Database.Core.Domain.PartyMast();
         }
 
         public Membership.ViewModel.Models.MemberShipView GetMemshipView(string AcMastId)
