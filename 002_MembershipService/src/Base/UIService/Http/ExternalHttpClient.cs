@@ -16,6 +16,7 @@ namespace Base.UIService.Http
         public async Task<T> SendAsync<T>(HttpRequestMessage request)
         {
             using HttpResponseMessage response = await httpClient.SendAsync(request);
+            response.EnsureSuccessStatusCode();
             string json = await response.Content.ReadAsStringAsync();
             return JsonSerializer.Deserialize<T>(json);
         }

@@ -14,8 +14,7 @@ public class EmailService(ApplicationIdentityDbContext context, ITenantGetter Te
     {
         try
         {
-            email ="@gmail.com";
-            var smtpClient = new SmtpClient("smtp.gmail.com", 587)
+            using var smtpClient = new SmtpClient("smtp.gmail.com", 587)
             {
                 EnableSsl = true,
                 UseDefaultCredentials = false
