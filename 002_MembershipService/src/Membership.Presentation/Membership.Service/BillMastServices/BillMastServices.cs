@@ -167,7 +167,6 @@ namespace Membership.Service.BillMastServices
                             BillMast.BillAdd.SlNo = 0;
                             BillMast.BillAdd.AcmastId = string.IsNullOrEmpty(BillMast.AcmastId) ? string.Empty : BillMastModel.BillMast.AcmastId;
                             BillMast.BillAdd.AcheadId = string.Empty;
-                            BillMast.BillAdd.AcSubId = null;
                             BillMast.BillAdd.PartyBillNo = string.Empty;
                             BillMast.BillAdd.PartyDt = null;
                             BillMast.BillAdd.Name = string.Empty;
