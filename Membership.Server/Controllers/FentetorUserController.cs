@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Radzen;
+using System.Text;
 
 namespace Membership.Server.Controllers
 {
@@ -28,10 +29,21 @@ namespace Membership.Server.Controllers
         [HttpGet("GetConfigSub")]
         public List<ConfigSub> GetConfigSub() => fentetorUserService.GetConfigSub();
 
-        // The payment page checks the Razorpay signature in the browser with this secret.
+        // The payment page asks whether Razorpay's signature of orderId|paymentId is right; the secret stays here.
         [AllowAnonymous]
         [HttpGet("GetPaymtSecret")]
-        public async Task<FentetorHost> GetPaymtSecret() => await fentetorUserService.GetPaymtSecret(Request.Host.Host);
+        public async Task<bool> GetPaymtSecret(string orderId, string paymentId, string signature) =>
+            CalculateSHA256(orderId + "|" + paymentId, (await fentetorUserService.GetPaymtSecret(Request.Host.Host)).PaymentSecret) == signature;
+
+        private static string CalculateSHA256(string text, string secret)
+        {
+            Encoding enc = Encoding.Default;
+            byte[] baText2BeHashed = enc.GetBytes(text),
+                   baSalt = enc.GetBytes(secret);
+            System.Security.Cryptography.HMACSHA256 hasher = new System.Security.Cryptography.HMACSHA256(baSalt);
+            byte[] baHashedText = hasher.ComputeHash(baText2BeHashed);
+            return string.Join("", baHashedText.ToList().Select(b => b.ToString("x2")).ToArray());
+        }
 
         [HttpGet("ApplicationRoles")]
         public ODataServiceResult<ApplicationRole> GetRoles([FromServices] RoleManager<ApplicationRole> roleManager)

@@ -34,8 +34,25 @@ namespace Membership.Client.Tests
             {
                 UIServices = uiServices;
                 DialogService = new DialogService(null, null);
+                DialogService.OnOpen += (title, type, parameters, options) => { Shown.Add(title); DialogService.Close(); }; // each dialog closed at once (no result)
                 OrderMastModel = new OrderMast { OrderMastId = "ORD1" };
+                partyMastModel = new PartyMastModel { partyMast = new PartyMast { PhotoMast = new PhotoMast() } };
             }
+
+            public List<string> Shown { get; } = new();
+
+            public Task PhotoButton() => ProfilePhotoBtnClick();
+        }
+
+        [Fact]
+        public async Task Photo_crop_dialog_closed_without_a_picture_keeps_the_form()
+        {
+            var page = new TestRegistration(new UIServices(new MyHttpClient(new Handler()), null, null));
+
+            await page.PhotoButton(); // CropImage closed (Esc) without "Done": the dialog's result is null
+
+            Assert.Equal(new[] { "" }, page.Shown);
+            Assert.Null(page.Value);
         }
 
         [Fact]

@@ -70,6 +70,7 @@ namespace Membership.Server.Tests
         public HttpClient Http { get; }
         public Navigation Navigation { get; }
         public UIServices UI { get; }
+        public StaffUIService StaffUI { get; }
         public SecurityService Security { get; }
 
         public Browser(HttpClient http)
@@ -77,6 +78,7 @@ namespace Membership.Server.Tests
             Http = http;
             Navigation = new Navigation(http.BaseAddress);
             UI = new UIServices(new MyHttpClient(new ClientFactory(http)), http, Navigation);
+            StaffUI = new StaffUIService(new MyHttpClient(new ClientFactory(http)), http, Navigation);
             Security = new SecurityService(Navigation, new ClientFactory(http));
         }
 

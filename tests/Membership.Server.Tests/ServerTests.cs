@@ -70,6 +70,19 @@ namespace Membership.Server.Tests
         }
 
         [Fact]
+        public async Task PaymentSignature_IsCheckedByTheServer_WhichHandsOutNoSecret()
+        {
+            Browser browser = server.Browser(); // the public registration's success callback, signed in or not
+            string secret = server.Setting("Razorpay:Secret"); // what Razorpay signs with (the tenant's host row holds the same)
+            using System.Security.Cryptography.HMACSHA256 hmac = new System.Security.Cryptography.HMACSHA256(System.Text.Encoding.UTF8.GetBytes(secret));
+            string signature = Convert.ToHexStringLower(hmac.ComputeHash(System.Text.Encoding.UTF8.GetBytes("order_T1|pay_T1")));
+
+            Assert.True(await browser.StaffUI.GetPaymtSecret("order_T1", "pay_T1", signature));
+            Assert.False(await browser.StaffUI.GetPaymtSecret("order_T1", "pay_T2", signature));
+            Assert.DoesNotContain(secret, await browser.Http.GetStringAsync("api/FentetorUser/GetPaymtSecret"));
+        }
+
+        [Fact]
         public async Task CashRegistration_GivesBillAccountMemberNumberAndCard_AndMailsTheCardLink()
         {
             Browser staff = await server.Staff();
@@ -88,6 +101,27 @@ namespace Membership.Server.Tests
             Assert.Contains("Download Id Card", mail);
             Assert.Equal(person.Mobile, LinkMobile(mail)); // as the card page reads it
             Assert.Equal(server.Setting("Tenant:Terms"), (await staff.UI.GetSdid())[1]); // the form's terms and conditions
+        }
+
+        [Fact]
+        public async Task Registration_OnAnApprovalPlanOfSomeoneAlreadyRegistered_SaysSo()
+        {
+            Browser staff = await server.Staff();
+            Person person = await Pages.Register(staff.UI, Life, "Kiran Acharya");
+            PageRun<Membership.Client.Pages.Registration.Registration> run = new(staff); // AuthReg/-1/New
+            (run.Page.Id, run.Page.RegPath, run.Page.RegType) = ("-1", "AuthReg", "New");
+            await run.Call("OnInitializedAsync");
+            PartyMast party = ((PartyMastModel)run.Get("partyMastModel")).partyMast;
+            (party.Name, party.Pname, party.sex, party.Prelation, party.MobileNo, party.Email, party.Add1, party.VillageId) =
+                ("Kiran Acharya", "Ramesh Rao", "M", "S", person.Mobile, person.Email, "Tiger Circle", "#PLACEV1");
+            party.PartyExtra.AadharIdNo = person.Aadhaar;
+            run.Set("ItMastId", Annual); // ProcessFlow 2
+            await run.Call("OnPlanChange", Annual);
+            ((BillMastModel)run.Get("BillMastModel")).BillMast.BillPayMode.PayCode = "C";
+
+            await run.Call("OnSubmit");
+            Assert.Equal(new[] { "Message: Party Already Exists" }, run.Dialogs);
+            Assert.False((bool)run.Get("isBusy")); // the Register button is back
         }
 
         [Fact]
@@ -156,6 +190,27 @@ namespace Membership.Server.Tests
             await Pages.Approve(staff.UI, await Pages.PendingRow(staff.UI, annual));
             Assert.Single(await staff.UI.GetMemPlanDet(annual.PartyMastId));
             Assert.Equal(annualBill.ItRef_F.AmcEndDt.Value.AddYears(1), (await staff.UI.GetMemIdData(annual.Mobile, annual.AcMastId)).AmcEndDt);
+        }
+
+        [Fact]
+        public async Task PlanChange_OpensTheNewAccountWithTheChosenPlansFee()
+        {
+            Browser staff = await server.Staff();
+            Person person = await Pages.Register(staff.UI, Annual, "Lakshmi Prabhu");
+            await Pages.Approve(staff.UI, await Pages.PendingRow(staff.UI, person));
+            string annualAccount = (await staff.UI.GetMemPlanDet(person.PartyMastId)).Single().AcMastId;
+            PageRun<Membership.Client.Pages.Registration.PlanChange> run = new(staff); // the edit page's ChangePlan: AuthRenew/{Id}/{mobile}/{aadhaar}/RegPlanChange/{plan}/
+            (run.Page.Id, run.Page.RegPath, run.Page.RegType, run.Page.MobileNo, run.Page.AadharIdNo, run.Page.Plan) = (annualAccount, "AuthRenew", "RegPlanChange", person.Mobile, person.Aadhaar, Annual);
+            await run.Call("OnInitializedAsync");
+            run.Set("ItMastId", Life); // the plan chosen, then "Register" with cash
+            await run.Call("OnPlanChange", Life);
+            await run.Call("OnSubmit");
+
+            Assert.Equal(new[] { "Success: The Email has been sent to the User" }, run.Dialogs);
+            string lifeAccount = (await staff.UI.GetMemPlanDet(person.PartyMastId)).Single(i => i.DesignationId == Life).AcMastId;
+            Assert.Equal((1, 0), ((await staff.UI.GetAcmastDet(annualAccount)).IsClosed, (await staff.UI.GetAcmastDet(lifeAccount)).IsClosed));
+            DataResult<MemListGrid> accounts = await staff.UI.GetMemPendingListGrid(new LoadDataArgs { Filter = $"x => x.MobileNo == \"{person.Mobile}\"" });
+            Assert.Contains(accounts.Value, i => decimal.TryParse(i.Amount, out decimal amount) && amount == 1100m); // the account's amount (Payment Pending List): the life plan's fee
         }
 
         [Fact]

@@ -45,15 +45,15 @@ namespace Membership.Client.Services
             return await httpClient.Get<RoleTypeOptionsModel[]>($"FentetorRoleApi/FentetorRole/GetDigirolesByDomainroleidForOptions");
         }
        
-        public async Task<FentetorHost> GetPaymtSecret()
+        public async Task<bool> GetPaymtSecret(string orderId, string paymentId, string signature)
         {
             try
             {
-                return await httpClient.Get<FentetorHost>("api/FentetorUser/GetPaymtSecret");
+                return await httpClient.Get<bool>($"api/FentetorUser/GetPaymtSecret?orderId={Uri.EscapeDataString(orderId)}&paymentId={Uri.EscapeDataString(paymentId)}&signature={Uri.EscapeDataString(signature)}");
             }
             catch (Exception)
             {
-                return null;
+                return false;
             }
         }
     }

@@ -150,8 +150,9 @@ namespace Membership.Client.Pages.Registration
                     await DialogService.OpenAsync<ErrorPopup>("Info", new Dictionary<string, object>() { { "Errors", EntryResponse.ErrorModel } }, new DialogOptions());
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                await DialogService.Alert(ex.Message, "Error", new AlertOptions() { OkButtonText = "Ok" });
             }
         }
 
@@ -162,8 +163,13 @@ namespace Membership.Client.Pages.Registration
             {
                 OrderMastModel.PaymentId = paymentId;
                 OrderMastModel.PaySign = signature;
-                OrderMastModel.OrderMastId = orderId;
-                await UIServices.PostOrderMast(OrderMastModel);
+                OrderMastModel.Extcode = orderId;
+                EntryResponse = await UIServices.PostOrderMast(OrderMastModel);
+                if (!EntryResponse.IsValid)
+                {
+                    await DialogService.OpenAsync<ErrorPopup>("Info", new Dictionary<string, object>() { { "Errors", EntryResponse.ErrorModel } }, new DialogOptions());
+                    return;
+                }
                 PaymentDet = await UIServices.GetPaymentsDet(paymentId);
                 BillMastModel.BillMast.ItRef_F.Amount = PaymentDet.TotalAmt;
                 if (OrderMastModel.PaySign != "")
@@ -189,7 +195,7 @@ namespace Membership.Client.Pages.Registration
         public async Task GenerateIdCard()
         {
             partyMastModel.partyMast.RegType = "EndUser";
-            navigationManager.NavigateTo($"GenEndUserIdCard?MobileNo={MobileNo}&AadharIdNo={AadharIdNo}&PaymentId={OrderMastModel.PaymentId}&RegType={partyMastModel.partyMast.RegType}&AcMastId={partyMastModel.partyMast.AcMastId}", false, false);
+            navigationManager.NavigateTo($"GenEndUserIdCard?MobileNo={MobileNo}&AadharIdNo={AadharIdNo}&PaymentId={OrderMastModel.PaymentId}&RegType={partyMastModel.partyMast.RegType}&AcMastId={MemberShipView.AcMastId}", false, false);
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)

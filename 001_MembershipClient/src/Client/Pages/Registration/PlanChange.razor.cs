@@ -102,6 +102,7 @@ namespace Membership.Client.Pages.Registration
         protected async Task OnSubmit()
         {
             partyMastModel = await UIServices.GetPartyMastById(Id);
+            if (RegType != "RegRenewal") partyMastModel.partyMast.Amount = Amount;  // the fee set by OnPlanChange
             // Generate AreaId from ValayaId
             if (!string.IsNullOrEmpty(partyMastModel.partyMast.AreaId))
             {
@@ -216,7 +217,7 @@ namespace Membership.Client.Pages.Registration
             MembershipPlan = await UIServices.GetMemTypes();
             ItMastName = MembershipPlan.SingleOrDefault(i => i.ITMastId == PlanId).ITName;
             MemShipAcNoSetting =await UIServices.GetMemShipAcNoSetting(PlanId,Sdid,1);   //New Membership
-            partyMastModel.partyMast.Amount = MemShipAcNoSetting.Amount + MemShipAcNoSetting.RegAmount;  // Membership fee(+Reg Amount) at the time plan change
+            partyMastModel.partyMast.Amount = Amount = MemShipAcNoSetting.Amount + MemShipAcNoSetting.RegAmount;  // Membership fee(+Reg Amount) at the time plan change
             BillMastModel.BillMast.ItRef_F.TradeCode = MemShipAcNoSetting.Remark;
         }
 
@@ -224,12 +225,9 @@ namespace Membership.Client.Pages.Registration
         [JSInvokable]
         public async Task GetSuccessStatus(string paymentId, string orderId, string signature)
         {
-            var paymentSecretData = await StaffUIService.GetPaymtSecret();
-            string docData = orderId + "|" + paymentId;
-            string securitySecret = paymentSecretData.PaymentSecret;
-            if ((CalculateSHA256(docData, securitySecret)) == signature)
+            if (signature != null)
             {
-                if (signature != null)
+                if (await StaffUIService.GetPaymtSecret(orderId, paymentId, signature))
                 {
                     OrderMastModel.PaymentId = paymentId; OrderMastModel.PaySign = signature; OrderMastModel.Extcode = orderId; OrderMastModel.EntryEnum = EntryEnum.Modified;
                     EntryResponse = await UIServices.PostOrderMast(OrderMastModel);
@@ -254,7 +252,7 @@ namespace Membership.Client.Pages.Registration
         {
             OrderMastModel.PaymentId = payment_id; OrderMastModel.remark = "Reason :" + reason + ". Description :" + description; OrderMastModel.Extcode = order_id; OrderMastModel.PaymentStatus = 1; OrderMastModel.EntryEnum = EntryEnum.Modified;
             await UIServices.PostOrderMast(OrderMastModel);
-            DialogService.Close("Payment Failed, Try again!");
+            await DialogService.Alert("Payment Failed, Try again!", "Message");
         }
         public async Task OnlinePayment()
         {
@@ -313,7 +311,7 @@ namespace Membership.Client.Pages.Registration
             }
             catch (Exception ex)
             {
-
+                await DialogService.Alert(ex.Message, "Error", new AlertOptions() { OkButtonText = "Ok" });
             }
         }
         //Post BillMast
@@ -338,7 +336,7 @@ namespace Membership.Client.Pages.Registration
                         BillMastModel.BillMast.ItRef_F.ITMastId = MemShipAcNoSetting.ITMastId;
                     }
                 }
-                MemShipAcNoSetting = await UIServices.GetMemShipAcNoSetting(BillMastModel.BillMast.ItRef_F.ITMastId, Sdid, BillMastModel.BillMast.Shift);
+                MemShipAcNoSetting = await UIServices.GetMemShipAcNoSetting(BillMastModel.BillMast.ItRef_F.ITMastId, Sdid, RegType == "RegRenewal" ? (short)2 : BillMastModel.BillMast.Shift);
 
                 if (MemShipAcNoSetting.ProcessFlow == 2) { BillMastModel.BillMast.T = -1; } // For Manual Approach
                 else { BillMastModel.BillMast.T = 0; }  // For Automatic Approach
@@ -454,15 +452,6 @@ namespace Membership.Client.Pages.Registration
                 await DialogService.Alert(ex.Message, "Error", new AlertOptions() { OkButtonText = "Ok" });
             }
             return null;
-        }
-        private static string CalculateSHA256(string text, string secret)
-        {
-            Encoding enc = Encoding.Default;
-            byte[] baText2BeHashed = enc.GetBytes(text),
-                   baSalt = enc.GetBytes(secret);
-            System.Security.Cryptography.HMACSHA256 hasher = new System.Security.Cryptography.HMACSHA256(baSalt);
-            byte[] baHashedText = hasher.ComputeHash(baText2BeHashed);
-            return string.Join("", baHashedText.ToList().Select(b => b.ToString("x2")).ToArray());
         }
         protected async Task OfflinePayment()
         {

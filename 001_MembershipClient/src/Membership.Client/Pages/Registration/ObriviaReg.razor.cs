@@ -180,14 +180,14 @@ namespace Membership.Client.Pages.Registration
             builder.AddComponentParameter(15, "Disabled", false);
             Bind(builder, 16, partyMastModel.partyMast.Prelation, value => partyMastModel.partyMast.Prelation = value, () => partyMastModel.partyMast.Prelation);
             builder.CloseComponent();
-            ValidationFor(builder, () => partyMastModel.partyMast.Pname);
+            ValidationFor(builder, () => partyMastModel.partyMast.Prelation);
             builder.OpenComponent<RadzenTextBox>(20);
             builder.AddComponentParameter(21, "Style", "width: 79%;border-radius:3px;");
             builder.AddComponentParameter(22, "Name", "Name");
             builder.AddComponentParameter(23, "Disabled", false);
             Bind(builder, 24, partyMastModel.partyMast.Pname, value => partyMastModel.partyMast.Pname = value, () => partyMastModel.partyMast.Pname);
             builder.CloseComponent();
-            ValidationFor(builder, () => partyMastModel.partyMast.Prelation, true);
+            ValidationFor(builder, () => partyMastModel.partyMast.Pname, true);
         }
 
         private void BuildGender(RenderTreeBuilder builder)

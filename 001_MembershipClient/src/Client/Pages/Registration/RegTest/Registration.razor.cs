@@ -182,14 +182,9 @@ namespace Membership.Client.Pages.Registration
         [JSInvokable]
         public async Task GetSuccessStatus(string paymentId, string orderId, string signature)
         {
-            FentetorHost Digihost = await StaffUIService.GetPaymtSecret();
-            string message = orderId + '|' + paymentId;
-            string secret = Digihost.PaymentSecret;
-
-            string hash = CalculateSHA256(message, secret);
-            if (hash == signature)
+            if (signature != null)
             {
-                if (signature != null)
+                if (await StaffUIService.GetPaymtSecret(orderId, paymentId, signature))
                 {
                     PaymentDet = await UIServices.GetPaymentsDet(paymentId);
                     //Fill OrderMast
@@ -222,19 +217,7 @@ namespace Membership.Client.Pages.Registration
             OrderMastModel.PaymentStatus = 1;
             OrderMastModel.EntryEnum = Base.ViewModel.EntryEnum.Update;
             await UIServices.PostOrderMast(OrderMastModel);
-            DialogService.Close("Payment Failed, Try again!");
-        }
-
-        protected static string CalculateSHA256(string text, string secret)
-        {
-            var encoding = Encoding.Default;
-
-            byte[] textBytes = encoding.GetBytes(text);
-
-            var hashstring = new HMACSHA256(encoding.GetBytes(secret));
-            byte[] hashBytes = hashstring.ComputeHash(textBytes);
-
-            return string.Join("", hashBytes.ToList().Select(b => b.ToString("x2")).ToArray());
+            await DialogService.Alert("Payment Failed, Try again!", "Message");
         }
 
         #endregion Payment Gateway
@@ -307,7 +290,7 @@ namespace Membership.Client.Pages.Registration
                         await DialogService.Alert("Village not added", "Not Found", new AlertOptions() { OkButtonText = "OK" });
                     GetVillageList = await UIServices.GetVillageList(TalukId);
                 }
-                partyMastModel.partyMast.VillageId = GetVillageList.Where(i => i.PlaceName == "UNKNOWN").FirstOrDefault()!.VillageId;
+                partyMastModel.partyMast.VillageId = GetVillageList.Where(i => i.PlaceName == "UNKNOWN").FirstOrDefault()?.VillageId;
             }
         }
 
@@ -353,6 +336,8 @@ namespace Membership.Client.Pages.Registration
                 ShowTitle = false
             }
             );
+            if (result == null)
+                return;
 
             Regex reg = new Regex(@"^[\w/\:.-]+;base64,");
             result = reg.Replace(result, String.Empty);

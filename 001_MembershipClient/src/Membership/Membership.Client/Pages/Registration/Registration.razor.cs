@@ -224,7 +224,7 @@ namespace Membership.Client.Pages.Registration
                                         col.AddMarkupContent(147, "\r\n                                ");
                                         col.OpenComponent<ValidationMessage<string>>(148);
                                         col.AddAttribute(149, "style", "color:red;");
-                                        col.AddComponentParameter(150, "For", (Expression<Func<string>>)(() => partyMastModel.partyMast.Pname));
+                                        col.AddComponentParameter(150, "For", (Expression<Func<string>>)(() => partyMastModel.partyMast.Prelation));
                                         col.CloseComponent();
                                         col.AddMarkupContent(151, "\r\n                                ");
                                         col.OpenComponent<RadzenTextBox>(152);
@@ -239,7 +239,7 @@ namespace Membership.Client.Pages.Registration
                                         col.OpenElement(160, "span");
                                         col.OpenComponent<ValidationMessage<string>>(161);
                                         col.AddAttribute(162, "style", "color:red;");
-                                        col.AddComponentParameter(163, "For", (Expression<Func<string>>)(() => partyMastModel.partyMast.Prelation));
+                                        col.AddComponentParameter(163, "For", (Expression<Func<string>>)(() => partyMastModel.partyMast.Pname));
                                         col.CloseComponent();
                                         col.CloseElement();
                                     }));

@@ -270,7 +270,7 @@ namespace Membership.Client.Pages.Registration
                         }
                         GetVillageList = await UIServices.GetVillageList(TalukId);
                     }
-                    partyMastModel.partyMast.VillageId = GetVillageList.Where(i => i.PlaceName == "UNKNOWN").FirstOrDefault().VillageId;
+                    partyMastModel.partyMast.VillageId = GetVillageList.Where(i => i.PlaceName == "UNKNOWN").FirstOrDefault()?.VillageId;
 
                 }
             }
@@ -278,7 +278,7 @@ namespace Membership.Client.Pages.Registration
             {
                 if (RegType != "PendingList") 
                 {
-                    BillMastModel.BillMast = await UIServices.GetBillMastById(Id);  
+                    BillMastModel.BillMast = await UIServices.GetBillMastById(Id) ?? BillMastModel.BillMast;  
                     if (BillMastModel.BillMast != null && BillMastModel.BillMast.ItRef_F!=null)
                     { 
                     ItMastId = BillMastModel.BillMast.ItRef_F.ITMastId;
@@ -401,6 +401,18 @@ namespace Membership.Client.Pages.Registration
                                 acMastModel.acMast.DesignationId = ITMast.ITMastId;
                                 await PostOrderMast();
                             }
+                            else
+                            {
+                                await DialogService.Alert("Party Already Exists", "Message");
+                                isBusy = false;
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            await DialogService.Alert("Party Already Exists", "Message");
+                            isBusy = false;
+                            return;
                         }
                     }
                 }
@@ -429,7 +441,7 @@ namespace Membership.Client.Pages.Registration
                         partyMastModel.partyMast.Amount = MemShipAcNoSetting.Amount + MemShipAcNoSetting.RegAmount;
                         acMastModel.acMast.DesignationId = ITMast.ITMastId;
                         PartyModel = await UIServices.GetPartyMastByNo(partyMastModel.partyMast.MobileNo, partyMastModel.partyMast.PartyExtra.AadharIdNo);
-                        if(!string.IsNullOrEmpty(PartyModel.AcMastId))
+                        if(!string.IsNullOrEmpty(PartyModel?.AcMastId))
                         {
                             partyMastModel.EntryEnum = EntryEnum.Edited;
                             acMastModel.acMast.PartyMastId = PartyModel.PartyMastId;
