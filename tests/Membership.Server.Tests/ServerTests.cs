@@ -102,6 +102,21 @@ namespace Membership.Server.Tests
             Assert.Contains("Download Id Card", mail);
             Assert.Equal(person.Mobile, LinkMobile(mail)); // as the card page reads it
             Assert.Equal(server.Setting("Tenant:Terms"), (await staff.UI.GetSdid())[1]); // the form's terms and conditions
+
+            Person other = new Person("Kavya Rao"); // the registration page itself (AuthReg/-1/New), Life plan, cash
+            PageRun<Membership.Client.Pages.Registration.Registration> run = new(staff);
+            (run.Page.Id, run.Page.RegPath, run.Page.RegType) = ("-1", "AuthReg", "New");
+            await run.Call("OnInitializedAsync");
+            PartyMast party = ((PartyMastModel)run.Get("partyMastModel")).partyMast;
+            (party.Name, party.Pname, party.sex, party.Prelation, party.MobileNo, party.Email, party.Add1, party.VillageId) =
+                (other.Name, "Ramesh Rao", "F", "D", other.Mobile, other.Email, "Tiger Circle", "#PLACEV1");
+            party.PartyExtra.AadharIdNo = other.Aadhaar;
+            run.Set("ItMastId", Life);
+            await run.Call("OnPlanChange", Life);
+            ((BillMastModel)run.Get("BillMastModel")).BillMast.BillPayMode.PayCode = "C";
+            await run.Call("OnSubmit");
+            DataResult<MemListGrid> accounts = await staff.UI.GetMemPendingListGrid(new LoadDataArgs { Filter = $"x => x.MobileNo == \"{other.Mobile}\"" });
+            Assert.Equal("1100", Assert.Single(accounts.Value).Amount.Split('.')[0]); // the account keeps the plan's fee (Payment Pending List)
         }
 
         [Fact]

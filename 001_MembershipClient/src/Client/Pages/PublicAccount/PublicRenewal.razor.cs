@@ -195,8 +195,11 @@ namespace Membership.Client.Pages.Registration
         public async Task GenerateIdCard()
         {
             partyMastModel.partyMast.RegType = "EndUser";
-            navigationManager.NavigateTo($"GenEndUserIdCard?MobileNo={MobileNo}&AadharIdNo={AadharIdNo}&PaymentId={OrderMastModel.PaymentId}&RegType={partyMastModel.partyMast.RegType}&AcMastId={MemberShipView.AcMastId}", false, false);
+            navigationManager.NavigateTo($"GenEndUserIdCard?MobileNo={Encoded(MobileNo)}&AadharIdNo={Encoded(AadharIdNo)}&PaymentId={Encoded(OrderMastModel.PaymentId)}&RegType={partyMastModel.partyMast.RegType}&AcMastId={MemberShipView.AcMastId}", false, false);
         }
+
+        // The card page (DownloadIdCard) reads these values base64-encoded.
+        private static string Encoded(string value) => Uri.EscapeDataString(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(value ?? "")));
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {

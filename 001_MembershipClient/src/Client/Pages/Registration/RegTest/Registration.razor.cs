@@ -117,7 +117,7 @@ namespace Membership.Client.Pages.Registration
                             acMastModel.acMast.DesignationId = ItMastId;
                             acMastModel.acMast.Post = partyMastModel.partyMast.Post;
                             acMastModel.acMast.PinCode = partyMastModel.partyMast.PinCode;
-                            acMastModel.acMast.Amount = partyMastModel.partyMast.Amount;
+                            acMastModel.acMast.Amount = MemShipAcNoSetting.Amount + MemShipAcNoSetting.RegAmount; // the plan's fee: the reloaded party carries none
                             acMastModel.acMast.Prelation = partyMastModel.partyMast.Prelation;
                             acMastModel.acMast.sex = partyMastModel.partyMast.sex;
                             acMastModel.acMast.VillageId = partyMastModel.partyMast.VillageId;
