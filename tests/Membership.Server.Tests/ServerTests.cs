@@ -83,6 +83,22 @@ namespace Membership.Server.Tests
             Assert.DoesNotContain(secret, await browser.Http.GetStringAsync("api/FentetorUser/GetPaymtSecret"));
         }
 
+        // The registration page itself (AuthReg/-1/New), filled for someone on a plan, paying cash; "Register" not yet clicked.
+        private static async Task<PageRun<Membership.Client.Pages.Registration.Registration>> RegistrationPage(Browser staff, Person person, string plan)
+        {
+            PageRun<Membership.Client.Pages.Registration.Registration> run = new(staff);
+            (run.Page.Id, run.Page.RegPath, run.Page.RegType) = ("-1", "AuthReg", "New");
+            await run.Call("OnInitializedAsync");
+            PartyMast party = ((PartyMastModel)run.Get("partyMastModel")).partyMast;
+            (party.Name, party.Pname, party.sex, party.Prelation, party.MobileNo, party.Email, party.Add1, party.VillageId) =
+                (person.Name, "Ramesh Rao", "F", "D", person.Mobile, person.Email, "Tiger Circle", "#PLACEV1");
+            party.PartyExtra.AadharIdNo = person.Aadhaar;
+            run.Set("ItMastId", plan);
+            await run.Call("OnPlanChange", plan);
+            ((BillMastModel)run.Get("BillMastModel")).BillMast.BillPayMode.PayCode = "C";
+            return run;
+        }
+
         [Fact]
         public async Task CashRegistration_GivesBillAccountMemberNumberAndCard_AndMailsTheCardLink()
         {
@@ -103,18 +119,8 @@ namespace Membership.Server.Tests
             Assert.Equal(person.Mobile, LinkMobile(mail)); // as the card page reads it
             Assert.Equal(server.Setting("Tenant:Terms"), (await staff.UI.GetSdid())[1]); // the form's terms and conditions
 
-            Person other = new Person("Kavya Rao"); // the registration page itself (AuthReg/-1/New), Life plan, cash
-            PageRun<Membership.Client.Pages.Registration.Registration> run = new(staff);
-            (run.Page.Id, run.Page.RegPath, run.Page.RegType) = ("-1", "AuthReg", "New");
-            await run.Call("OnInitializedAsync");
-            PartyMast party = ((PartyMastModel)run.Get("partyMastModel")).partyMast;
-            (party.Name, party.Pname, party.sex, party.Prelation, party.MobileNo, party.Email, party.Add1, party.VillageId) =
-                (other.Name, "Ramesh Rao", "F", "D", other.Mobile, other.Email, "Tiger Circle", "#PLACEV1");
-            party.PartyExtra.AadharIdNo = other.Aadhaar;
-            run.Set("ItMastId", Life);
-            await run.Call("OnPlanChange", Life);
-            ((BillMastModel)run.Get("BillMastModel")).BillMast.BillPayMode.PayCode = "C";
-            await run.Call("OnSubmit");
+            Person other = new Person("Kavya Rao"); // the registration page itself, Life plan, cash
+            await (await RegistrationPage(staff, other, Life)).Call("OnSubmit");
             DataResult<MemListGrid> accounts = await staff.UI.GetMemPendingListGrid(new LoadDataArgs { Filter = $"x => x.MobileNo == \"{other.Mobile}\"" });
             Assert.Equal("1100", Assert.Single(accounts.Value).Amount.Split('.')[0]); // the account keeps the plan's fee (Payment Pending List)
         }
@@ -124,16 +130,7 @@ namespace Membership.Server.Tests
         {
             Browser staff = await server.Staff();
             Person person = await Pages.Register(staff.UI, Life, "Kiran Acharya");
-            PageRun<Membership.Client.Pages.Registration.Registration> run = new(staff); // AuthReg/-1/New
-            (run.Page.Id, run.Page.RegPath, run.Page.RegType) = ("-1", "AuthReg", "New");
-            await run.Call("OnInitializedAsync");
-            PartyMast party = ((PartyMastModel)run.Get("partyMastModel")).partyMast;
-            (party.Name, party.Pname, party.sex, party.Prelation, party.MobileNo, party.Email, party.Add1, party.VillageId) =
-                ("Kiran Acharya", "Ramesh Rao", "M", "S", person.Mobile, person.Email, "Tiger Circle", "#PLACEV1");
-            party.PartyExtra.AadharIdNo = person.Aadhaar;
-            run.Set("ItMastId", Annual); // ProcessFlow 2
-            await run.Call("OnPlanChange", Annual);
-            ((BillMastModel)run.Get("BillMastModel")).BillMast.BillPayMode.PayCode = "C";
+            PageRun<Membership.Client.Pages.Registration.Registration> run = await RegistrationPage(staff, person, Annual); // ProcessFlow 2
 
             await run.Call("OnSubmit");
             Assert.Equal(new[] { "Message: Party Already Exists" }, run.Dialogs);
