@@ -1,7 +1,7 @@
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
-namespace HelpDesk.ViewModel.Models
+namespace Membership.ViewModel.Models
 {
 
     public class BillMastRole
