@@ -147,29 +147,29 @@ public class SecurityService
     {
         var uri = new Uri($"{this.navigationManager.BaseUri}Account/ChangePassword");
         var content = new FormUrlEncodedContent(new Dictionary<string, string> { { "oldPassword", oldPassword }, { "newPassword", newPassword } });
-        var resonse = await httpClient.PostAsync(uri, content);
+        var response = await httpClient.PostAsync(uri, content);
 
-        if (!resonse.IsSuccessStatusCode)
-            throw new ApplicationException(await resonse.Content.ReadAsStringAsync());
+        if (!response.IsSuccessStatusCode)
+            throw new ApplicationException(await response.Content.ReadAsStringAsync());
     }
 
     public async Task Register(string userName, string password)
     {
         var uri = new Uri($"{this.navigationManager.BaseUri}Account/Register");
         var content = new FormUrlEncodedContent(new Dictionary<string, string> { { "userName", userName }, { "password", password } });
-        var resonse = await httpClient.PostAsync(uri, content);
+        var response = await httpClient.PostAsync(uri, content);
 
-        if (!resonse.IsSuccessStatusCode)
-            throw new ApplicationException(await resonse.Content.ReadAsStringAsync());
+        if (!response.IsSuccessStatusCode)
+            throw new ApplicationException(await response.Content.ReadAsStringAsync());
     }
 
     public async Task ResetPassword(string userName)
     {
         var uri = new Uri($"{this.navigationManager.BaseUri}Account/ResetPassword");
         var content = new FormUrlEncodedContent(new Dictionary<string, string> { { "userName", userName } });
-        var resonse = await httpClient.PostAsync(uri, content);
+        var response = await httpClient.PostAsync(uri, content);
 
-        if (!resonse.IsSuccessStatusCode)
-            throw new ApplicationException(await resonse.Content.ReadAsStringAsync());
+        if (!response.IsSuccessStatusCode)
+            throw new ApplicationException(await response.Content.ReadAsStringAsync());
     }
 }

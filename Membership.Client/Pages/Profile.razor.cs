@@ -53,7 +53,7 @@ namespace Membership.Client.Pages
         [Inject]
         protected SecurityService Security { get; set; }
         protected override async Task OnInitializedAsync()
-        {    user = (Database.Core.Main.ApplicationUser)await Security.GetUserById(Security.User.Id ?? "");
+        {    user = await Security.GetUserById(Security.User.Id ?? "");
         await Load();
       }
       public async Task Load()

@@ -45,7 +45,7 @@ namespace Membership.Client.Services
             return await httpClient.Get<RoleTypeOptionsModel[]>($"FentetorRoleApi/FentetorRole/GetDigirolesByDomainroleidForOptions");
         }
        
-        public async Task<bool> GetPaymtSecret(string orderId, string paymentId, string signature)
+        public async Task<bool> VerifyPaymentSignature(string orderId, string paymentId, string signature)
         {
             try
             {

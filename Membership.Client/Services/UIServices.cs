@@ -36,8 +36,7 @@ namespace Membership.Client.Services
             try
             {
                 
-                var response = await httpClient.Post<PartyMastModel, PartyMastModel>("api/PartyMast/PostPartyMast", partyMastModel);
-                return response;
+                return await httpClient.Post<PartyMastModel, PartyMastModel>("api/PartyMast/PostPartyMast", partyMastModel);
             }
             catch (Exception ex)
             {
@@ -54,8 +53,7 @@ namespace Membership.Client.Services
             try
             {
 
-                var response = await httpClient.Post<EntryResponse,BillMastModel>("api/PartyMast/PostBillMast", BillMastModel);
-                return response;
+                return await httpClient.Post<EntryResponse,BillMastModel>("api/PartyMast/PostBillMast", BillMastModel);
             }
             catch (Exception ex)
             {
@@ -72,8 +70,7 @@ namespace Membership.Client.Services
             try
             {
 
-                var response = await httpClient.Post<EntryResponse,BillMastModel>("api/PartyMast/UpdateBillMast", BillMastModel);
-                return response;
+                return await httpClient.Post<EntryResponse,BillMastModel>("api/PartyMast/UpdateBillMast", BillMastModel);
             }
             catch (Exception ex)
             {
@@ -91,8 +88,7 @@ namespace Membership.Client.Services
             try
             {
                 
-                var response = await httpClient.Post<EntryResponse, AcMastModel>("api/AcMast/PostAcMast", AcMastModel);
-                return response;
+                return await httpClient.Post<EntryResponse, AcMastModel>("api/AcMast/PostAcMast", AcMastModel);
             }
             catch (Exception ex)
             {
@@ -109,8 +105,7 @@ namespace Membership.Client.Services
             try
             {
 
-                var response = await httpClient.Post<EntryResponse, AcMastModel>("api/AcMast/UpdatePending", acMastModel);
-                return response;
+                return await httpClient.Post<EntryResponse, AcMastModel>("api/AcMast/UpdatePending", acMastModel);
             }
             catch (Exception ex)
             {
@@ -127,8 +122,7 @@ namespace Membership.Client.Services
             try
             {
 
-                var response = await httpClient.Post<EntryResponse, PartyMastModel>("api/PartyMast/PostPartyMastByUser", partyMastModel);
-                return response;
+                return await httpClient.Post<EntryResponse, PartyMastModel>("api/PartyMast/PostPartyMastByUser", partyMastModel);
             }
             catch (Exception ex)
             {
@@ -144,8 +138,7 @@ namespace Membership.Client.Services
         {
             try
             {
-                var response = await httpClient.Post<EntryResponse, TalukModel>("api/PlaceMast/PostPlaceMast", TalukModel);
-                return response;
+                return await httpClient.Post<EntryResponse, TalukModel>("api/PlaceMast/PostPlaceMast", TalukModel);
             }
             catch (Exception ex)
             {
@@ -163,8 +156,7 @@ namespace Membership.Client.Services
             try
             {
 
-                var response = await httpClient.Post<EntryResponse, OrderMast>("api/OrderMast/PostOrderMast", OrderMastModel);
-                return response;
+                return await httpClient.Post<EntryResponse, OrderMast>("api/OrderMast/PostOrderMast", OrderMastModel);
             }
             catch (Exception ex)
             {
@@ -181,8 +173,7 @@ namespace Membership.Client.Services
             try
             {
 
-                var response = await httpClient.Post<EntryResponse, PartyMastModel>("api/PartyMast/PostOrderMast", partyMastModel);
-                return response;
+                return await httpClient.Post<EntryResponse, PartyMastModel>("api/PartyMast/PostOrderMast", partyMastModel);
             }
             catch (Exception ex)
             {
@@ -198,8 +189,7 @@ namespace Membership.Client.Services
         {
             try
             {
-                var response = await httpClient.Post<EntryResponse, PartyMastModel>("api/PartyMast/SendMailToGetIdCard", PartyMastModel);
-                return response;
+                return await httpClient.Post<EntryResponse, PartyMastModel>("api/PartyMast/SendMailToGetIdCard", PartyMastModel);
             }
             catch (Exception ex)
             {
@@ -215,8 +205,7 @@ namespace Membership.Client.Services
         {
             try
             {
-                var response = await httpClient.Get<EntryResponse>($"api/PartyMast/SendRejectMail/{Uri.EscapeDataString(Email)}/{Uri.EscapeDataString(Reason)}");
-                return response;
+                return await httpClient.Get<EntryResponse>($"api/PartyMast/SendRejectMail/{Uri.EscapeDataString(Email)}/{Uri.EscapeDataString(Reason)}");
             }
             catch (Exception ex)
             {
@@ -239,8 +228,7 @@ namespace Membership.Client.Services
         {
             try
             {
-                var response = await httpClient.Get<ITMast[]>("api/AcMast/GetMemTypes");
-                return response;
+                return await httpClient.Get<ITMast[]>("api/AcMast/GetMemTypes");
             }
             catch (Exception ex)
             {
@@ -261,8 +249,7 @@ namespace Membership.Client.Services
         {
             try
             {
-                var response = await httpClient.Get<PLCodeMast[]>("api/AcMast/GetPaymentMode");
-                return response;
+                return await httpClient.Get<PLCodeMast[]>("api/AcMast/GetPaymentMode");
             }
             catch (Exception ex)
             {
@@ -278,8 +265,7 @@ namespace Membership.Client.Services
         {
             try
             {
-                var response = await httpClient.Get<PLCodeMast[]>("api/AcMast/GetGenderList");
-                return response;
+                return await httpClient.Get<PLCodeMast[]>("api/AcMast/GetGenderList");
             }
             catch (Exception ex)
             {
@@ -295,8 +281,7 @@ namespace Membership.Client.Services
         {
             try
             {
-                var response = await httpClient.Get<PLCodeMast[]>("api/AcMast/GetPrelationList");
-                return response;
+                return await httpClient.Get<PLCodeMast[]>("api/AcMast/GetPrelationList");
             }
             catch (Exception ex)
             {
@@ -599,8 +584,7 @@ namespace Membership.Client.Services
         {
             try
             {
-                var response = await httpClient.Post<EntryResponse, LoginModel>($"api/PartyMast/AddLoginModel", LoginModel);
-                return response;
+                return await httpClient.Post<EntryResponse, LoginModel>($"api/PartyMast/AddLoginModel", LoginModel);
             }
             catch (Exception ex)
             {
@@ -787,14 +771,12 @@ namespace Membership.Client.Services
         {
 
             
-            var response = await httpClient.Post<FetchAadharResponse, FetchAadharRequest>("shhare/PartyMast/SubmitOTP", fetchAadharRequest);
-            return response;
+            return await httpClient.Post<FetchAadharResponse, FetchAadharRequest>("shhare/PartyMast/SubmitOTP", fetchAadharRequest);
         }        
         public async Task<AadhaarOTPResponse> GenerateOTP(string aadhar)
         {
            
-             var response = await httpClient.Get<AadhaarOTPResponse>($"shhare/PartyMast/GenerateOTP/{Uri.EscapeDataString(aadhar)}");
-            return response;
+             return await httpClient.Get<AadhaarOTPResponse>($"shhare/PartyMast/GenerateOTP/{Uri.EscapeDataString(aadhar)}");
 
         }
 

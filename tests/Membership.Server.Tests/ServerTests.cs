@@ -78,8 +78,8 @@ namespace Membership.Server.Tests
             using System.Security.Cryptography.HMACSHA256 hmac = new System.Security.Cryptography.HMACSHA256(System.Text.Encoding.UTF8.GetBytes(secret));
             string signature = Convert.ToHexStringLower(hmac.ComputeHash(System.Text.Encoding.UTF8.GetBytes("order_T1|pay_T1")));
 
-            Assert.True(await browser.StaffUI.GetPaymtSecret("order_T1", "pay_T1", signature));
-            Assert.False(await browser.StaffUI.GetPaymtSecret("order_T1", "pay_T2", signature));
+            Assert.True(await browser.StaffUI.VerifyPaymentSignature("order_T1", "pay_T1", signature));
+            Assert.False(await browser.StaffUI.VerifyPaymentSignature("order_T1", "pay_T2", signature));
             Assert.DoesNotContain(secret, await browser.Http.GetStringAsync("api/FentetorUser/GetPaymtSecret"));
         }
 

@@ -97,7 +97,7 @@ namespace Membership.Client.Pages.Dashboard
                 var res = await UIServices.GetMemListGridTopList(args);
                 var FailedList =await UIServices.GetMemFailedListGridTopList(args);
                 var MemList = await UIServices.GetMemListGrid(args);
-                var Pandinglist = await UIServices.GetMemPendingListGrid(args);
+                var pendingList = await UIServices.GetMemPendingListGrid(args);
                 if (res.IsValid)
                 {
                     MemberListGrid = res.Value;
@@ -111,10 +111,10 @@ namespace Membership.Client.Pages.Dashboard
                     MemFailedListCount = FailedList.Count;
 
                 }
-                if (Pandinglist.IsValid)
+                if (pendingList.IsValid)
                 {
-                    MemPendingList = Pandinglist.Value;
-                    MemPendingListCount = Pandinglist.Count;
+                    MemPendingList = pendingList.Value;
+                    MemPendingListCount = pendingList.Count;
 
                 }
 
@@ -148,7 +148,7 @@ namespace Membership.Client.Pages.Dashboard
 
         protected void OnMemberReg()
         {
-            NavigationManager.NavigateTo("/AuthReg/" + "-" + 1 + "/New", false);
+            NavigationManager.NavigateTo("/AuthReg/-1/New", false);
 
 
         }

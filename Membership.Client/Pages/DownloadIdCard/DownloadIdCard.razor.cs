@@ -303,18 +303,18 @@ namespace Membership.Client.Pages.DownloadIdCard
                     await DialogService.Alert("Select Occupation Name", "", new AlertOptions() { OkButtonText = "OK" });
                     return;
                 }
-                DataResult Result = await UIServices.GetMemListGridByOcc(args, OccupationId);
+                DataResult result = await UIServices.GetMemListGridByOcc(args, OccupationId);
 
-                if (Result.IsValid)
+                if (result.IsValid)
                 {
                     ListEnable = true;
-                    MemberListGrid = Result.Value;
-                    MemListCount = Result.Count;
+                    MemberListGrid = result.Value;
+                    MemListCount = result.Count;
                 }
                 else
                 {
                     await DialogService.OpenAsync<Membership.Shared.Form.ErrorPopup>("Sorry... There Is Error while Loading Data",
-                       new Dictionary<string, object> { { "Errors", Result.ErrorModel } }, new DialogOptions());
+                       new Dictionary<string, object> { { "Errors", result.ErrorModel } }, new DialogOptions());
                 }
             }
             catch (Exception e)
@@ -729,7 +729,7 @@ namespace Membership.Client.Pages.DownloadIdCard
                                 planColumn.AddAttribute(5, "Change", EventCallback.Factory.Create<object>(this, OnPlanChange));
                                 planColumn.AddAttribute(6, "Style", "width:70%");
                                 planColumn.AddAttribute(7, "Value", partyMastModel.partyMast.DesignationId);
-                                planColumn.AddAttribute(8, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => partyMastModel.partyMast.DesignationId = value)));
+                                planColumn.AddAttribute(8, "ValueChanged", EventCallback.Factory.Create<string>(this, value => partyMastModel.partyMast.DesignationId = value));
                                 planColumn.AddAttribute(9, "ValueExpression", (Expression<Func<string>>)(() => partyMastModel.partyMast.DesignationId));
                                 planColumn.CloseComponent();
 
@@ -764,7 +764,7 @@ namespace Membership.Client.Pages.DownloadIdCard
                                 modeColumn.AddAttribute(4, "TextProperty", "PLCodeName");
                                 modeColumn.AddAttribute(5, "Visible", RegType == "Staff");
                                 modeColumn.AddAttribute(6, "Value", partyMastModel.partyMast.KindId);
-                                modeColumn.AddAttribute(7, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => partyMastModel.partyMast.KindId = value)));
+                                modeColumn.AddAttribute(7, "ValueChanged", EventCallback.Factory.Create<string>(this, value => partyMastModel.partyMast.KindId = value));
                                 modeColumn.AddAttribute(8, "ValueExpression", (Expression<Func<string>>)(() => partyMastModel.partyMast.KindId));
                                 modeColumn.CloseComponent();
                             });
@@ -904,7 +904,7 @@ namespace Membership.Client.Pages.DownloadIdCard
                 column.OpenComponent<Membership.Client.Shared.Components.ProfilePhoto>(0);
                 column.AddAttribute(1, "ReadOnly", IsReadOnly);
                 column.AddAttribute(2, "Value", MemIdModel.photo);
-                column.AddAttribute(3, "ValueChanged", EventCallback.Factory.Create<byte[]>(this, (Action<byte[]>)(value => MemIdModel.photo = value)));
+                column.AddAttribute(3, "ValueChanged", EventCallback.Factory.Create<byte[]>(this, value => MemIdModel.photo = value));
                 column.CloseComponent();
             });
         }

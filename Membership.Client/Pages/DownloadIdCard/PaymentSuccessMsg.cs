@@ -53,8 +53,8 @@ namespace Membership.Client.Pages.DownloadIdCard
 
         protected async Task OnSubmit()
         {
-            var Uri = new Uri(navigationManager.ToAbsoluteUri(navigationManager.Uri).ToString());
-            var query = System.Web.HttpUtility.ParseQueryString(Uri.Query);
+            var uri = new Uri(navigationManager.ToAbsoluteUri(navigationManager.Uri).ToString());
+            var query = System.Web.HttpUtility.ParseQueryString(uri.Query);
             Id = query.Get("Id");
             await DialogService.OpenAsync<DownloadIdCard>("download-id?Id=" + Id, new Dictionary<string, object> { { "Id", Id } }, null);
         }
@@ -71,7 +71,7 @@ namespace Membership.Client.Pages.DownloadIdCard
             __builder.AddAttribute(6, "ChildContent", (RenderFragment)(outerRow =>
             {
                 outerRow.OpenComponent<RadzenColumn>(7);
-                outerRow.AddComponentParameter(8, "SizeMD", (int?)12);
+                outerRow.AddComponentParameter(8, "SizeMD", 12);
                 outerRow.AddAttribute(9, "ChildContent", (RenderFragment)(outerColumn =>
                 {
                     outerColumn.OpenComponent<RadzenCard>(10);
@@ -93,7 +93,7 @@ namespace Membership.Client.Pages.DownloadIdCard
                                 innerStack.AddAttribute(23, "ChildContent", (RenderFragment)(titleRow =>
                                 {
                                     titleRow.OpenComponent<RadzenColumn>(24);
-                                    titleRow.AddComponentParameter(25, "Size", (int?)12);
+                                    titleRow.AddComponentParameter(25, "Size", 12);
                                     titleRow.AddAttribute(26, "ChildContent", (RenderFragment)(titleColumn =>
                                     {
                                         titleColumn.OpenComponent<RadzenText>(27);
@@ -113,11 +113,11 @@ namespace Membership.Client.Pages.DownloadIdCard
                                 innerStack.AddAttribute(34, "ChildContent", (RenderFragment)(buttonRow =>
                                 {
                                     buttonRow.OpenComponent<RadzenColumn>(35);
-                                    buttonRow.AddComponentParameter(36, "Size", (int?)3);
+                                    buttonRow.AddComponentParameter(36, "Size", 3);
                                     buttonRow.CloseComponent();
                                     buttonRow.AddMarkupContent(37, "\r\n                        ");
                                     buttonRow.OpenComponent<RadzenColumn>(38);
-                                    buttonRow.AddComponentParameter(39, "Size", (int?)6);
+                                    buttonRow.AddComponentParameter(39, "Size", 6);
                                     buttonRow.AddAttribute(40, "ChildContent", (RenderFragment)(buttonColumn =>
                                     {
                                         buttonColumn.OpenComponent<RadzenButton>(41);

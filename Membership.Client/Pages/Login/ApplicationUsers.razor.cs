@@ -93,8 +93,8 @@ public class ApplicationUsers : ComponentBase
             stack.AddAttribute(8, "ChildContent", (RenderFragment)(headerRow =>
             {
                 headerRow.OpenComponent<RadzenColumn>(9);
-                headerRow.AddAttribute(10, "Size", (int?)12);
-                headerRow.AddAttribute(11, "SizeMD", (int?)6);
+                headerRow.AddAttribute(10, "Size", 12);
+                headerRow.AddAttribute(11, "SizeMD", 6);
                 headerRow.AddAttribute(12, "ChildContent", (RenderFragment)(column =>
                 {
                     column.OpenComponent<RadzenText>(13);
@@ -107,8 +107,8 @@ public class ApplicationUsers : ComponentBase
                 headerRow.CloseComponent();
 
                 headerRow.OpenComponent<RadzenColumn>(19);
-                headerRow.AddAttribute(20, "Size", (int?)12);
-                headerRow.AddAttribute(21, "SizeMD", (int?)6);
+                headerRow.AddAttribute(20, "Size", 12);
+                headerRow.AddAttribute(21, "SizeMD", 6);
                 headerRow.AddAttribute(22, "ChildContent", (RenderFragment)(column =>
                 {
                     column.OpenComponent<RadzenStack>(23);
@@ -134,7 +134,7 @@ public class ApplicationUsers : ComponentBase
             stack.AddAttribute(30, "ChildContent", (RenderFragment)(gridRow =>
             {
                 gridRow.OpenComponent<RadzenColumn>(31);
-                gridRow.AddAttribute(32, "SizeMD", (int?)12);
+                gridRow.AddAttribute(32, "SizeMD", 12);
                 gridRow.AddAttribute(33, "ChildContent", (RenderFragment)(column =>
                 {
                     column.OpenComponent<RadzenAlert>(34);
@@ -151,7 +151,7 @@ public class ApplicationUsers : ComponentBase
                     column.AddAttribute(45, "AllowFiltering", true);
                     column.AddAttribute(46, "AllowPaging", true);
                     column.AddAttribute(47, "ShowPagingSummary", true);
-                    column.AddAttribute(48, "PageSizeOptions", (IEnumerable<int>)new int[] { 5, 10, 20, 30 });
+                    column.AddAttribute(48, "PageSizeOptions", new int[] { 5, 10, 20, 30 });
                     column.AddAttribute(49, "AllowSorting", true);
                     column.AddAttribute(50, "Data", users);
                     column.AddAttribute(51, "Columns", (RenderFragment)(columns =>

@@ -85,7 +85,7 @@ public class Login : ComponentBase
         builder.AddAttribute(12, "ChildContent", (RenderFragment)(row =>
         {
             row.OpenComponent<RadzenColumn>(13);
-            row.AddAttribute(14, "SizeMD", (int?)12);
+            row.AddAttribute(14, "SizeMD", 12);
             row.AddAttribute(15, "class", "mt-5");
             row.AddAttribute(16, "ChildContent", (RenderFragment)(column =>
             {

@@ -81,8 +81,7 @@ namespace Membership.Client.Pages.Registration
         protected async Task OnApproveClick(MemListGrid res)
         {
             var MemShipAc = await UIServices.GetMemShipAcNoSetting(res!.ItMastId!, Sdid!, 1);
-            var AcSubId = MemShipAc.AcmastID;
-            var check = await UIServices.GetAcmastRecord(AcSubId, res.PartyMastId);
+            var check = await UIServices.GetAcmastRecord(MemShipAc.AcmastID, res.PartyMastId);
             if (check != null)
             {
                 RegType = "RegRenewal";
@@ -96,9 +95,8 @@ namespace Membership.Client.Pages.Registration
                 if (!(string.IsNullOrEmpty(res.AreaId)))
                 {
                     ValayaList = await UIServices.GetValayaList();
-                    var acMastId = res.AreaId;
-                    var RefAcmastid = ValayaList!.FirstOrDefault(i => i.AllMastId! == acMastId!);
-                    AcMastModel.acMast.RefAcmastId = RefAcmastid!.RefNo;
+                    var valaya = ValayaList!.FirstOrDefault(i => i.AllMastId! == res.AreaId!);
+                    AcMastModel.acMast.RefAcmastId = valaya!.RefNo;
                 }
                 AcMastModel.acMast.Name = res.Name;
                 AcMastModel.acMast.Add1 = res.Add1; AcMastModel.acMast.Add2 = res.Add2;
@@ -227,7 +225,7 @@ namespace Membership.Client.Pages.Registration
                 builder.AddAttribute(4, "ChildContent", (RenderFragment)(row =>
                 {
                     row.OpenComponent<RadzenColumn>(5);
-                    row.AddAttribute(6, "Size", (int?)12);
+                    row.AddAttribute(6, "Size", 12);
                     row.AddAttribute(7, "ChildContent", (RenderFragment)(col =>
                     {
                         col.OpenComponent<RadzenText>(8);
@@ -341,9 +339,9 @@ namespace Membership.Client.Pages.Registration
                                 fieldset.AddAttribute(88, "ChildContent", (RenderFragment)(row =>
                                 {
                                     row.OpenComponent<RadzenColumn>(89);
-                                    row.AddAttribute(90, "Size", (int?)12);
-                                    row.AddAttribute(91, "SizeMD", (int?)4);
-                                    row.AddAttribute(92, "SizeSM", (int?)12);
+                                    row.AddAttribute(90, "Size", 12);
+                                    row.AddAttribute(91, "SizeMD", 4);
+                                    row.AddAttribute(92, "SizeSM", 12);
                                     row.AddAttribute(93, "ChildContent", (RenderFragment)(col =>
                                     {
                                         col.OpenComponent<RadzenLabel>(94);
@@ -354,14 +352,14 @@ namespace Membership.Client.Pages.Registration
                                     }));
                                     row.CloseComponent();
                                     row.OpenComponent<RadzenColumn>(99);
-                                    row.AddAttribute(100, "Size", (int?)12);
-                                    row.AddAttribute(101, "SizeMD", (int?)8);
-                                    row.AddAttribute(102, "SizeSM", (int?)12);
+                                    row.AddAttribute(100, "Size", 12);
+                                    row.AddAttribute(101, "SizeMD", 8);
+                                    row.AddAttribute(102, "SizeSM", 12);
                                     row.AddAttribute(103, "ChildContent", (RenderFragment)(col =>
                                     {
                                         col.OpenComponent<RadzenDropDown<string>>(104);
                                         col.AddAttribute(105, "Value", (object)AcMastModel.acMast.AcMastId);
-                                        col.AddAttribute(106, "Data", (System.Collections.IEnumerable)AcMastList);
+                                        col.AddAttribute(106, "Data", AcMastList);
                                         col.AddAttribute(107, "TextProperty", "Account");
                                         col.AddAttribute(108, "ValueProperty", "AcMastId");
                                         col.AddAttribute(109, "Placeholder", "Select Membership Head");
@@ -378,9 +376,9 @@ namespace Membership.Client.Pages.Registration
                                 fieldset.AddAttribute(116, "ChildContent", (RenderFragment)(row =>
                                 {
                                     row.OpenComponent<RadzenColumn>(117);
-                                    row.AddAttribute(118, "Size", (int?)12);
-                                    row.AddAttribute(119, "SizeMD", (int?)4);
-                                    row.AddAttribute(120, "SizeSM", (int?)12);
+                                    row.AddAttribute(118, "Size", 12);
+                                    row.AddAttribute(119, "SizeMD", 4);
+                                    row.AddAttribute(120, "SizeSM", 12);
                                     row.AddAttribute(121, "ChildContent", (RenderFragment)(col =>
                                     {
                                         col.OpenComponent<RadzenLabel>(122);
@@ -391,9 +389,9 @@ namespace Membership.Client.Pages.Registration
                                     }));
                                     row.CloseComponent();
                                     row.OpenComponent<RadzenColumn>(127);
-                                    row.AddAttribute(128, "Size", (int?)12);
-                                    row.AddAttribute(129, "SizeMD", (int?)8);
-                                    row.AddAttribute(130, "SizeSM", (int?)12);
+                                    row.AddAttribute(128, "Size", 12);
+                                    row.AddAttribute(129, "SizeMD", 8);
+                                    row.AddAttribute(130, "SizeSM", 12);
                                     row.AddAttribute(131, "ChildContent", (RenderFragment)(col =>
                                     {
                                         col.OpenComponent<RadzenTextBox>(132);
@@ -412,9 +410,9 @@ namespace Membership.Client.Pages.Registration
                                 fieldset.AddAttribute(141, "ChildContent", (RenderFragment)(row =>
                                 {
                                     row.OpenComponent<RadzenColumn>(142);
-                                    row.AddAttribute(143, "Size", (int?)12);
-                                    row.AddAttribute(144, "SizeMD", (int?)8);
-                                    row.AddAttribute(145, "SizeSM", (int?)12);
+                                    row.AddAttribute(143, "Size", 12);
+                                    row.AddAttribute(144, "SizeMD", 8);
+                                    row.AddAttribute(145, "SizeSM", 12);
                                     row.AddAttribute(146, "ChildContent", (RenderFragment)(col =>
                                     {
                                         col.OpenComponent<RadzenButton>(147);

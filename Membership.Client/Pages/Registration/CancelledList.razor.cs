@@ -76,7 +76,7 @@ namespace Membership.Client.Pages.Registration
             builder.AddAttribute(4, "ChildContent", (RenderFragment)(row =>
             {
                 row.OpenComponent<RadzenColumn>(5);
-                row.AddAttribute(6, "Size", (int?)12);
+                row.AddAttribute(6, "Size", 12);
                 row.AddAttribute(7, "ChildContent", (RenderFragment)(column =>
                 {
                     column.OpenComponent<RadzenText>(8);
@@ -103,7 +103,7 @@ namespace Membership.Client.Pages.Registration
                     content.AddAttribute(21, "ShowPagingSummary", true);
                     content.AddAttribute(22, "LoadData", EventCallback.Factory.Create<LoadDataArgs>(this, RejectMemListGridLoadData));
                     content.AddAttribute(23, "Count", MemberCount);
-                    content.AddAttribute(24, "Data", (IEnumerable<RejectMemList>?)RejectMemListGrid);
+                    content.AddAttribute(24, "Data", RejectMemListGrid);
                     content.AddAttribute(25, "AllowFiltering", true);
                     content.AddAttribute(26, "FilterMode", FilterMode.SimpleWithMenu);
                     content.AddAttribute(27, "AllowSorting", true);

@@ -193,7 +193,7 @@ public class MemAreaList : ComponentBase
                 card.AddAttribute(18, "ChildContent", (RenderFragment)(row =>
                 {
                     row.OpenComponent<RadzenColumn>(19);
-                    row.AddAttribute(20, "SizeMD", (int?)12);
+                    row.AddAttribute(20, "SizeMD", 12);
                     row.AddAttribute(21, "Style", "justify-content:flex-end;");
                     row.AddAttribute(22, "ChildContent", (RenderFragment)(filters =>
                     {
@@ -243,7 +243,7 @@ public class MemAreaList : ComponentBase
                     row.CloseComponent();
 
                     row.OpenComponent<RadzenColumn>(57);
-                    row.AddAttribute(58, "SizeMD", (int?)12);
+                    row.AddAttribute(58, "SizeMD", 12);
                     row.AddAttribute(59, "Style", "justify-content:flex-end");
                     row.AddAttribute(60, "ChildContent", (RenderFragment)(column =>
                     {

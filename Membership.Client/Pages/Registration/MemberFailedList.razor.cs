@@ -44,7 +44,7 @@ namespace Membership.Client.Pages.Registration
         [Inject]
         protected UIServices UIServices { get; set; }
 
-        protected IEnumerable<MemListGrid> GetMemberFailedListGrid { get; set; }
+        protected IEnumerable<MemListGrid> MemberFailedListGrid { get; set; }
         protected RadzenDataGrid<MemListGrid> radzenDataGrid;
         protected int MemberCount { get; set; }
         protected string SearchFilter { get; set; }
@@ -71,7 +71,7 @@ namespace Membership.Client.Pages.Registration
 
                 if (dataResult.IsValid)
                 {
-                    GetMemberFailedListGrid = dataResult.Value;
+                    MemberFailedListGrid = dataResult.Value;
                     MemberCount = dataResult.Count;
                 }
                 else
@@ -112,7 +112,7 @@ namespace Membership.Client.Pages.Registration
                     card.AddComponentParameter(1, "ChildContent", (RenderFragment)(headerRow =>
                     {
                         headerRow.OpenComponent<RadzenColumn>(0);
-                        headerRow.AddComponentParameter(1, "Size", (int?)12);
+                        headerRow.AddComponentParameter(1, "Size", 12);
                         headerRow.AddComponentParameter(2, "ChildContent", (RenderFragment)(headerColumn =>
                         {
                             headerColumn.OpenComponent<RadzenText>(0);
@@ -130,7 +130,7 @@ namespace Membership.Client.Pages.Registration
                     card.AddComponentParameter(4, "ChildContent", (RenderFragment)(gridRow =>
                     {
                         gridRow.OpenComponent<RadzenColumn>(0);
-                        gridRow.AddComponentParameter(1, "SizeMD", (int?)12);
+                        gridRow.AddComponentParameter(1, "SizeMD", 12);
                         gridRow.AddComponentParameter(2, "ChildContent", (RenderFragment)BuildGrid);
                         gridRow.CloseComponent();
                     }));
@@ -155,7 +155,7 @@ namespace Membership.Client.Pages.Registration
 
             grid.OpenComponent<RadzenDataGrid<MemListGrid>>(0);
             grid.AddComponentParameter(1, "ShowPagingSummary", true);
-            grid.AddComponentParameter(2, "Data", GetMemberFailedListGrid);
+            grid.AddComponentParameter(2, "Data", MemberFailedListGrid);
             grid.AddComponentParameter(3, "LoadData", EventCallback.Factory.Create<LoadDataArgs>(this, MemListGridLoadData));
             grid.AddComponentParameter(4, "Count", MemberCount);
             grid.AddComponentParameter(5, "AllowFiltering", true);

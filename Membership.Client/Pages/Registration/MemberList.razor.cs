@@ -80,9 +80,9 @@ namespace Membership.Client.Pages.Registration
                 {
                     MemberListGrid = dataResult.Value;
                     MemberCount = dataResult.Count;
-                    foreach (var list in MemberListGrid)
+                    foreach (var member in MemberListGrid)
                     {
-                        await UIServices.GetMemIdData(list.MobileNo, list.AcMastId);
+                        await UIServices.GetMemIdData(member.MobileNo, member.AcMastId);
                     }
                 }
                 else 
@@ -103,17 +103,15 @@ namespace Membership.Client.Pages.Registration
 
             Id = args.Data.Id;
 
-            string Key = "Edit";
 
-            UriHelper.NavigateTo("AuthReg/" + Id + "/" + Key, false, false);
+            UriHelper.NavigateTo("AuthReg/" + Id + "/Edit", false, false);
         }
 
         protected async Task AddBtnClick()
         {
-            string Key = "New";
             Id = "-1";
 
-            UriHelper.NavigateTo("AuthReg/" + Id + "/" + Key, false, false);
+            UriHelper.NavigateTo("AuthReg/" + Id + "/New", false, false);
         }
         protected async Task FailedList()
         {
@@ -139,7 +137,7 @@ namespace Membership.Client.Pages.Registration
                 card.AddComponentParameter(1, "ChildContent", (RenderFragment)(headerRow =>
                 {
                     headerRow.OpenComponent<RadzenColumn>(0);
-                    headerRow.AddComponentParameter(1, "Size", (int?)12);
+                    headerRow.AddComponentParameter(1, "Size", 12);
                     headerRow.AddComponentParameter(2, "ChildContent", (RenderFragment)(headerColumn =>
                     {
                         headerColumn.OpenComponent<RadzenText>(0);
@@ -156,7 +154,7 @@ namespace Membership.Client.Pages.Registration
                 card.AddComponentParameter(3, "ChildContent", (RenderFragment)(buttonRow =>
                 {
                     buttonRow.OpenComponent<RadzenColumn>(0);
-                    buttonRow.AddComponentParameter(1, "Size", (int?)6);
+                    buttonRow.AddComponentParameter(1, "Size", 6);
                     buttonRow.AddComponentParameter(2, "ChildContent", (RenderFragment)(buttonColumn =>
                     {
                         buttonColumn.OpenComponent<RadzenButton>(0);
@@ -171,11 +169,11 @@ namespace Membership.Client.Pages.Registration
                     buttonRow.CloseComponent();
 
                     buttonRow.OpenComponent<RadzenColumn>(3);
-                    buttonRow.AddComponentParameter(4, "Size", (int?)3);
+                    buttonRow.AddComponentParameter(4, "Size", 3);
                     buttonRow.CloseComponent();
 
                     buttonRow.OpenComponent<RadzenColumn>(5);
-                    buttonRow.AddComponentParameter(6, "Size", (int?)3);
+                    buttonRow.AddComponentParameter(6, "Size", 3);
                     buttonRow.CloseComponent();
                 }));
                 card.CloseComponent();

@@ -66,8 +66,7 @@ namespace Membership.Client.Pages.Registration
 
         protected async Task EditRow(DataGridRowMouseEventArgs<MemListGrid> args)
         {
-            string ListType = "PendingList";
-            UriHelper.NavigateTo("AuthReg/" + args.Data.PartyMastId+ '/' + ListType, false);
+            UriHelper.NavigateTo("AuthReg/" + args.Data.PartyMastId + "/PendingList", false);
         }
 
         protected async Task AddBtnClick()
@@ -99,7 +98,7 @@ namespace Membership.Client.Pages.Registration
             card.AddAttribute(11, "ChildContent", (RenderFragment)(row =>
             {
                 row.OpenComponent<RadzenColumn>(12);
-                row.AddAttribute(13, "Size", (int?)12);
+                row.AddAttribute(13, "Size", 12);
                 row.AddAttribute(14, "ChildContent", (RenderFragment)(column =>
                 {
                     column.OpenComponent<RadzenText>(15);
@@ -117,7 +116,7 @@ namespace Membership.Client.Pages.Registration
             card.AddAttribute(22, "ChildContent", (RenderFragment)(row =>
             {
                 row.OpenComponent<RadzenColumn>(23);
-                row.AddAttribute(24, "SizeMD", (int?)12);
+                row.AddAttribute(24, "SizeMD", 12);
                 row.AddAttribute(25, "ChildContent", (RenderFragment)RenderGrid);
                 row.CloseComponent();
             }));

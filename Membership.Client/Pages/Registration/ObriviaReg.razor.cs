@@ -20,7 +20,7 @@ namespace Membership.Client.Pages.Registration
         Radzen.Blazor.RadzenTextBox MemPlan;
         public String Sdid;
         public String Remarks;
-        public Int16 ActionCode = new short();
+        public short ActionCode;
 
         private bool busy;
         private bool isLoading;
@@ -72,7 +72,7 @@ namespace Membership.Client.Pages.Registration
             builder.AddComponentParameter(1, "Submit", EventCallback.Factory.Create<PartyMastModel>(this, OnSubmit));
             builder.AddComponentParameter(2, "Data", partyMastModel);
             builder.AddComponentParameter(3, "Visible", partyMastModel != null);
-            builder.AddAttribute(4, "ChildContent", (RenderFragment<EditContext>)(context => (RenderFragment)BuildCard));
+            builder.AddAttribute(4, "ChildContent", (RenderFragment<EditContext>)(context => BuildCard));
             builder.CloseComponent();
         }
 
@@ -240,7 +240,7 @@ namespace Membership.Client.Pages.Registration
         {
             Label(builder, "Add1", "Address1* :");
             builder.OpenComponent<RadzenTextBox>(10);
-            builder.AddComponentParameter(11, "MaxLength", (long?)39L);
+            builder.AddComponentParameter(11, "MaxLength", 39L);
             builder.AddComponentParameter(12, "class", "txt");
             builder.AddComponentParameter(13, "Name", "Address");
             builder.AddComponentParameter(14, "Placeholder", "House No, Building name, Landmark");
@@ -253,7 +253,7 @@ namespace Membership.Client.Pages.Registration
         {
             Label(builder, "Add2", "Address2 :");
             builder.OpenComponent<RadzenTextBox>(10);
-            builder.AddComponentParameter(11, "MaxLength", (long?)39L);
+            builder.AddComponentParameter(11, "MaxLength", 39L);
             builder.AddComponentParameter(12, "class", "txt");
             builder.AddComponentParameter(13, "Name", "Address");
             builder.AddComponentParameter(14, "Placeholder", "Street, Area, Locality");
@@ -503,7 +503,7 @@ namespace Membership.Client.Pages.Registration
         private static void Column(RenderTreeBuilder builder, int? sizeMd, int? sizeSm, RenderFragment content, bool visible = true, int? sizeLg = null)
         {
             builder.OpenComponent<RadzenColumn>(0);
-            builder.AddComponentParameter(1, "Size", (int?)12);
+            builder.AddComponentParameter(1, "Size", 12);
             if (sizeMd.HasValue)
             {
                 builder.AddComponentParameter(2, "SizeMD", sizeMd);

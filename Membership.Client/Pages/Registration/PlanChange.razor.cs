@@ -1,3 +1,4 @@
+using Base.Shared;
 using Base.ViewModel;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -106,15 +107,14 @@ namespace Membership.Client.Pages.Registration
             // Generate AreaId from ValayaId
             if (!string.IsNullOrEmpty(partyMastModel.partyMast.AreaId))
             {
-                var allMasta = await UIServices.GetValayaList();
-                var ValayaDet = allMasta.FirstOrDefault(i => i.AllMastId == partyMastModel.partyMast.AreaId);
+                var valayaList = await UIServices.GetValayaList();
+                var ValayaDet = valayaList.FirstOrDefault(i => i.AllMastId == partyMastModel.partyMast.AreaId);
                 AcMastModel.acMast.RefAcmastId = ValayaDet.RefNo;
             }
 
             if (RegType == "RegRenewal")
             {
-                var AcmastId = Id;
-                var AcmastDet = await UIServices.GetAcmastDet(AcmastId);
+                var AcmastDet = await UIServices.GetAcmastDet(Id);
                 if (AcmastDet.IsClosed == 1)
                 {
                     await DialogService.Alert("This membership is Changed", "Changed", new AlertOptions() { OkButtonText = "Ok" });
@@ -227,7 +227,7 @@ namespace Membership.Client.Pages.Registration
         {
             if (signature != null)
             {
-                if (await StaffUIService.GetPaymtSecret(orderId, paymentId, signature))
+                if (await StaffUIService.VerifyPaymentSignature(orderId, paymentId, signature))
                 {
                     OrderMastModel.PaymentId = paymentId; OrderMastModel.PaySign = signature; OrderMastModel.Extcode = orderId; OrderMastModel.EntryEnum = EntryEnum.Modified;
                     EntryResponse = await UIServices.PostOrderMast(OrderMastModel);
@@ -271,7 +271,7 @@ namespace Membership.Client.Pages.Registration
                 {
                     OrderMastModel.OrderStatus = 2;
                     OrderMastModel.DeliStatus = 2;
-                    OrderMastModel.PaymentStatus = 2;
+                    OrderMastModel.PaymentStatus = (short)PaymentStatus.InProgress;
                     OrderMastModel.OrderMastId = EntryResponse.Id;
                     if (BillMastModel.BillMast.BillPayMode.PayCode != "C")
                     {
@@ -338,7 +338,7 @@ namespace Membership.Client.Pages.Registration
                 }
                 MemShipAcNoSetting = await UIServices.GetMemShipAcNoSetting(BillMastModel.BillMast.ItRef_F.ITMastId, Sdid, RegType == "RegRenewal" ? (short)2 : BillMastModel.BillMast.Shift);
 
-                if (MemShipAcNoSetting.ProcessFlow == 2) { BillMastModel.BillMast.T = -1; } // For Manual Approach
+                if (MemShipAcNoSetting.ProcessFlow == (short)ProcessFlow.Authentication) { BillMastModel.BillMast.T = -1; } // For Manual Approach
                 else { BillMastModel.BillMast.T = 0; }  // For Automatic Approach
 
 
@@ -358,14 +358,13 @@ namespace Membership.Client.Pages.Registration
                 }
                 else
                 {
-                 var x = new DateTime(BillMastModel.BillMast.ItRef_F.AmcStartDt.Value.Year  + (int)MemShipAcNoSetting.YY, (int)MemShipAcNoSetting.PlanEndMM, (int)MemShipAcNoSetting.PlanEndDD);
-                    BillMastModel.BillMast.ItRef_F.AmcEndDt = x;
+                    BillMastModel.BillMast.ItRef_F.AmcEndDt = new DateTime(BillMastModel.BillMast.ItRef_F.AmcStartDt.Value.Year  + (int)MemShipAcNoSetting.YY, (int)MemShipAcNoSetting.PlanEndMM, (int)MemShipAcNoSetting.PlanEndDD);
                 }
                 EntryResponse = await UIServices.PostBillMast(BillMastModel);
                 BillMastModel.BillMast.BillMastId = EntryResponse.Id;
                 if (EntryResponse.IsValid)
                 {
-                    if (MemShipAcNoSetting.ProcessFlow == 1) //1- Automatic | 2 = Manual Approach
+                    if (MemShipAcNoSetting.ProcessFlow == (short)ProcessFlow.StandAloneProcess) //1- Automatic | 2 = Manual Approach
                     {
                         BillMastModel.BillMast.AcHeadId = string.Empty;
                         EntryResponse = await UIServices.UpdateBillMast(BillMastModel);
@@ -389,7 +388,7 @@ namespace Membership.Client.Pages.Registration
                                 AcMastModel.acMast.VillageId = partyMastModel.partyMast.VillageId;
                                 AcMastModel.acMast.Pname = partyMastModel.partyMast.Pname;
                                 AcMastModel.acMast.BillMastId = BillMastModel.BillMast.BillMastId;
-                                if (MemShipAcNoSetting.ProcessFlow == 1)
+                                if (MemShipAcNoSetting.ProcessFlow == (short)ProcessFlow.StandAloneProcess)
                                 {
                                     EntryResponse = await UIServices.PostAcMast(AcMastModel);
 
@@ -466,9 +465,9 @@ namespace Membership.Client.Pages.Registration
             OrderMastModel.OrderMastId = EntryResponse.Id;
             if (EntryResponse.IsValid)
             {
-                OrderMastModel.OrderStatus = 1;
+                OrderMastModel.OrderStatus = (short)OrderStatus.Pending;
                 OrderMastModel.DeliStatus = 1;
-                OrderMastModel.PaymentStatus = 2;
+                OrderMastModel.PaymentStatus = (short)PaymentStatus.InProgress;
                 OrderMastModel.EntryEnum = EntryEnum.Modified;
                 EntryResponse = await UIServices.PostOrderMast(OrderMastModel);
                 if (EntryResponse.IsValid)

@@ -146,7 +146,7 @@ namespace Membership.Client.Pages.Registration
 
         public string DefaultDistrict { get; set; }
 
-        public string DefaulTaluk { get; set; }
+        public string DefaultTaluk { get; set; }
 
         public string DefaultPaymode { get; set; }
 
@@ -211,7 +211,7 @@ namespace Membership.Client.Pages.Registration
 
             DefaultDistrict = "#PLACED219";
 
-            DefaulTaluk = "#PLACET3162";
+            DefaultTaluk = "#PLACET3162";
 
             DefaultPaymode = "L";
             DefaultDesgId = "00086";
@@ -254,7 +254,7 @@ namespace Membership.Client.Pages.Registration
                 {
                     DistrictId = DefaultDistrict;
                     GetTalukList = await UIServices.GetTalukList(DistrictId);
-                    TalukId = DefaulTaluk;
+                    TalukId = DefaultTaluk;
                     GetVillageList = await UIServices.GetVillageList(TalukId);
                     TalukModel = new TalukModel()
                     {
@@ -453,8 +453,8 @@ namespace Membership.Client.Pages.Registration
                             partyMastModel.partyMast.salute = ITMast.ITMastId;
                             if (!string.IsNullOrEmpty(partyMastModel.partyMast.AreaId))
                             {
-                                var Acmast = (await UIServices.GetValayaList()).Where(i => i.AllMastId == partyMastModel.partyMast.AreaId).FirstOrDefault();
-                                acMastModel.acMast.RefAcmastId = Acmast.RefNo;
+                                var valaya = (await UIServices.GetValayaList()).Where(i => i.AllMastId == partyMastModel.partyMast.AreaId).FirstOrDefault();
+                                acMastModel.acMast.RefAcmastId = valaya.RefNo;
                             }
                             if (MemShipAcNoSetting.ProcessFlow == (short)ProcessFlow.StandAloneProcess)
                             {

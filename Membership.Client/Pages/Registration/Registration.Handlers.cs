@@ -1,5 +1,6 @@
 using AutoMapper;
 using AutoMapper.Configuration;
+using Base.Shared;
 using Database.Core.Main;
 using Membership.Client.Services;
 using Membership.Client.Shared.Components;
@@ -36,8 +37,8 @@ namespace Membership.Client.Pages.Registration
             MobileNo = Convert.ToBase64String(Encoding.UTF8.GetBytes(partyMastModel.partyMast.MobileNo));
             AadharIdNo =  Convert.ToBase64String(Encoding.UTF8.GetBytes(partyMastModel.partyMast.PartyExtra.AadharIdNo));
             // The mailed card link carries the values encoded, as PlanChange.GenerateIdCard sends them.
-            var mapres = await UIServices.SendMailToGetIdCard(new PartyMastModel { partyMast = new PartyMast { Email = partyMastModel.partyMast.Email, MobileNo = MobileNo, AadharIdNo = AadharIdNo, RegType = RegType, ExtCode = PaymentId, AcMastId = partyMastModel.partyMast.AcMastId } });
-            if (mapres.IsValid)
+            var mailResponse = await UIServices.SendMailToGetIdCard(new PartyMastModel { partyMast = new PartyMast { Email = partyMastModel.partyMast.Email, MobileNo = MobileNo, AadharIdNo = AadharIdNo, RegType = RegType, ExtCode = PaymentId, AcMastId = partyMastModel.partyMast.AcMastId } });
+            if (mailResponse.IsValid)
             {
                 await DialogService.Alert("The Email has been sent to the User", "Success");
             }
@@ -69,7 +70,7 @@ namespace Membership.Client.Pages.Registration
             try
             {
                 BillMastModel.BillMast.ItRef_F.ITMastId = ItMastId;
-                if (MemShipAcNoSetting.ProcessFlow == 1)
+                if (MemShipAcNoSetting.ProcessFlow == (short)ProcessFlow.StandAloneProcess)
                 {
                     BillMastModel.BillMast.BillAdd.StockAge = 1;
                     BillMastModel.BillMast.T = 0; //No Approval Enum
@@ -97,7 +98,7 @@ namespace Membership.Client.Pages.Registration
                 BillMastModel.BillMast.BillMastId = EntryResponse.Id;
                 if (EntryResponse.IsValid)
                 {
-                    if (MemShipAcNoSetting.ProcessFlow == 1)
+                    if (MemShipAcNoSetting.ProcessFlow == (short)ProcessFlow.StandAloneProcess)
                     {
                         BillMastModel.BillMast.AcHeadId = string.Empty;
                         EntryResponse = await UIServices.UpdateBillMast(BillMastModel);
@@ -184,14 +185,14 @@ namespace Membership.Client.Pages.Registration
         {
             if (signature != null)
             {
-                if (await StaffUIService.GetPaymtSecret(orderId, paymentId, signature))
+                if (await StaffUIService.VerifyPaymentSignature(orderId, paymentId, signature))
                 {
                     PaymentDet = await UIServices.GetPaymentsDet(paymentId);
                     //Fill OrderMast
                     OrderMastModel.PaymentId = paymentId;
                     OrderMastModel.PaySign = signature;
                     OrderMastModel.Extcode = orderId;
-                    OrderMastModel.PaymentStatus = 2;
+                    OrderMastModel.PaymentStatus = (short)PaymentStatus.InProgress;
                     OrderMastModel.PayFee = PaymentDet.TotalAmt;
                     OrderMastModel.remark = "Successful";
                     OrderMastModel.EntryEnum = Base.ViewModel.EntryEnum.Update;
@@ -280,8 +281,8 @@ namespace Membership.Client.Pages.Registration
                 {
                     Taluk = new Taluk()
                 };
-                var count = GetVillageList.ToList().Where(i => i.talukid == TalukId && i.PlaceName == "UNKNOWN").ToList();
-                if (count.Count() < 1)
+                var unknownVillages = GetVillageList.ToList().Where(i => i.talukid == TalukId && i.PlaceName == "UNKNOWN").ToList();
+                if (unknownVillages.Count() < 1)
                 {
                     TalukModel.Taluk.TalukId = TalukId;
                     TalukModel.Taluk.VillageName = "UNKNOWN";

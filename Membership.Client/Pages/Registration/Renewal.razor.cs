@@ -116,9 +116,9 @@ namespace Membership.Client.Pages.Registration
                 var itemRef = BillMastModel.BillMast.ItRef_F;
                 itemRef.AmcStartDt = MemberShipView.AmcEndDt;
                 itemRef.AmcEndDt = itemRef.AmcStartDt.Value
-                    .AddDays((double)MemShipAcNoSetting.DD.Value)
-                    .AddMonths((int)MemShipAcNoSetting.MM.Value)
-                    .AddYears((int)MemShipAcNoSetting.YY.Value);
+                    .AddDays(MemShipAcNoSetting.DD.Value)
+                    .AddMonths(MemShipAcNoSetting.MM.Value)
+                    .AddYears(MemShipAcNoSetting.YY.Value);
 
                 registrationModel.Email = AcMastPfix.FirstOrDefault().Email;
                 registrationModel.Mobile = MobileNo;
@@ -133,7 +133,7 @@ namespace Membership.Client.Pages.Registration
                     OrderMastModel.Extcode = res.OrderId;
                     if (OrderMastModel.Extcode != "")
                     {
-                        ((BaseViewModel)OrderMastModel).EntryEnum = EntryEnum.Edit;
+                        OrderMastModel.EntryEnum = EntryEnum.Edit;
                         OrderMastModel.OrderMastId = EntryResponse.Id;
                         EntryResponse = await UIServices.PostOrderMast(OrderMastModel);
                         if (EntryResponse.IsValid)

@@ -31,15 +31,14 @@ namespace Membership.Client.Shared.LoginLayout
         protected SecurityService Security { get; set; }
         [Inject]
         protected UIServices UIServices { get; set; }
-        private string GetVersion { get; set; }
+        private string AppVersion { get; set; }
         protected bool IsReadyToLoad { get; set; }
 
         protected override async Task OnInitializedAsync()
         {
             
 
-                Version version = typeof(Program).Assembly.GetName().Version;
-                GetVersion = version.ToString();
+                AppVersion = typeof(Program).Assembly.GetName().Version.ToString();
             await Load();
             IsReadyToLoad = true;
           

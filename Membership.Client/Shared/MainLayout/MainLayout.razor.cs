@@ -52,7 +52,7 @@ namespace Membership.Client.Shared.MainLayout
         protected CurrentUser CurrentUser { get; set; }
         protected ClaimsPrincipal User { get; set; }
 
-        private string GetVersion { get; set; }
+        private string AppVersion { get; set; }
 
         public List<string> DataList { get; private set; } = default!;
 
@@ -89,8 +89,7 @@ namespace Membership.Client.Shared.MainLayout
 
         protected async Task Load()
         {
-            Version version = typeof(Program).Assembly.GetName().Version;
-            GetVersion = version.ToString();
+            AppVersion = typeof(Program).Assembly.GetName().Version.ToString();
 
             DataList = await UIServices.GetSdid();
             if (DataList != null && DataList.Count >= 2)
@@ -168,7 +167,7 @@ namespace Membership.Client.Shared.MainLayout
             header.AddAttribute(18, "ChildContent", (RenderFragment)(row =>
             {
                 row.OpenComponent<RadzenColumn>(19);
-                row.AddComponentParameter(20, "Size", (int?)5);
+                row.AddComponentParameter(20, "Size", 5);
                 row.AddAttribute(21, "ChildContent", (RenderFragment)(column =>
                 {
                     column.OpenComponent<RadzenSidebarToggle>(22);
@@ -179,7 +178,7 @@ namespace Membership.Client.Shared.MainLayout
                 row.AddMarkupContent(24, "\r\n                    ");
 
                 row.OpenComponent<RadzenColumn>(25);
-                row.AddComponentParameter(26, "Size", (int?)7);
+                row.AddComponentParameter(26, "Size", 7);
                 row.AddAttribute(27, "ChildContent", (RenderFragment)(column =>
                 {
                     column.OpenComponent<RadzenStack>(28);
@@ -230,7 +229,7 @@ namespace Membership.Client.Shared.MainLayout
             body.AddAttribute(58, "ChildContent", (RenderFragment)(row =>
             {
                 row.OpenComponent<RadzenColumn>(59);
-                row.AddComponentParameter(60, "Size", (int?)12);
+                row.AddComponentParameter(60, "Size", 12);
                 row.AddAttribute(61, "ChildContent", (RenderFragment)(column =>
                 {
                     column.AddContent(62, Body);
@@ -336,7 +335,7 @@ namespace Membership.Client.Shared.MainLayout
             sidebar.AddAttribute(124, "ChildContent", (RenderFragment)(footer =>
             {
                 footer.OpenComponent<RadzenText>(125);
-                footer.AddComponentParameter(126, "Text", GetVersion);
+                footer.AddComponentParameter(126, "Text", AppVersion);
                 footer.AddComponentParameter(127, "TextStyle", TextStyle.Caption);
                 footer.AddComponentParameter(128, "style", "color: var(--rz-text-disabled-color);");
                 footer.AddComponentParameter(129, "TagName", TagName.P);

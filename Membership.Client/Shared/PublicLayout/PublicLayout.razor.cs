@@ -25,7 +25,7 @@ public class PublicLayout : LayoutComponentBase
 
     private string Sdid = null!;
 
-    protected string GetVersion = null!;
+    protected string AppVersion = null!;
 
     protected override async Task OnInitializedAsync()
     {
@@ -37,7 +37,7 @@ public class PublicLayout : LayoutComponentBase
     private async Task Load()
     {
         IsLoading=true;
-        GetVersion = typeof(Program).Assembly.GetName().Version.ToString();
+        AppVersion = typeof(Program).Assembly.GetName().Version.ToString();
         DataList = await UIServices.GetSdid();     
         if(DataList!=null &&DataList.Count>0)
         {
@@ -156,13 +156,13 @@ public class PublicLayout : LayoutComponentBase
         builder.AddAttribute(6, "ChildContent", (RenderFragment)(row =>
         {
             row.OpenComponent<RadzenColumn>(7);
-            row.AddComponentParameter(8, "SizeXS", (int?)2);
-            row.AddComponentParameter(9, "SizeSM", (int?)2);
-            row.AddComponentParameter(10, "SizeMD", (int?)6);
-            row.AddComponentParameter(11, "SizeLG", (int?)6);
-            row.AddComponentParameter(12, "SizeXL", (int?)6);
-            row.AddComponentParameter(13, "SizeXX", (int?)6);
-            row.AddComponentParameter(14, "Size", (int?)2);
+            row.AddComponentParameter(8, "SizeXS", 2);
+            row.AddComponentParameter(9, "SizeSM", 2);
+            row.AddComponentParameter(10, "SizeMD", 6);
+            row.AddComponentParameter(11, "SizeLG", 6);
+            row.AddComponentParameter(12, "SizeXL", 6);
+            row.AddComponentParameter(13, "SizeXX", 6);
+            row.AddComponentParameter(14, "Size", 2);
             row.AddAttribute(15, "ChildContent", (RenderFragment)(column =>
             {
                 column.OpenComponent<RadzenStack>(16);
@@ -181,13 +181,13 @@ public class PublicLayout : LayoutComponentBase
             row.CloseComponent();
 
             row.OpenComponent<RadzenColumn>(24);
-            row.AddComponentParameter(25, "SizeXS", (int?)10);
-            row.AddComponentParameter(26, "SizeSM", (int?)10);
-            row.AddComponentParameter(27, "SizeMD", (int?)6);
-            row.AddComponentParameter(28, "SizeLG", (int?)6);
-            row.AddComponentParameter(29, "SizeXL", (int?)6);
-            row.AddComponentParameter(30, "SizeXX", (int?)6);
-            row.AddComponentParameter(31, "Size", (int?)8);
+            row.AddComponentParameter(25, "SizeXS", 10);
+            row.AddComponentParameter(26, "SizeSM", 10);
+            row.AddComponentParameter(27, "SizeMD", 6);
+            row.AddComponentParameter(28, "SizeLG", 6);
+            row.AddComponentParameter(29, "SizeXL", 6);
+            row.AddComponentParameter(30, "SizeXX", 6);
+            row.AddComponentParameter(31, "Size", 8);
             row.AddAttribute(32, "ChildContent", (RenderFragment)(column =>
             {
                 column.OpenComponent<RadzenText>(33);
@@ -252,7 +252,7 @@ public class PublicLayout : LayoutComponentBase
             if (showVersion)
             {
                 stack.OpenComponent<RadzenText>(4);
-                stack.AddComponentParameter(5, "Text", GetVersion);
+                stack.AddComponentParameter(5, "Text", AppVersion);
                 stack.AddComponentParameter(6, "TextStyle", TextStyle.Caption);
                 stack.AddComponentParameter(7, "style", "color: var(--rz-text-disabled-color);");
                 stack.AddComponentParameter(8, "TagName", TagName.P);
