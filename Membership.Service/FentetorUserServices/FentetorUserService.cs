@@ -51,8 +51,7 @@ namespace Membership.Service.FentetorUserServices
             var users = context.Digiusers.AsNoTracking();
             var team = context.Digiusers.AsNoTracking().Where(i => i.R == 0 && i.T == 0);
 
-            var root_tree_list =
-                 await Task.FromResult(
+            return await Task.FromResult(
                  (from u in users
                  join t in team on u.ParentId equals t.Id into d_team
                  from i in d_team.DefaultIfEmpty()
@@ -70,13 +69,9 @@ namespace Membership.Service.FentetorUserServices
                      PhId = u.PhId,
                      SDID = u.SDID
                  }).AsQueryable());
-
-
-
-            return root_tree_list;
         }
 
-        public async Task<EntryResponse> AddFentetorUser(FentetorUserModel model, string baseUrl)
+        public async Task<EntryResponse> AddFentetorUser(FentetorUserModel model, string hostAddress)
         {
 
             EntryResponse response = new EntryResponse();
@@ -95,9 +90,9 @@ namespace Membership.Service.FentetorUserServices
 
                 if (!DigiuserAspNetResult.Succeeded)
                 {
-                    IdentityError dam = DigiuserAspNetResult.Errors.First();
+                    IdentityError firstError = DigiuserAspNetResult.Errors.First();
 
-                    if (dam.Code == "DuplicateUserName" || dam.Code == "DuplicateEmail")
+                    if (firstError.Code == "DuplicateUserName" || firstError.Code == "DuplicateEmail")
                     {
                         if (context.Digiusers.FirstOrDefault(i => i.MobileNo == model.fentetorUser.MobileNo || i.Email == model.fentetorUser.Email) != null)
                         {
@@ -134,12 +129,12 @@ namespace Membership.Service.FentetorUserServices
                     else
                     {
                         response.IsValid = false;
-                        string dfdm = "";
+                        string errorCodes = "";
                         foreach (IdentityError erroritem in DigiuserAspNetResult.Errors)
                         {
-                            dfdm = dfdm + "\n" + erroritem.Code;
+                            errorCodes = errorCodes + "\n" + erroritem.Code;
                         }
-                        response.ErrorModel = new ErrorModel { Exceptions = new Dictionary<string, string> { { "Error", dfdm } } };
+                        response.ErrorModel = new ErrorModel { Exceptions = new Dictionary<string, string> { { "Error", errorCodes } } };
                         response.Id = "PasswordError";
                         return await Task.FromResult(response);
                     }
@@ -147,12 +142,12 @@ namespace Membership.Service.FentetorUserServices
 
 
 
-                var savedAspNetEmail = await userManager.FindByNameAsync(model.fentetorUser.Email);
+                var savedAspNetUser = await userManager.FindByNameAsync(model.fentetorUser.Email);
 
-                IList<string> roles = await userManager.GetRolesAsync(savedAspNetEmail);
+                IList<string> roles = await userManager.GetRolesAsync(savedAspNetUser);
 
-                if (roles.Any()) await userManager.RemoveFromRolesAsync(savedAspNetEmail, roles.ToArray());
-                var AspNetRoleResult = await userManager.AddToRoleAsync(savedAspNetEmail, "Staff");
+                if (roles.Any()) await userManager.RemoveFromRolesAsync(savedAspNetUser, roles.ToArray());
+                var AspNetRoleResult = await userManager.AddToRoleAsync(savedAspNetUser, "Staff");
 
                 if (!AspNetRoleResult.Succeeded)
                 {
@@ -171,7 +166,7 @@ namespace Membership.Service.FentetorUserServices
                     domainUser.FentetorAppId = "PMA";
                     domainUser.TNo = null;
                     domainUser.RowVer = new byte[] { };
-                    domainUser.AspNetUsersID = savedAspNetEmail.Id;
+                    domainUser.AspNetUsersID = savedAspNetUser.Id;
                     domainUser.TenantId = "";
                     domainUser.Email = model.fentetorUser.Email;
                     domainUser.HomeLocid = "#H";
@@ -192,13 +187,12 @@ namespace Membership.Service.FentetorUserServices
                     });
                     context.Add(domainUser);
                     context.SaveChanges();
-                    response.Id = savedAspNetEmail.Id;
+                    response.Id = savedAspNetUser.Id;
                     response.IsValid = true;
                 }
                 catch (Exception e)
                 {
-                    string error = e.Message;
-                    response.ErrorModel.Exceptions["Error"] = error;
+                    response.ErrorModel.Exceptions["Error"] = e.Message;
                 }
             }
             else
@@ -257,8 +251,8 @@ namespace Membership.Service.FentetorUserServices
                 model.EntryEnum = EntryEnum.Edit;
                 var fentetorUser = context.Digiusers.FirstOrDefault(i => i.Id == Id);
                 var fentetorUserRoles = context.Digiuserrole.FirstOrDefault(i => i.FentetorUserid == Id);
-                var FentetorRole = fentetorUserRoles == null ? null : context.Digirole.FirstOrDefault(i => i.Id == fentetorUserRoles.FentetorRoleId);
-                if (FentetorRole != null)
+                var domainRole = fentetorUserRoles == null ? null : context.Digirole.FirstOrDefault(i => i.Id == fentetorUserRoles.FentetorRoleId);
+                if (domainRole != null)
                 {
                     digirole = new FentetorRole
                     {
@@ -266,7 +260,7 @@ namespace Membership.Service.FentetorUserServices
 
                     };
                 }
-                FentetorRole fentetorRole = Mapper.Map<Database.Core.Main.FentetorRole, FentetorRole>(FentetorRole, digirole);
+                FentetorRole fentetorRole = Mapper.Map<Database.Core.Main.FentetorRole, FentetorRole>(domainRole, digirole);
 
                 if (fentetorUser != null)
                 {
