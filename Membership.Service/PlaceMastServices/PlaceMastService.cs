@@ -36,19 +36,19 @@ namespace Membership.Service.PlaceMastServices
 			Base.ViewModel.Entry.EntryResponse entryResponse = new Base.ViewModel.Entry.EntryResponse();
 			entryResponse.IsValid = false;
 
-            List<UserConfigSub> GetuserConfigSubs = GetUserConfigSub();
+            List<UserConfigSub> userConfigSubs = GetUserConfigSub();
             List<LocSec> LocSecs = GetLocSec();
-            string ActivePhId = ""; string ActiveSecId = ""; string AssignArea = "";
-            if (GetuserConfigSubs.Count > 0)
+            string ActivePhId = ""; string ActiveSecId = ""; string sdId = "";
+            if (userConfigSubs.Count > 0)
             {
-                UserConfigSub PartyDefaultSubobj =GetuserConfigSubs.Where(i => i.ConfigCode == "PGBA").SingleOrDefault();
-                UserConfigSub PartyDeptCodeSubobj = GetuserConfigSubs.Where(i => i.ConfigCode == "ACN").SingleOrDefault();
-                UserConfigSub ActivePhIdSubobj = GetuserConfigSubs.Where(i => i.ConfigCode == "CNL").SingleOrDefault();
-                UserConfigSub ActiveSecIdSubobj= GetuserConfigSubs.Where(i => i.ConfigCode == "CNS").SingleOrDefault();
+                UserConfigSub PartyDefaultSubobj =userConfigSubs.Where(i => i.ConfigCode == "PGBA").SingleOrDefault();
+                UserConfigSub PartyDeptCodeSubobj = userConfigSubs.Where(i => i.ConfigCode == "ACN").SingleOrDefault();
+                UserConfigSub ActivePhIdSubobj = userConfigSubs.Where(i => i.ConfigCode == "CNL").SingleOrDefault();
+                UserConfigSub ActiveSecIdSubobj= userConfigSubs.Where(i => i.ConfigCode == "CNS").SingleOrDefault();
 
                 ActivePhId = ActivePhIdSubobj?.AnyValue ?? ""; ActiveSecId = ActiveSecIdSubobj?.AnyValue ?? "";
-                LocSec LocSecobj = LocSecs.Where(i=>i.LocSecId == ActivePhId.ToString()).SingleOrDefault();
-                AssignArea = LocSecobj?.SDID ?? "";
+                LocSec LocSecobj = LocSecs.Where(i=>i.LocSecId == ActivePhId).SingleOrDefault();
+                sdId = LocSecobj?.SDID ?? "";
             }
             DateTime nowEntryDate = DateTime.UtcNow;
 			string placemastId = SPService.GetNewPrimaryIdSmall("PlaceMast")??"";
@@ -56,7 +56,7 @@ namespace Membership.Service.PlaceMastServices
 			{
 				try
 				{
-					Domain.placemast insertAddtionsplmast = new Domain.placemast()
+					Domain.placemast village = new Domain.placemast()
 					{
 						PlaceMastId= placemastId,
 						SlNo=0,
@@ -74,7 +74,7 @@ namespace Membership.Service.PlaceMastServices
 						phid = ActivePhId,
 						PlaceNameK= " ",
 						Code = " ",
-						SdId = AssignArea,
+						SdId = sdId,
 						UC= userModel.username==null?"SELF": userModel.username,
 						UCId= userModel.Id==null?"SELF": userModel.Id,
 						UId = userModel.Id == null?"SELF":userModel.Id,
@@ -84,10 +84,10 @@ namespace Membership.Service.PlaceMastServices
 						AId = userModel.Id == null?"SELF":userModel.Id,
 					};
 
-					placeMastUnitOfWork.PlaceMast.Add(insertAddtionsplmast);
+					placeMastUnitOfWork.PlaceMast.Add(village);
 					placeMastUnitOfWork.Complete();
 					entryResponse.IsValid = true;
-                    entryResponse.Id = insertAddtionsplmast.PlaceMastId;
+                    entryResponse.Id = village.PlaceMastId;
                 }
                 catch (Exception ex)
                 {
