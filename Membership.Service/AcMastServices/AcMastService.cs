@@ -142,7 +142,7 @@ namespace Membership.Service.AcMastServices
             {
                 reader = query.Read<DataReader>("ListValues");
 
-                List<AcMast> MemberDiscountVM = new List<AcMast>();
+                List<AcMast> accounts = new List<AcMast>();
                 while (reader.Read())
                 {
                     var BillMastId = string.Empty;
@@ -171,7 +171,7 @@ namespace Membership.Service.AcMastServices
                             if (!string.IsNullOrEmpty(reader.GetValue<string>("PanperM")))
                                 PanperM = reader.GetValue<string>("PanperM");
 
-                            AcMast acMasts = new AcMast()
+                            AcMast acMast = new AcMast()
                             {
                                 Name = reader.GetValue<string>("Name"),
                                 MobileNo = reader.GetValue<string>("MOBILENO1"),
@@ -223,33 +223,33 @@ namespace Membership.Service.AcMastServices
 
                             if (PanperM == "P")
                             {
-                                acMasts.PanNo = reader.GetValue<string>("FLNo");
-                                acMasts.TaxNo = reader.GetValue<string>("RLNo");
+                                acMast.PanNo = reader.GetValue<string>("FLNo");
+                                acMast.TaxNo = reader.GetValue<string>("RLNo");
                             }
                             else
                             {
-                                acMasts.PanNo = reader.GetValue<string>("RLNo");
-                                acMasts.TaxNo = reader.GetValue<string>("FLNo");
+                                acMast.PanNo = reader.GetValue<string>("RLNo");
+                                acMast.TaxNo = reader.GetValue<string>("FLNo");
 
                             }
 
-                            MemberDiscountVM.Add(acMasts);
+                            accounts.Add(acMast);
                         }
                         else
                         {
-                            PartyExtra Dob = new PartyExtra();
+                            PartyExtra partyExtra = new PartyExtra();
 
                             if (string.IsNullOrEmpty(reader.GetValue<string>("RLNo")))
-                                Dob = partyExtraRepository.GetAsQuery(i => i.PartyMastId == SPService.ConCatIntString(reader.GetValue<string>("FLNo"), " ")).SingleOrDefault();
+                                partyExtra = partyExtraRepository.GetAsQuery(i => i.PartyMastId == SPService.ConCatIntString(reader.GetValue<string>("FLNo"), " ")).SingleOrDefault();
                             else
-                                Dob = partyExtraRepository.GetAsQuery(i => i.PartyMastId == SPService.ConCatIntString(reader.GetValue<string>("FLNo"), reader.GetValue<string>("RLNo"))).SingleOrDefault();
+                                partyExtra = partyExtraRepository.GetAsQuery(i => i.PartyMastId == SPService.ConCatIntString(reader.GetValue<string>("FLNo"), reader.GetValue<string>("RLNo"))).SingleOrDefault();
 
                             string PanperM = string.Empty;
 
                             if (!string.IsNullOrEmpty(reader.GetValue<string>("PanperM")))
                                 PanperM = reader.GetValue<string>("PanperM");
 
-                            AcMast acMasts = new AcMast()
+                            AcMast acMast = new AcMast()
                             {
                                 Name = reader.GetValue<string>("Name"),
                                 MobileNo = reader.GetValue<string>("MOBILENO1"),
@@ -285,12 +285,12 @@ namespace Membership.Service.AcMastServices
                                 AcParentId = reader.GetValue<string>("AcMastId"),
                                 Name1 = reader.GetValue<string>("Name"),
                                 DobP = DateTime.Now.Date,
-                                Sex = (Dob == null || Dob.Sex == null) ? 1 : Dob.Sex,
-                                Age = Dob == null ? 0 : Dob.Age,
-                                IDMark = (Dob == null || string.IsNullOrEmpty(Dob.IdMark)) ? " " : Dob.IdMark,
-                                Nationality = Dob == null ? 0 : Dob.Nationality,
-                                Sname = Dob == null ? 0 : Dob.Sname,
-                                BloodGr = Dob == null ? 0 : Dob.BloodGr,
+                                Sex = (partyExtra == null || partyExtra.Sex == null) ? 1 : partyExtra.Sex,
+                                Age = partyExtra == null ? 0 : partyExtra.Age,
+                                IDMark = (partyExtra == null || string.IsNullOrEmpty(partyExtra.IdMark)) ? " " : partyExtra.IdMark,
+                                Nationality = partyExtra == null ? 0 : partyExtra.Nationality,
+                                Sname = partyExtra == null ? 0 : partyExtra.Sname,
+                                BloodGr = partyExtra == null ? 0 : partyExtra.BloodGr,
                                 BtoBType = 0,
                                 TransApply = 2,
                                 SMSApply = 1,
@@ -308,16 +308,16 @@ namespace Membership.Service.AcMastServices
 
                             if (PanperM == "P")
                             {
-                                acMasts.PanNo = reader.GetValue<string>("FLNo");
-                                acMasts.TaxNo = reader.GetValue<string>("RLNo");
+                                acMast.PanNo = reader.GetValue<string>("FLNo");
+                                acMast.TaxNo = reader.GetValue<string>("RLNo");
                             }
                             else
                             {
-                                acMasts.PanNo = reader.GetValue<string>("RLNo");
-                                acMasts.TaxNo = reader.GetValue<string>("FLNo");
+                                acMast.PanNo = reader.GetValue<string>("RLNo");
+                                acMast.TaxNo = reader.GetValue<string>("FLNo");
                             }
 
-                            MemberDiscountVM.Add(acMasts);
+                            accounts.Add(acMast);
                         }
                     }
                     else
@@ -326,7 +326,7 @@ namespace Membership.Service.AcMastServices
                         if (!string.IsNullOrEmpty(reader.GetValue<string>("PanperM")))
                             PanperM = reader.GetValue<string>("PanperM");
 
-                        AcMast acMasts = new AcMast()
+                        AcMast acMast = new AcMast()
                         {
                             Name = reader.GetValue<string>("Name"),
                             MobileNo = reader.GetValue<string>("MOBILENO1"),
@@ -379,20 +379,20 @@ namespace Membership.Service.AcMastServices
 
                         if (PanperM == "P")
                         {
-                            acMasts.PanNo = reader.GetValue<string>("FLNo");
-                            acMasts.TaxNo = reader.GetValue<string>("RLNo");
+                            acMast.PanNo = reader.GetValue<string>("FLNo");
+                            acMast.TaxNo = reader.GetValue<string>("RLNo");
                         }
                         else
                         {
-                            acMasts.PanNo = reader.GetValue<string>("RLNo");
-                            acMasts.TaxNo = reader.GetValue<string>("FLNo");
+                            acMast.PanNo = reader.GetValue<string>("RLNo");
+                            acMast.TaxNo = reader.GetValue<string>("FLNo");
                         }
 
-                        MemberDiscountVM.Add(acMasts);
+                        accounts.Add(acMast);
                     }
                 }
 
-                return MemberDiscountVM;
+                return accounts;
 
             }
             catch (Exception e)
@@ -423,14 +423,13 @@ namespace Membership.Service.AcMastServices
 
         public async Task<AcMast> DownloadEndUserMemIdById(string MobileNo, string AdharNo,string PaymentId)
         {
-            var res = await DownloadEndUserId(MobileNo, AdharNo,PaymentId);
-            return res;
+            return await DownloadEndUserId(MobileNo, AdharNo,PaymentId);
 
         }
 
         public async Task<List<Village>> GetVillageListAll(string VillageId)
         {
-            var query = VillageRepository.AsNoTracking().Where(i => i.villageId == VillageId && i.R==0).Select(Village => new Village
+            return VillageRepository.AsNoTracking().Where(i => i.villageId == VillageId && i.R==0).Select(Village => new Village
             {
 
                 VillageId = Village.villageId,
@@ -444,89 +443,75 @@ namespace Membership.Service.AcMastServices
                 CountryId = Village.countryid,
                 CountryName = Village.CountryName,
             }).ToList();
-
-            return query;
         }
         public async Task<List<Village>> GetVillageList(string TalukId)
         {
-            var query = VillageRepository.AsNoTracking().Where(a => a.talukid == TalukId && a.R==0).Select(Village => new Village
+            return VillageRepository.AsNoTracking().Where(a => a.talukid == TalukId && a.R==0).Select(Village => new Village
             {
                 VillageId = Village.villageId,
                 PlaceName = Village.PlaceName,
                 talukid = Village.talukid,
 
             }).OrderBy(i => i.PlaceName).ToList();
-
-            return query;
         }
 
         public async Task<IEnumerable<PLCodeMast>> GetPrelationList()
         {
-            var query = PLCodeMastRepository.GetAsQuery(i => i.PLEntityId == "#prelation" && i.type == 2 && i.R==0).Select(PLCodeMast => new PLCodeMast
+            return PLCodeMastRepository.GetAsQuery(i => i.PLEntityId == "#prelation" && i.type == 2 && i.R==0).Select(PLCodeMast => new PLCodeMast
             {
                 PLCodeMastId = PLCodeMast.PLCodeMastId,
                 PLCodeName = PLCodeMast.PLCodeName,
                 StrCode = PLCodeMast.StrCode
 
             }).OrderBy(i=> i.PLCodeName).AsQueryable();
-
-            return query;
         }
 
         public async Task<List<Country>> GetCountryList()
         {
-            var query = CountryRepository.AsNoTracking().Select(Country => new Country
+            return CountryRepository.AsNoTracking().Select(Country => new Country
             {
 
                 CountryId = Country.countryid,
                 PlaceName = Country.PlaceName,
             }).OrderBy(i => i.PlaceName).ToList();
-
-            return query;
         }
 
         public async Task<List<State>> GetStateList(string CountryId)
         {
-            var query = StateRepository.AsNoTracking().Where(a => a.PlaceParentId == CountryId && a.R==0 ).Select(State => new State
+            return StateRepository.AsNoTracking().Where(a => a.PlaceParentId == CountryId && a.R==0 ).Select(State => new State
             {
                 StateId = State.StateId,
                 PlaceName = State.PlaceName,
                 PlaceParentId = State.PlaceParentId,
 
             }).OrderBy(i => i.PlaceName).ToList();
-
-            return query;
         }
 
         public async Task<List<District>> GetDistrictList(string StateId)
         {
-            var query = DistrictRepository.AsNoTracking().Where(a => a.PlaceParentId == StateId).Select(District => new District
+            return DistrictRepository.AsNoTracking().Where(a => a.PlaceParentId == StateId).Select(District => new District
             {
                 PlaceParentId = District.PlaceParentId,
                 DistrictId = District.DistrictId,
                 PlaceName = District.PlaceName,
 
             }).OrderBy(i => i.PlaceName).ToList();
-
-            return query;
         }
 
         public async Task<List<Taluk>> GetTalukList(string DistrictId)
         {
-            var query = TalukRepository.AsNoTracking().Where(a => a.PlaceParentId == DistrictId).Select(taluk => new Taluk
+            return TalukRepository.AsNoTracking().Where(a => a.PlaceParentId == DistrictId).Select(taluk => new Taluk
             {
                 PlaceParentId = taluk.PlaceParentId,
                 TalukId = taluk.talukid,
                 PlaceName = taluk.PlaceName,
             }).OrderBy(i => i.PlaceName).ToList();
-
-            return query;
         }
 
 
         public async Task<List<PinMast>> GetPostList(string DistrictId)
         {
-            var query = PinMastRepository.AsNoTracking().Where(a => a.DistrictID == DistrictId || a.DistrictID == null ).Select(PinMast => new PinMast
+            return PinMastRepository.AsNoTracking().Where(a => a.DistrictID == DistrictId || a.DistrictID == null ).Select(PinMast => new PinMast
             {
                 DistrictId = PinMast.DistrictID,
                 PinMastId = PinMast.PinMastID,
@@ -534,15 +519,13 @@ namespace Membership.Service.AcMastServices
                 PinCode = PinMast.PinCode,
             }).OrderBy(i => i.Post).ToList();
 
-            return query;
-
 
         }
 
 
         public async Task<List<Village>> GetVillageListById(string VillageId)
         {
-            var query = VillageRepository.AsNoTracking().Where(i => i.villageId == VillageId).Select(Village => new Village
+            return VillageRepository.AsNoTracking().Where(i => i.villageId == VillageId).Select(Village => new Village
             {
 
                 VillageId = Village.villageId,
@@ -556,60 +539,50 @@ namespace Membership.Service.AcMastServices
                 CountryId = Village.countryid,
                 CountryName = Village.CountryName,
             }).OrderBy(i => i.PlaceName).ToList();
-
-            return query;
         }
 
         public async Task<List<District>> GetDistrictListById(string DistrictId)
         {
-            var query = DistrictRepository.AsNoTracking().Where(a => a.DistrictId == DistrictId).Select(District => new District
+            return DistrictRepository.AsNoTracking().Where(a => a.DistrictId == DistrictId).Select(District => new District
             {
                 PlaceParentId = District.PlaceParentId,
                 DistrictId = District.DistrictId,
                 PlaceName = District.PlaceName,
 
             }).OrderBy(i => i.PlaceName).ToList();
-
-            return query;
         }
 
         public async Task<List<Taluk>> GetTalukListById(string TalukId)
         {
-            var query = TalukRepository.AsNoTracking().Where(a => a.talukid == TalukId).Select(Taluk => new Taluk
+            return TalukRepository.AsNoTracking().Where(a => a.talukid == TalukId).Select(Taluk => new Taluk
             {
                 PlaceParentId = Taluk.PlaceParentId,
                 TalukId = Taluk.talukid,
                 PlaceName = Taluk.PlaceName,
             }).OrderBy(i => i.PlaceName).ToList();
-
-            return query;
         }
 
 
         public async Task<List<State>> GetStateListById(string StateId)
         {
-            var query = StateRepository.AsNoTracking().Where(a => a.StateId == StateId).Select(State => new State
+            return StateRepository.AsNoTracking().Where(a => a.StateId == StateId).Select(State => new State
             {
                 StateId = State.StateId,
                 PlaceName = State.PlaceName,
                 PlaceParentId = State.PlaceParentId,
 
             }).OrderBy(i => i.PlaceName).ToList();
-
-            return query;
         }
 
         public async Task<List<PinMast>> GetPostListById(string Post)
         {
-            var query = PinMastRepository.AsNoTracking().Where(a => a.Post == Post).Select(PinMast => new PinMast
+            return PinMastRepository.AsNoTracking().Where(a => a.Post == Post).Select(PinMast => new PinMast
             {
                 DistrictId = PinMast.DistrictID,
                 PinMastId = PinMast.PinMastID,
                 Post = PinMast.Post,
                 PinCode = PinMast.PinCode
             }).OrderBy(i => i.Post).ToList();
-
-            return query;
         }
 
 
@@ -652,11 +625,11 @@ namespace Membership.Service.AcMastServices
         {
             try
             {
-                return acMastUnitOfWork.acMast.AsNoTracking().Where(i => i.AcMastId == AcMastId && i.R==0).Select(acMastId => new AcMast
+                return acMastUnitOfWork.acMast.AsNoTracking().Where(i => i.AcMastId == AcMastId && i.R==0).Select(acMast => new AcMast
                 {
-                    AcMastId = acMastId.AcMastId,
-                    Pfix = acMastId.Pfix,
-                    Email = acMastId.Email
+                    AcMastId = acMast.AcMastId,
+                    Pfix = acMast.Pfix,
+                    Email = acMast.Email
                 }).AsEnumerable().AsQueryable();
 
             }
@@ -823,7 +796,7 @@ namespace Membership.Service.AcMastServices
                 else
                 {
 
-                    Database.Core.Domain.AcMast MemberDiscount = new Database.Core.Domain.AcMast();
+                    Database.Core.Domain.AcMast openAcMast = new Database.Core.Domain.AcMast();
 
                     if (model.acMast.IsClosed == 0)
                     {
@@ -850,18 +823,18 @@ namespace Membership.Service.AcMastServices
                     }
                     else
                     {
-                        MemberDiscount = acMastUnitOfWork.acMast.AsNoTracking().Where(i => i.AcMastId != model.acMast.AcMastId && i.PartyMastId == model.acMast.PartyMastId && i.IsClosed == 0).SingleOrDefault();
-                        if (MemberDiscount != null)
+                        openAcMast = acMastUnitOfWork.acMast.AsNoTracking().Where(i => i.AcMastId != model.acMast.AcMastId && i.PartyMastId == model.acMast.PartyMastId && i.IsClosed == 0).SingleOrDefault();
+                        if (openAcMast != null)
                         {
-                        MemberDiscount.IsClosed = model.acMast.IsClosed;
+                        openAcMast.IsClosed = model.acMast.IsClosed;
 
-                        acMastUnitOfWork.acMast.Update(MemberDiscount);
+                        acMastUnitOfWork.acMast.Update(openAcMast);
                         acMastUnitOfWork.Complete();
                         }
 
                       
 
-                        response.Id = MemberDiscount?.AcMastId ?? model.acMast.AcMastId;
+                        response.Id = openAcMast?.AcMastId ?? model.acMast.AcMastId;
                         response.IsValid = true;
                     }
 
@@ -891,32 +864,28 @@ namespace Membership.Service.AcMastServices
 
         public List<UserConfigSub> GetUserConfigSub()
         {
-            var query = UserConfigSubRepository.GetAsQuery(i => i.ConfigMastId == "#CMS1154" && i.SDID == TenantGetter.sdid).Select(UserConfigSub => new UserConfigSub
+            return UserConfigSubRepository.GetAsQuery(i => i.ConfigMastId == "#CMS1154" && i.SDID == TenantGetter.sdid).Select(UserConfigSub => new UserConfigSub
             {
                 ConfigMastId = UserConfigSub.ConfigMastId,
                 ConfigCode = UserConfigSub.ConfigCode,
                 AnyValue = UserConfigSub.AnyValue
             }).ToList();
-
-            return query;
         }
 
         public List<LocSec> GetLocSec()
         {
-            var query = LocSecRepository.AsNoTracking().Select(LocSec => new LocSec
+            return LocSecRepository.AsNoTracking().Select(LocSec => new LocSec
             {
                 LocSecId = LocSec.LocSecId,
                 BrPfix = LocSec.BrPfix,
                 name = LocSec.name,
                 SDID = LocSec.SDID
             }).ToList();
-
-            return query;
         }
 
         public AcMast GetAcmastDet(string AcmastId)
         {
-            var AcMast = AcMastRepository.GetAsQuery(i => i.R == 0 && i.T == 0).Where(AcMast => AcMast.AcMastId == AcmastId).Select(AcMast => new Membership.ViewModel.Models.AcMast
+            return AcMastRepository.GetAsQuery(i => i.R == 0 && i.T == 0).Where(AcMast => AcMast.AcMastId == AcmastId).Select(AcMast => new Membership.ViewModel.Models.AcMast
             {
                 AcActId = AcMast.AcActId,
                 AcParentId = AcMast.AcParentId,
@@ -927,14 +896,12 @@ namespace Membership.Service.AcMastServices
                 IsClosed = AcMast.IsClosed
             }).FirstOrDefault();
 
-            return AcMast;
-
         }
 
         public List<AcMast> GetAcmast(string RejectAcmastID)
         {
             string[] para = { RejectAcmastID };
-            var query = AcMastRepository.GetAsQuery(i => para.Any(p =>i.AcMastId.Contains(p))&& i.R == 0).Select(AcMast => new Membership.ViewModel.Models.AcMast
+            return AcMastRepository.GetAsQuery(i => para.Any(p =>i.AcMastId.Contains(p))&& i.R == 0).Select(AcMast => new Membership.ViewModel.Models.AcMast
             {
                 Account =  AcMast.Account,
                 AcParentId = AcMast.AcParentId,
@@ -942,7 +909,6 @@ namespace Membership.Service.AcMastServices
                 AcSuperId = AcMast.AcSuperId,
                
             }).ToList();
-            return query;
 
         }
 
