@@ -43,11 +43,11 @@ namespace Membership.Service.AcMastServices
 
         Task<List<PinMast>> GetPostList(string DistrictId);
 
-        Task<List<State>> GetStateListById(string CountryId);
+        Task<List<State>> GetStateListById(string StateId);
 
-        Task<List<District>> GetDistrictListById(string StateId);
+        Task<List<District>> GetDistrictListById(string DistrictId);
 
-        Task<List<Taluk>> GetTalukListById(string DistrictId);
+        Task<List<Taluk>> GetTalukListById(string TalukId);
 
         Task<List<Village>> GetVillageListById(string VillageId);
 
