@@ -13,7 +13,7 @@ namespace Membership.Service.Services.SPService
 
         string GetTransNo(DateTime dtEntryDate);
 
-        Number CreateNewAccountNumber<T>(AcsampleDbContext tranContext, string strParentId, LoginModel loginModel, string strAdSeq);
+        Number CreateNewAccountNumber<T>(AcsampleDbContext tranContext, string noMastId, LoginModel loginModel, string strAdSeq);
 
 
 

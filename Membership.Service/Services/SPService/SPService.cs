@@ -249,17 +249,16 @@ namespace Membership.Service.Services.SPService
 
         public Number CreateNewAccountNumber<T>(AcsampleDbContext tranContext, string noMastId, LoginModel loginModel, string strAdSeq)
         {
-            var noMastKind = GetAcNoSecById(noMastId);
+            var acNoSec = GetAcNoSecById(noMastId);
             string locpfix = this.loginModel.LocPfix;
             string secpfix = this.loginModel.SecPfix;
-            string nomastid = noMastId;
-            string nosectionid = noMastKind.Acmastid;
+            string acHeadId = acNoSec.Acmastid;
             int mResult = 0, loopCount = 0;
             Number objNewAccNo = null;
 
 
             if (mResult == 0 && loopCount == 0)
-                objNewAccNo = newAcNo(tranContext, nomastid, nosectionid, loginModel.ActivePhId, loginModel.ActivePhId, loginModel.ActiveSecId, loginModel.LocPfix, loginModel.SecPfix, strAdSeq);
+                objNewAccNo = newAcNo(tranContext, noMastId, acHeadId, loginModel.ActivePhId, loginModel.ActivePhId, loginModel.ActiveSecId, loginModel.LocPfix, loginModel.SecPfix, strAdSeq);
             return objNewAccNo;
         }
 
@@ -383,15 +382,13 @@ namespace Membership.Service.Services.SPService
 
         private Number setAccountNoAsPerNoMask(Number number, string strNomastID)
         {
-            Number objNewAccNo;
             string strNoMaskID;
             List<NoMaskDet> noMaskDetTable;
 
             strNoMaskID = getNoMaskIdByNoMastID(strNomastID);
             noMaskDetTable = getNomaskDetByNomaskID(strNoMaskID);
 
-            objNewAccNo = setNoAsPerNoMask(number, noMaskDetTable);
-            return objNewAccNo;
+            return setNoAsPerNoMask(number, noMaskDetTable);
         }
 
         private string getNoMaskIdByNoMastID(string strNoMastId)
@@ -508,13 +505,13 @@ namespace Membership.Service.Services.SPService
                 {
                     if (mSQPosition == 0)
                     {
-                        number.no = number.no + mSQSaparator.ToString().Trim() + mStr;
-                        number.shortAc = number.shortAc + mSQSaparator.ToString().Trim() + strShort;
+                        number.no = number.no + mSQSaparator.Trim() + mStr;
+                        number.shortAc = number.shortAc + mSQSaparator.Trim() + strShort;
                     }
                     else
                     {
-                        number.no = number.no + mStr + mSQSaparator.ToString().Trim();
-                        number.shortAc = number.shortAc + strShort + mSQSaparator.ToString().Trim();
+                        number.no = number.no + mStr + mSQSaparator.Trim();
+                        number.shortAc = number.shortAc + strShort + mSQSaparator.Trim();
                     }
                 }
                 else
