@@ -17,6 +17,7 @@ using Membership.Service.Services.EmailService;
 using Membership.ViewModel.Models;
 using Membership.Service.FentetorUserServices;
 using Membership.Service.UnitOfWork;
+using Base.Shared;
 using PartyMast = Membership.ViewModel.Models.PartyMast;
 using PartyExtra = Membership.ViewModel.Models.PartyExtra;
 using PhotoMast = Membership.ViewModel.Models.PhotoMast;
@@ -121,10 +122,10 @@ namespace Membership.Service.PartyMastServices
             else
             {
                 model.EntryEnum = EntryEnum.Edit;
-                var res = AcMastRepository.GetAsQuery(i => i.AcMastId == AcMastId).FirstOrDefault();
-                var by = partyMastUnitOfWork.partyMast.AsNoTracking()
-                  .Where(i => i.PartyMastId == res.PartyMastId).Include(i => i.PartyExtra).Include(i => i.PhotoMast).Single();
-                model.partyMast = Mapper.Map<PartyMast>(by);
+                var acMast = AcMastRepository.GetAsQuery(i => i.AcMastId == AcMastId).FirstOrDefault();
+                var partyMast = partyMastUnitOfWork.partyMast.AsNoTracking()
+                  .Where(i => i.PartyMastId == acMast.PartyMastId).Include(i => i.PartyExtra).Include(i => i.PhotoMast).Single();
+                model.partyMast = Mapper.Map<PartyMast>(partyMast);
 
             }
             return await Task.FromResult(model);
@@ -143,7 +144,7 @@ namespace Membership.Service.PartyMastServices
         {
             EntryResponse result = new EntryResponse();
             result.IsValid = false;
-            DateTime sererTime = DateTime.UtcNow;
+            DateTime serverTime = DateTime.UtcNow;
             try
             {
                 Database.Core.Domain.PartyMast ad = new Database.Core.Domain.PartyMast { address = new address() };
@@ -164,7 +165,7 @@ namespace Membership.Service.PartyMastServices
                 ad.address.Tno = "1";
                 ad.address.BID = string.Empty;
                 ad.address.LocId = "#H";
-                ad.address.EDT = sererTime;
+                ad.address.EDT = serverTime;
                 ad.address.Prelation = PartyMastmodel.Prelation;
                 ad.address.salute = string.Empty;
                 ad.address.phid = "#H";
@@ -190,10 +191,10 @@ namespace Membership.Service.PartyMastServices
         }
         public async Task<PartyMastModel> PostPartyMast(PartyMastModel model, UserModel userModel)
         {
-            PartyMastModel result1 = new PartyMastModel();
-            result1.partyMast = new PartyMast();
-            result1.EntryResponse = new Base.ViewModel.Entry.EntryResponse();
-            result1.EntryResponse.IsValid = false;
+            PartyMastModel result = new PartyMastModel();
+            result.partyMast = new PartyMast();
+            result.EntryResponse = new Base.ViewModel.Entry.EntryResponse();
+            result.EntryResponse.IsValid = false;
 
             if (model.EntryEnum == EntryEnum.New)
             {
@@ -215,15 +216,15 @@ namespace Membership.Service.PartyMastServices
                 bool AadharIdNoExists = model.partyMast.PartyExtra.AadharIdNo != null && PartyExtraRepository.AsNoTracking().Any(i => i.AadharIdNo == model.partyMast.PartyExtra.AadharIdNo && i.R == 0);
                 if (PartyMastExist)
                 {
-                    result1.EntryResponse.IsValid = false;
-                    result1.EntryResponse.ErrorModel.Exceptions.Add(model.partyMast.MobileNo, "Mobile Number Already Exists");
-                    return result1;
+                    result.EntryResponse.IsValid = false;
+                    result.EntryResponse.ErrorModel.Exceptions.Add(model.partyMast.MobileNo, "Mobile Number Already Exists");
+                    return result;
                 }
                 if (AadharIdNoExists)
                 {
-                    result1.EntryResponse.IsValid = false;
-                    result1.EntryResponse.ErrorModel.Exceptions.Add(model.partyMast.PartyExtra.AadharIdNo, "AadharId Number Already Exists");
-                    return result1;
+                    result.EntryResponse.IsValid = false;
+                    result.EntryResponse.ErrorModel.Exceptions.Add(model.partyMast.PartyExtra.AadharIdNo, "AadharId Number Already Exists");
+                    return result;
                 }
                 try
                 {
@@ -242,11 +243,11 @@ namespace Membership.Service.PartyMastServices
                     string secPfix = model.loginModel.SecPfix;
                     string parentIdPfix = "";
                     string AddSq = "";
-                    result1.EntryResponse.IsValid = false;
+                    result.EntryResponse.IsValid = false;
                     PartyExtraModel partyExtraModel = new PartyExtraModel();
-                    PartyMast by = GetPartyMastById();
+                    PartyMast rootParty = GetPartyMastById();
                     string transNumber = SPService.GetTransNo(DateTime.Today);
-                    SPService.GetAcNoSecById(by.KindId);
+                    SPService.GetAcNoSecById(rootParty.KindId);
                     await GetMemShipAcNoSetting(model.partyMast.DesignationId, userModel.SDID, 1);
                     partyMast = Mapper.Map<Database.Core.Domain.PartyMast>(model.partyMast);
                     context.Database.CreateExecutionStrategy().Execute(
@@ -437,8 +438,8 @@ namespace Membership.Service.PartyMastServices
                                     partyMast.address.ComAddMastID = string.Empty;
                                     partyMast.address.Lat = 0.000000M;
                                     partyMast.address.Lon = 0.000000M;
-                                    var photoMast = SPService.GetNewPrimaryIdSmall("PhotoMast") ?? "";
-                                    partyMast.PhotoMast.PhotoMastID = photoMast;
+                                    var photoMastId = SPService.GetNewPrimaryIdSmall("PhotoMast") ?? "";
+                                    partyMast.PhotoMast.PhotoMastID = photoMastId;
                                     partyMast.PhotoMast.ImageData = model.partyMast.PhotoMast.ImageData;
                                     partyMast.PhotoMast.PartyMastId = partyMast.PartyMastId;
                                     partyMast.PhotoMast.LocID = model.loginModel.ActivePhId;
@@ -466,45 +467,45 @@ namespace Membership.Service.PartyMastServices
                                 }
                                 partyMastUnitOfWork.partyMast.Add(partyMast);
                                 partyMastUnitOfWork.Complete();
-                                result1.partyMast = Mapper.Map<PartyMast>(partyMast);
+                                result.partyMast = Mapper.Map<PartyMast>(partyMast);
                                 DBTrans.Commit();
-                                result1.EntryResponse.IsValid = true;
+                                result.EntryResponse.IsValid = true;
                             }
                         });
                 }
                 catch (Exception ex)
                 {
-                    result1.EntryResponse.ErrorModel.Exceptions["ExceptionMessage"] = ex.Message;
+                    result.EntryResponse.ErrorModel.Exceptions["ExceptionMessage"] = ex.Message;
                 }
             }
             else if (string.IsNullOrEmpty(model.partyMast.PartyMastId))
             {
-                var result4 = partyMastUnitOfWork.partyMast.GetAsQuery(i => i.MobileNo == model.partyMast.MobileNo).Single();
-                result4.MemHdId = model.partyMast.MemHdId;
-                result4.MemId = model.partyMast.MemId;
-                partyMastUnitOfWork.partyMast.Update(result4);
+                var partyByMobile = partyMastUnitOfWork.partyMast.GetAsQuery(i => i.MobileNo == model.partyMast.MobileNo).Single();
+                partyByMobile.MemHdId = model.partyMast.MemHdId;
+                partyByMobile.MemId = model.partyMast.MemId;
+                partyMastUnitOfWork.partyMast.Update(partyByMobile);
                 partyMastUnitOfWork.Complete();
             }
             else
             {
                 try
                 {
-                    var partyMast1 = partyMastUnitOfWork.partyMast.AsNoTracking().Where(i => i.PartyMastId == model.partyMast.PartyMastId).Include(i => i.PhotoMast).Include(i => i.address).Single();
-                    partyMast1 = Mapper.Map(model.partyMast, partyMast1);
-                    partyMastUnitOfWork.partyMast.Update(partyMast1);
+                    var partyMast = partyMastUnitOfWork.partyMast.AsNoTracking().Where(i => i.PartyMastId == model.partyMast.PartyMastId).Include(i => i.PhotoMast).Include(i => i.address).Single();
+                    partyMast = Mapper.Map(model.partyMast, partyMast);
+                    partyMastUnitOfWork.partyMast.Update(partyMast);
                     partyMastUnitOfWork.Complete();
-                    result1.partyMast = Mapper.Map<PartyMast>(partyMast1);
-                    result1.EntryResponse.Id = partyMast1.PartyMastId;
-                    result1.EntryResponse.IsValid = true;
-                    return result1;
+                    result.partyMast = Mapper.Map<PartyMast>(partyMast);
+                    result.EntryResponse.Id = partyMast.PartyMastId;
+                    result.EntryResponse.IsValid = true;
+                    return result;
                 }
                 catch (Exception ex)
                 {
-                    result1.EntryResponse.ErrorModel.Exceptions["ExceptionMessage"] = ex.Message;
-                    return result1;
+                    result.EntryResponse.ErrorModel.Exceptions["ExceptionMessage"] = ex.Message;
+                    return result;
                 }
             }
-            return result1;
+            return result;
         }
         public async Task<IQueryable<MemListGrid>> GetMemListGridByAsOnDate(DateTime ToDate)
         {
@@ -519,7 +520,7 @@ namespace Membership.Service.PartyMastServices
         }
         public async Task<IQueryable<MemListGrid>> GetMemListGrid()
         {
-            return await Task.FromResult(context.partyMast.Where(partymast => context.OrderMast.Where(ordermast => ordermast.PaymentStatus == 2).Select(ordermast => ordermast.PartymastId).Contains(partymast.PartyMastId) && partymast.R == 0 && partymast.mid == "BCUSTMAST#" && partymast.ParentId == "#C").Select(partymast => new MemListGrid
+            return await Task.FromResult(context.partyMast.Where(partymast => context.OrderMast.Where(ordermast => ordermast.PaymentStatus == (short)PaymentStatus.InProgress).Select(ordermast => ordermast.PartymastId).Contains(partymast.PartyMastId) && partymast.R == 0 && partymast.mid == "BCUSTMAST#" && partymast.ParentId == "#C").Select(partymast => new MemListGrid
             {
                 Id = context.AcMast.Where(a => a.PartyMastId == partymast.PartyMastId && a.R == 0).Select(a => a.AcMastId).FirstOrDefault(),
                 AadharIdNo = partymast.PartyExtra.AadharIdNo,
@@ -536,16 +537,16 @@ namespace Membership.Service.PartyMastServices
         public async Task<IQueryable<MemListGrid>> GetMemExpiryList(DateTime FromDt, DateTime ToDt, string Message)
         {
             var entries = context.partyExtra;
-            return await Task.FromResult(entries.Where(PartyExtra => PartyExtra.R == 0 && context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == PartyExtra.PartyMastId).Max(i => i.AmcEndDt) >= FromDt && context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == PartyExtra.PartyMastId).Max(i => i.AmcEndDt) <= ToDt).Select(acmast => new MemListGrid
+            return await Task.FromResult(entries.Where(PartyExtra => PartyExtra.R == 0 && context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == PartyExtra.PartyMastId).Max(i => i.AmcEndDt) >= FromDt && context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == PartyExtra.PartyMastId).Max(i => i.AmcEndDt) <= ToDt).Select(partyExtra => new MemListGrid
             {
-                AadharIdNo = acmast.AadharIdNo,
-                Name = context.partyMast.Where(p => p.PartyMastId == acmast.PartyMastId).Select(p => p.Name).FirstOrDefault(),
-                MobileNo = context.partyMast.Where(p => p.PartyMastId == acmast.PartyMastId).Select(p => p.MobileNo).FirstOrDefault(),
-                Email = context.partyMast.Where(p => p.PartyMastId == acmast.PartyMastId).Select(p => p.Email).FirstOrDefault(),
-                MemberPlan = context.AcMast.Where(a => a.PartyMastId == acmast.PartyMastId && a.R == 0).Select(a => context.ITMast.Where(i => i.ITMastId == a.DesignationId).Select(i => i.ItName).FirstOrDefault()).FirstOrDefault(),
-                TradeCode = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == acmast.PartyMastId).Select(i => i.TradeCode).FirstOrDefault(),
-                AmcStartDt = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == acmast.PartyMastId).Select(i => i.AmcStartDt).FirstOrDefault(),
-                AmcEndDt = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == acmast.PartyMastId).Max(i => i.AmcEndDt)
+                AadharIdNo = partyExtra.AadharIdNo,
+                Name = context.partyMast.Where(p => p.PartyMastId == partyExtra.PartyMastId).Select(p => p.Name).FirstOrDefault(),
+                MobileNo = context.partyMast.Where(p => p.PartyMastId == partyExtra.PartyMastId).Select(p => p.MobileNo).FirstOrDefault(),
+                Email = context.partyMast.Where(p => p.PartyMastId == partyExtra.PartyMastId).Select(p => p.Email).FirstOrDefault(),
+                MemberPlan = context.AcMast.Where(a => a.PartyMastId == partyExtra.PartyMastId && a.R == 0).Select(a => context.ITMast.Where(i => i.ITMastId == a.DesignationId).Select(i => i.ItName).FirstOrDefault()).FirstOrDefault(),
+                TradeCode = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == partyExtra.PartyMastId).Select(i => i.TradeCode).FirstOrDefault(),
+                AmcStartDt = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == partyExtra.PartyMastId).Select(i => i.AmcStartDt).FirstOrDefault(),
+                AmcEndDt = context.Set<Database.Core.Domain.MemberShipView>().Where(i => i.PartyMastId == partyExtra.PartyMastId).Max(i => i.AmcEndDt)
             }));
 
 
@@ -624,10 +625,10 @@ namespace Membership.Service.PartyMastServices
         public async Task<PartyMast> GetIdCardDet(string Id)
         {
             PartyMastModel model = new PartyMastModel();
-            var Query = AcMastRepository.GetAsQuery(i => i.AcMastId == Id && i.R == 0).Single();
-            var Party = partyMastUnitOfWork.partyMast.GetAsQuery(i => i.PartyMastId == Query.PartyMastId && i.R == 0).Include(i => i.PartyExtra).Single();
+            var acMast = AcMastRepository.GetAsQuery(i => i.AcMastId == Id && i.R == 0).Single();
+            var Party = partyMastUnitOfWork.partyMast.GetAsQuery(i => i.PartyMastId == acMast.PartyMastId && i.R == 0).Include(i => i.PartyExtra).Single();
             model.partyMast = Mapper.Map<PartyMast>(Party);
-            model.partyMast.AcMastId = Query.AcMastId;
+            model.partyMast.AcMastId = acMast.AcMastId;
             return model.partyMast;
         }
         public async Task<IQueryable<MemListGrid>> GetMemberFailedListGrid()
@@ -749,7 +750,6 @@ namespace Membership.Service.PartyMastServices
                 string hlink = String.Format("<a href=\"{0}\">{1}</a>", url, "Download Id Card");
 
             }
-            var Email = TenantGetter.email;
 
             string Body = @"
                         <p  class=\""mb-2\"">Welcome to our Community.</p>
@@ -759,7 +759,7 @@ namespace Membership.Service.PartyMastServices
                         <p><a href=""" + url + @""">Download Id Card</a></p>
                        
                         <p>If we got any Information wrong, please contact us Immediately by providing your Member registered Aadhar Number and Registered phone Number.</p>
-                        <p>You can contact us through this email Id <a href=>" + Email + @"</a></p>
+                        <p>You can contact us through this email Id <a href=>" + TenantGetter.email + @"</a></p>
                     
             ";
             await EmailService.SendEmailAsync(PartyMastModel.partyMast.Email, "Membership Registration", Body);
@@ -770,8 +770,6 @@ namespace Membership.Service.PartyMastServices
         {
             EntryResponse response = new EntryResponse();
 
-            var Email1 = TenantGetter.email;
-
             string Body = @"
                         <p class=\""mx-2\"">We have Received your Registration.</p>
                         <p>Reason: " + Reason + @"</p>
@@ -779,7 +777,7 @@ namespace Membership.Service.PartyMastServices
                         <p  class=\""mb-2\"">As we mentioned in Terms and conditions,Same community members can apply for membership. However, membership fees are non-refundable. </p>
                        
                         <p>If we got any Information wrong, please contact us Immediately by providing your Member registered Aadhar Number.</p>
-                        <p>You can contact us through this email Id <a href=>" + Email1 + @"</a></p>
+                        <p>You can contact us through this email Id <a href=>" + TenantGetter.email + @"</a></p>
                     
             ";
             await EmailService.SendEmailAsync(Email, "Membership Registration", Body);
@@ -792,8 +790,6 @@ namespace Membership.Service.PartyMastServices
         {
             EntryResponse response = new EntryResponse();
 
-            var Email1 = TenantGetter.email;
-
             string Body = @"
                         <p  class=\""mb-2\"">Welcome to our Community.</p>
                         
@@ -801,7 +797,7 @@ namespace Membership.Service.PartyMastServices
                         <p class=\""mx-2\"">We have Received your Registration and your payment.Thank You!</p>
                        
                         <p>If we got any Information wrong, please contact us Immediately by providing your Member registered Aadhar Number and Registered phone Number.</p>
-                        <p>You can contact us through this email Id <a href=>" + Email1 + @"</a></p>
+                        <p>You can contact us through this email Id <a href=>" + TenantGetter.email + @"</a></p>
                     
             ";
             await EmailService.SendEmailAsync(PartyMastModel.partyMast.Email, "Membership Registration", Body);
@@ -814,8 +810,7 @@ namespace Membership.Service.PartyMastServices
         {
             EntryResponse response = new EntryResponse();
 
-            var Body = Message;
-            EmailService.SendEmailAsync(EmailId, "Membership Registration", Body).GetAwaiter().GetResult();
+            EmailService.SendEmailAsync(EmailId, "Membership Registration", Message).GetAwaiter().GetResult();
             return new EntryResponse
             {
                 IsValid = true
@@ -842,19 +837,19 @@ namespace Membership.Service.PartyMastServices
 
 
 
-            var spout = new List<MemIdModel>();
+            var memIds = new List<MemIdModel>();
             var PartyMast =  context.partyMast.AsNoTracking().Where(i => i.MobileNo == MobileNo && i.R == 0).ToList().Any() ? context.partyMast.AsNoTracking().Where(i => i.MobileNo == MobileNo && i.R == 0).Single() :
                  context.partyExtra.AsNoTracking()
                         .Where(i => i.AadharIdNo == MobileNo && i.R == 0)
                         .Select(i => i.partymast)
-                        .SingleOrDefault(); if (PartyMast == null) return spout; var PartyMastId = PartyMast.PartyMastId;
+                        .SingleOrDefault(); if (PartyMast == null) return memIds; var PartyMastId = PartyMast.PartyMastId;
 
-            var getMobileNo = context.partyMast
+            var partyByMobile = context.partyMast
       .FirstOrDefault(p => p.MobileNo == MobileNo && p.R == 0);
 
-            if (getMobileNo != null)
+            if (partyByMobile != null)
             {
-                MobileNo = getMobileNo.MobileNo;
+                MobileNo = partyByMobile.MobileNo;
             }
             else
             {
@@ -864,18 +859,18 @@ namespace Membership.Service.PartyMastServices
                     .FirstOrDefault();
             }
 
-            var Photomat =  PhotoMastRepository.AsNoTracking().Where(i => i.PartyMastId == PartyMastId && i.R == 0).ToList().Any() ? PhotoMastRepository.AsNoTracking().Where(i => i.PartyMastId == PartyMastId && i.R == 0).FirstOrDefault() : new Database.Core.Domain.PhotoMast();
-            var ac =  AcMastRepository.AsNoTracking().Where(i => i.PartyMastId == PartyMastId && i.R == 0).ToList().Any() ? AcMastRepository.GetAsQuery(i => i.PartyMastId == PartyMastId && i.R == 0).FirstOrDefault() : new Database.Core.Domain.AcMast();
-            string image = Photomat.ImageData != null ?
-    $"https://members.portal.example/app/ViewBusinessAssociatePhotos?name={Uri.EscapeDataString(PartyMast.Name)}&AssociateCode={ac.AcMastId}&acc={ac.Account}&asscode={ac.AcMastId}" : "";
-            spout.Add(new MemIdModel
+            var photoMast =  PhotoMastRepository.AsNoTracking().Where(i => i.PartyMastId == PartyMastId && i.R == 0).ToList().Any() ? PhotoMastRepository.AsNoTracking().Where(i => i.PartyMastId == PartyMastId && i.R == 0).FirstOrDefault() : new Database.Core.Domain.PhotoMast();
+            var acMast =  AcMastRepository.AsNoTracking().Where(i => i.PartyMastId == PartyMastId && i.R == 0).ToList().Any() ? AcMastRepository.GetAsQuery(i => i.PartyMastId == PartyMastId && i.R == 0).FirstOrDefault() : new Database.Core.Domain.AcMast();
+            string image = photoMast.ImageData != null ?
+    $"https://members.portal.example/app/ViewBusinessAssociatePhotos?name={Uri.EscapeDataString(PartyMast.Name)}&AssociateCode={acMast.AcMastId}&acc={acMast.Account}&asscode={acMast.AcMastId}" : "";
+            memIds.Add(new MemIdModel
             {
                 Name = PartyMast.Name,
                 MobileNo = MobileNo,
                 LoanId = string.IsNullOrEmpty(Year) || string.IsNullOrEmpty(Month) ? AcMastId : Year + Month + AcMastId,
                 Photo = image
             });
-            return spout;
+            return memIds;
         }
         public async Task<PartyAll> GetPartyInf(string MobileNo)
         {
@@ -918,7 +913,7 @@ namespace Membership.Service.PartyMastServices
             string parentIdPfix = "";
             string AddSq = "";
             EntryResponse result1 = new EntryResponse();
-            Database.Core.Domain.PhotoMast photoMast1 = new Database.Core.Domain.PhotoMast();
+            Database.Core.Domain.PhotoMast photoMast = new Database.Core.Domain.PhotoMast();
             result1.IsValid = false;
             string transNumber = SPService.GetTransNo(DateTime.Today);
             var no = SPService.NumberGeneration(
@@ -940,7 +935,7 @@ namespace Membership.Service.PartyMastServices
             List<LocSec> locSecs = GetLocSec();
             string ActivePhId = "";
             string ActiveSecId = "";
-            Database.Core.Domain.PartyMast partyMast = new Database.Core.Domain.PartyMast { PhotoMast = photoMast1 };
+            Database.Core.Domain.PartyMast partyMast = new Database.Core.Domain.PartyMast { PhotoMast = photoMast };
             if (configSub.Count > 0)
             {
                 var BankAc = configSub.Where(i => i.ConfigCode == "PGBA").SingleOrDefault().AnyValue;
@@ -957,8 +952,8 @@ namespace Membership.Service.PartyMastServices
             {
                 if (partyMastModel.EntryEnum == EntryEnum.New)
                 {
-                    string photoMast = SPService.GetNewPrimaryIdSmall(nameof(partyMastModel.partyMast.PhotoMast)) ?? "";
-                    partyMast.PhotoMast.PhotoMastID = photoMast;
+                    string photoMastId = SPService.GetNewPrimaryIdSmall(nameof(partyMastModel.partyMast.PhotoMast)) ?? "";
+                    partyMast.PhotoMast.PhotoMastID = photoMastId;
                     partyMast.PhotoMast.ImageData = partyMastModel.partyMast.ImageData;
                     partyMast.PhotoMast.PartyMastId = partyMastModel.partyMast.PartyMastId;
                     partyMast.PhotoMast.LocID = partyMastModel.loginModel.ActivePhId;
@@ -983,11 +978,11 @@ namespace Membership.Service.PartyMastServices
                     partyMast.PhotoMast.AP = userModel.username == null ? nameof(KnownUser.SELF) : userModel.username;
                     partyMast.PhotoMast.AID = userModel.Id == null ? nameof(KnownUser.SELF) : userModel.Id;
                     partyMast.PhotoMast.SecID = partyMastModel.loginModel.ActiveSecId;
-                    PhotoMastRepository.Add(photoMast1);
+                    PhotoMastRepository.Add(photoMast);
                     partyMastUnitOfWork.Complete();
                 }
             }
-            return photoMast1;
+            return photoMast;
         }
         public async Task<IEnumerable<AllMast>> GetValayaList()
         {
@@ -1056,7 +1051,7 @@ namespace Membership.Service.PartyMastServices
                 throw;
             }
         }
-        private static DateTime AddWeekdays(DateTime date, int days)
+        private static DateTime AddDays(DateTime date, int days)
         {
             date = date.AddDays(days);
             return date;
@@ -1066,7 +1061,7 @@ namespace Membership.Service.PartyMastServices
             await Task.Yield();
             var serverDt = DateTime.UtcNow;
 
-            var entryResponse = new List<SMSMast>();
+            var alerts = new List<SMSMast>();
             var data = await (from SMSMast in context.SMSMast
                               join SMSLoc in context.SMSLoc on SMSMast.SMSMastID equals SMSLoc.SMSMastId
                               where SMSMast.TriggerModeID == "LGN" && SMSMast.R == 0
@@ -1100,20 +1095,20 @@ namespace Membership.Service.PartyMastServices
             foreach (var SMSAlert in data)
             {
 
-                DateTime? bdy = SMSAlert.LastExDt;
+                DateTime? lastExDt = SMSAlert.LastExDt;
                 string parameter = SMSAlert.Parameter;
                 string msg = SMSAlert.Message;
-                if (bdy.HasValue && !string.IsNullOrEmpty(parameter) && int.TryParse(parameter, out int result))
+                if (lastExDt.HasValue && !string.IsNullOrEmpty(parameter) && int.TryParse(parameter, out int days))
                 {
-                    DateTime FromDt = AddWeekdays(bdy.Value, result);
-                    DateTime ToDt = AddWeekdays(serverDt, result);
+                    DateTime FromDt = AddDays(lastExDt.Value, days);
+                    DateTime ToDt = AddDays(serverDt, days);
 
                     foreach (var member in (await GetMemExpiryList(FromDt, ToDt, msg)).ToList())
                         SendMailToRenew(msg, member.Email);
                     UpdateLastExDate(SMSAlert.SMSMastID);
                 }
             }
-            return entryResponse;
+            return alerts;
         }
         private bool UpdateLastExDate(string SMSMastId)
         {
@@ -1168,10 +1163,10 @@ namespace Membership.Service.PartyMastServices
         {
 
             var model = new PartyMastModel();
-            Database.Core.Domain.PartyMast by = new Database.Core.Domain.PartyMast();
-            by = partyMastUnitOfWork.partyMast.GetAsQuery(i => i.PartyMastId == PartyMastId && i.R == 0).Include(i => i.PartyExtra).Include(i => i.PhotoMast).Single();
+            Database.Core.Domain.PartyMast partyMast = new Database.Core.Domain.PartyMast();
+            partyMast = partyMastUnitOfWork.partyMast.GetAsQuery(i => i.PartyMastId == PartyMastId && i.R == 0).Include(i => i.PartyExtra).Include(i => i.PhotoMast).Single();
 
-            model.partyMast = Mapper.Map<PartyMast>(by);
+            model.partyMast = Mapper.Map<PartyMast>(partyMast);
             return model;
 
         }
