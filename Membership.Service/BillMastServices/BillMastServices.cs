@@ -419,7 +419,7 @@ namespace Membership.Service.BillMastServices
                     loginModel.LocPfix = LocSec.Where(i => i.LocSecId == loginModel.ActivePhId.ToString()).SingleOrDefault().BrPfix;
                     loginModel.SecPfix = LocSec.Where(i => i.LocSecId == loginModel.ActiveSecId.ToString()).SingleOrDefault().BrPfix;
                 }
-                var GetAcHeadId = SPService.getAcHead();
+                var acHead = SPService.getAcHead();
                 DateTime serverDt = DateTime.UtcNow;
                 string transNumber = SPService.GetTransNo(DateTime.Today);
                 var AllMast = GetAllMastById(BillMast.BillPayMode.PayCode);
@@ -542,7 +542,7 @@ namespace Membership.Service.BillMastServices
                             BillMast.voucher.Add(new Database.Core.Domain.voucher
                             {
                                 VoucherId = BillMast.BillMastId + "_" + (BillMast.voucher.Count() + 1),
-                                AcMastId = GetAcHeadId.VoAcmastID,
+                                AcMastId = acHead.VoAcmastID,
                                 AcHeadId = MemShipAcNoSetting.AcmastID,
                                 AcSubId = BillMast.AcSubId,
                                 BillMastId = BillMast.BillMastId,
@@ -861,7 +861,7 @@ namespace Membership.Service.BillMastServices
         {
             try
             {
-                return MemShipAcNoSettingRepository.GetAsQuery(i => i.ITMastId == ITMastId && (int)i.ActionCode == ActionCode).Select(Plan => new Membership.ViewModel.Models.MemShipAcNoSetting()
+                return MemShipAcNoSettingRepository.GetAsQuery(i => i.ITMastId == ITMastId && i.ActionCode == ActionCode).Select(Plan => new Membership.ViewModel.Models.MemShipAcNoSetting()
                 {
                     ITMastId = Plan.ITMastId,
                     Amount = Plan.Amount,
@@ -935,7 +935,7 @@ namespace Membership.Service.BillMastServices
 
         public async Task<Membership.ViewModel.Models.BillAdd> GetIdStatus(string PartyMastId)
         {
-            var Gridlist = BillAddRepository.GetAsQuery(i =>i.R==0 && i.T == 0)
+            return BillAddRepository.GetAsQuery(i =>i.R==0 && i.T == 0)
                 .Join(NarrationXRepository.AsNoTracking(), BillAdd => BillAdd.BillMastId, NarrationX => NarrationX.BillMastId, (BillAdd, NarrationX) => new { BillAdd, NarrationX })
                    .Where(h =>h.BillAdd.DispPartyMastID == PartyMastId)
                 
@@ -946,12 +946,11 @@ namespace Membership.Service.BillMastServices
                        Remark = h.NarrationX.Narration,
                     
                    }).FirstOrDefault();
-            return Gridlist;
         }
 
         public async Task<IQueryable<MemListGrid>> GetApprovalPendingList()
         {
-            var OrderMast = BillMastUnitOfWork.BillMast.AsNoTracking().Where(i => i.R == 0 && i.T == -1)
+            return BillMastUnitOfWork.BillMast.AsNoTracking().Where(i => i.R == 0 && i.T == -1)
             .Join(PartyMastRepository.AsNoTracking(), bill => bill.BillAdd.DispPartyMastID, party => party.PartyMastId, (bill, party) => new { bill, party })
             .Select(h => new MemListGrid
             {
@@ -965,13 +964,11 @@ namespace Membership.Service.BillMastServices
                 AadharIdNo = h.party.PartyExtra.AadharIdNo, AreaId = h.party.AreaId, BillMastId = h.bill.BillMastId, AcMastId = h.bill.AcSubId,
                 ItMastId = h.bill.ItRef_F.ITMastId, MemberPlan = context.ITMast.Where(i => i.ITMastId == h.bill.ItRef_F.ITMastId).Select(i => i.ItName).FirstOrDefault(),
             });
-
-            return OrderMast;
         }
 
         public async Task<IQueryable<RejectMemList>> GetRejectMemList()
         {
-            var OrderMast = BillMastUnitOfWork.BillMast.AsNoTracking().Where(i => i.R == 0 && i.T == 1)
+            return BillMastUnitOfWork.BillMast.AsNoTracking().Where(i => i.R == 0 && i.T == 1)
                 .Join(PartyMastRepository.AsNoTracking(), bill => bill.BillAdd.DispPartyMastID, party => party.PartyMastId, (bill, party) => new { bill, party }).
                 Select(j => new RejectMemList()
                 {
@@ -982,8 +979,6 @@ namespace Membership.Service.BillMastServices
                     narration = j.bill.NarrationX.Narration, AadharIdno = j.party.PartyExtra.AadharIdNo, Email = j.party.Email, Mobileno = j.party.MobileNo,
                     Plan = context.ITMast.Where(i => i.ITMastId == j.bill.ItRef_F.ITMastId).Select(i => i.ItName).FirstOrDefault(),
                 });
-
-            return OrderMast;
         }
     }
 }
