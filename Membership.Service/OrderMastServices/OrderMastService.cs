@@ -13,6 +13,7 @@ using Membership.Service.Services.SPService;
 using Membership.Service.UnitOfWork;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage;
+using Base.Shared;
 
 namespace Membership.Service.OrderMastServices
 {
@@ -87,9 +88,9 @@ namespace Membership.Service.OrderMastServices
                     string BillNoModeCode = UserConfigSub.Where(i => i.ConfigCode == "ACN").SingleOrDefault()?.AnyValue;
                     ActivePhId = UserConfigSub.Where(i => i.ConfigCode == "CNL").SingleOrDefault()?.AnyValue ?? "";
                     ActiveSecId = UserConfigSub.Where(i => i.ConfigCode == "CNS").SingleOrDefault()?.AnyValue ?? "";
-                    string phPrefix = LocSec.Where(i=>i.LocSecId == ActivePhId.ToString()).SingleOrDefault()?.BrPfix;
-                    string secPrefix = LocSec.Where(i=>i.LocSecId == ActiveSecId.ToString()).SingleOrDefault()?.BrPfix;
-                    string SecId = LocSec.Where(i=>i.LocSecId == ActivePhId.ToString()).SingleOrDefault()?.SDID;
+                    string phPrefix = LocSec.Where(i=>i.LocSecId == ActivePhId).SingleOrDefault()?.BrPfix;
+                    string secPrefix = LocSec.Where(i=>i.LocSecId == ActiveSecId).SingleOrDefault()?.BrPfix;
+                    string SecId = LocSec.Where(i=>i.LocSecId == ActivePhId).SingleOrDefault()?.SDID;
                 }
 
                 DateTime serverDt = DateTime.UtcNow;
@@ -146,9 +147,9 @@ namespace Membership.Service.OrderMastServices
                             OrderMast.SlNo = 1;
                             OrderMast.PaymentId = "";
                             OrderMast.PaySign = "";
-                            OrderMast.OrderStatus = 3;   // Default Confirmed Status for Registration.
+                            OrderMast.OrderStatus = (short)OrderStatus.Confirmed;   // Default Confirmed Status for Registration.
                             OrderMast.DeliStatus = 2;
-                            OrderMast.PaymentStatus = 2;
+                            OrderMast.PaymentStatus = (short)PaymentStatus.InProgress;
                             OrderMast.PartymastId = orderMast.PartymastId;
                             OrderMastUnitOfWork.OrderMast.Add(OrderMast);
                             OrderMastUnitOfWork.Complete();
@@ -199,21 +200,20 @@ namespace Membership.Service.OrderMastServices
 
         public List<Membership.ViewModel.Models.UserConfigSub> GetUserConfigSub()
         {
-            var config = UserConfigSubRepository.GetAsQuery(i => i.ConfigMastId == "#CMS1154" && i.SDID == TenantGetter.sdid)
+            return UserConfigSubRepository.GetAsQuery(i => i.ConfigMastId == "#CMS1154" && i.SDID == TenantGetter.sdid)
            .Select(UserConfigSub => new Membership.ViewModel.Models.UserConfigSub()
            {
                ConfigMastId = UserConfigSub.ConfigMastId,
                ConfigCode = UserConfigSub.ConfigCode,
                 AnyValue = UserConfigSub.AnyValue,
            }).ToList();
-            return config;
         }
 
         public async Task<Membership.ViewModel.Models.MemShipAcNoSetting> GetMemShipAcNoSetting(string ITMastId, string Sdid, short ActionCode)
          {
                  try
                 {
-                    var membershipsetting = MemShipAcNoSettingRepository.GetAsQuery(i => i.ITMastId == ITMastId && i.ActionCode == ActionCode)
+                    return MemShipAcNoSettingRepository.GetAsQuery(i => i.ITMastId == ITMastId && i.ActionCode == ActionCode)
                     .Select(Plan => new Membership.ViewModel.Models.MemShipAcNoSetting()
                     {
                        ITMastId = Plan.ITMastId,
@@ -228,8 +228,6 @@ namespace Membership.Service.OrderMastServices
                         RegAcmastID = Plan.RegAcmastID
                       
                     }).FirstOrDefault();
-
-                    return membershipsetting;
                 }
                 catch (Exception)
                 {
@@ -238,7 +236,7 @@ namespace Membership.Service.OrderMastServices
          }
        public List<Membership.ViewModel.Models.LocSec> GetLocSec()
         {
-            var config = LocSecRepository.AsNoTracking()
+            return LocSecRepository.AsNoTracking()
            .Select(LocSec => new Membership.ViewModel.Models.LocSec()
            {
                LocSecId = LocSec.LocSecId,
@@ -246,7 +244,6 @@ namespace Membership.Service.OrderMastServices
                name= LocSec.name,
                SDID = LocSec.SDID
            }).ToList();
-            return config;
         }
     }
 }
