@@ -13,7 +13,7 @@ public class DigiuserroleService : IDigiuserroleService
 
     public async Task<IEnumerable<string>> GetDigiuserroleByDigiuserId(string DigiuserId)
     {
-        var Digiuserrols = DigiuserroleUnitOfWork.Digiuserrole.AsNoTracking().Where(du => du.FentetorUserid == DigiuserId).Select(du => du.FentetorRoleId);
-        return await Task.FromResult(Digiuserrols.AsQueryable());
+        var roleIds = DigiuserroleUnitOfWork.Digiuserrole.AsNoTracking().Where(du => du.FentetorUserid == DigiuserId).Select(du => du.FentetorRoleId);
+        return await Task.FromResult(roleIds.AsQueryable());
     }
 }

@@ -92,15 +92,15 @@ namespace Membership.Service.PaymentServices
 
         public PaymentDet GetPaymentsDet(string PaymentId, string PaymentKey, string PaymentSecret)
         {
-            PaymentDet Payment = new PaymentDet();
+            PaymentDet paymentDet = new PaymentDet();
             var client = new Razorpay.Api.RazorpayClient(PaymentKey, PaymentSecret);
             
             Razorpay.Api.Payment payment = client.Payment.Fetch(PaymentId); 
-            Payment.tax = payment.Attributes.tax / 100m;
-            Payment.fee = payment.Attributes.fee / 100m;
-            Payment.TotalAmt = Payment.tax + Payment.fee;
+            paymentDet.tax = payment.Attributes.tax / 100m;
+            paymentDet.fee = payment.Attributes.fee / 100m;
+            paymentDet.TotalAmt = paymentDet.tax + paymentDet.fee;
 
-            return Payment;
+            return paymentDet;
         }
     }
 }
