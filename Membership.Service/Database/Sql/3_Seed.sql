@@ -1,4 +1,4 @@
--- Master rows the jobs need, for tenant sdid "1". Rows already present are left as they are.
+-- Master rows the services need, for tenant sdid "1". Rows already present are left as they are.
 
 -- Places (placemast type 1 country .. 5 village), with the ids the client starts from.
 INSERT INTO "placemast" ("PlaceMastId", "PlaceParentId", "PlaceName", type, "R", "T", "SdId") VALUES

@@ -6,7 +6,7 @@ namespace Membership.Service.OrderMastServices.Map
 {
     /// <summary>
     /// Class OrderMastMap.
-    /// Implements the Automapper Profile
+    /// Implements the AutoMapper Profile
     /// </summary>
     /// <seealso cref="AutoMapper.Profile" />
     public class OrderMastMap : Profile

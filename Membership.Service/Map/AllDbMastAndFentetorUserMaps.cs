@@ -3,7 +3,7 @@ namespace Membership.Service.Map
 {
     /// <summary>
     /// Class AllDbMast.
-    /// Implements the Automapper Profile
+    /// Implements the AutoMapper Profile
     /// </summary>
     /// <seealso cref="AutoMapper.Profile" />
     public class AllDbMastMap : Profile
